@@ -1,0 +1,36 @@
+using Caldedex.Runtime.Data;
+using Caldedex.Runtime.Global;
+using Caldedex.Vap.Main.Code.Base;
+using Caldedex.Vap.Runtime.Helper;
+
+namespace Caldedex.Vap.Main.Code.Localization
+{
+    public class TextLocalizationMlValue : TextLocalizationValueBase
+    {
+        private readonly LanguageStringCollection _value;
+
+        public TextLocalizationMlValue(LanguageStringCollection value)
+        {
+            _value = value;
+        }
+
+        public override string Value
+        {
+            get 
+            {
+                // Asterisks are removed from both ends only: "*Speed*" gives "Speed", while
+                // "Sp*eed" stays the same.
+                return _value.GetString().Trim(new char[] { '*' });
+            }
+        }
+
+        public override string ValuePlainText 
+        {
+            get
+            {
+                // The plain text is built from the already trimmed Value.
+                return StringHelper.ConvertToPlainText(Value);
+            }
+        }
+    }
+}

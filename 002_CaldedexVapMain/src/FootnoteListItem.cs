@@ -1,0 +1,28 @@
+using System;
+using System.Linq;
+using Caldedex.Runtime.DataLayer.Misc;
+using Caldedex.Vap.Runtime.Helper;
+
+/// <summary>
+/// Shows one numbered footnote.
+/// </summary>
+public class FootnoteListItem : ListItemBase<FootnoteListItem, FootnoteTextBlock>
+{
+	public string Index
+	{
+		// An index of 3 gives "3)".
+		get { return String.Format("{0})", Item.Index); }
+	}
+
+	public string Value
+	{
+		// Converts to plain text first, then replaces the Greek characters.
+		get { return Caldedex.Vap.Runtime.Helper.ApplicationHelper.ReplaceGreekChars(StringHelper.ConvertToPlainText(Item.Text)); }
+	}
+
+	protected override void invokePropertyChanged()
+	{
+		// Only Value is raised; Index gets no notification here.
+		invokePropertyChanged("Value");
+	}
+}

@@ -1,0 +1,13 @@
+namespace Caldedex.Vap.Runtime.BLL.Enums
+{
+	public enum OperatingConditionType
+	{
+		/// <summary>
+		/// None is the zero default for unset fields.
+		/// </summary>
+		None,
+		TK,
+		NK,
+		K,
+	}
+}

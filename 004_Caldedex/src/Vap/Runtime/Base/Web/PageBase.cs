@@ -1,0 +1,13 @@
+using Zeta.EnterpriseLibrary.Web.Controls;
+using Zeta.EnterpriseLibrary.Web.Base;
+
+namespace Caldedex.Vap.Runtime.Base.Web
+{
+	public class PageBase : Zeta.EnterpriseLibrary.Web.Base.PageBase
+	{
+		public PageBase()
+			: base()
+		{
+		}
+	}
+}
