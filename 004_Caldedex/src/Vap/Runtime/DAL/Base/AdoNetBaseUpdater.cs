@@ -589,6 +589,31 @@ namespace Caldedex.Vap.Runtime.DAL.Base
                 GetTableFromDataSet(DataSet));
         }
 
+        protected static void TraceSql(string query, bool before, DataTable table)
+        {
+            AdoNetBaseQuerier<TCommand, TConnection, TDataAdapter, TParameter>.TraceSql(query, before, table);
+        }
+
+        protected static void TraceSql(IDbCommand cmd, bool before, DataTable table)
+        {
+            AdoNetBaseQuerier<TCommand, TConnection, TDataAdapter, TParameter>.TraceSql(cmd, before, table);
+        }
+
+        protected static void TraceSqlError(string query, Exception x)
+        {
+            AdoNetBaseQuerier<TCommand, TConnection, TDataAdapter, TParameter>.TraceSqlError(query, x);
+        }
+
+        protected static void TraceSqlError(IDbCommand cmd, Exception x)
+        {
+            AdoNetBaseQuerier<TCommand, TConnection, TDataAdapter, TParameter>.TraceSqlError(cmd, x);
+        }
+
+        protected static CommandType DetectCommandType(string sql)
+        {
+            return AdoNetBaseQuerier<TCommand, TConnection, TDataAdapter, TParameter>.DetectCommandType(sql);
+        }
+
         protected static DataTable GetTableFromDataSet(DataSet dataSet)
         {
             // This returns null rather than throwing when there is no DataSet or it has no tables,
@@ -1020,12 +1045,12 @@ namespace Caldedex.Vap.Runtime.DAL.Base
         /// <summary>
         /// DbConnection being used by this updater
         /// </summary>
-        public DbConnection Connection { get; set; }
+        public TConnection Connection { get; set; }
 
         /// <summary>
         /// DbDataAdapter being used by this updater
         /// </summary>
-        public DbDataAdapter DataAdapter { get; set; }
+        public TDataAdapter DataAdapter { get; set; }
 
         /// <summary>
         /// DataSet being used by this updater
@@ -1187,7 +1212,7 @@ namespace Caldedex.Vap.Runtime.DAL.Base
 
         private static readonly AdoNetUpdaterInformation _defaultUpdaterInformation = new AdoNetUpdaterInformation();
         protected string _query;
-        protected DbCommand _command;
+        protected TCommand _command;
         protected int _lastIdentityValue;
         protected IdentityControl _identityControlForNextUpdate;
         private DataCacheManager _cacheManager;

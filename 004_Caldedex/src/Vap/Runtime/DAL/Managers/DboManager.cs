@@ -402,14 +402,14 @@ namespace Caldedex.Vap.Runtime.DAL.Managers
         }
 
         /// <summary>
-        /// NoSearch finds the non-ghost article with this part number. Any other state finds a
+        /// Real finds the non-ghost article with this part number. Any other state finds a
         /// ghost article, that is, one with GhostPointerToArticleID &gt; 0.
         /// </summary>
         public Article GetArticleByPartNumber(string partNumber, GhostArticleState ghostArticleState)
         {
             string query;
 
-            if (ghostArticleState == GhostArticleState.NoSearch)
+            if (ghostArticleState == GhostArticleState.Real)
             {
                 query = @"SELECT * 
 					FROM Articles 

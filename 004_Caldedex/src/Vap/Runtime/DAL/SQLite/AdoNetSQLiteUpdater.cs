@@ -312,7 +312,7 @@ namespace Caldedex.Vap.Runtime.DAL.SQLite
             // The cache and the scope are set up first, so the following open runs inside that
             // scope.
             Initialize(cacheInformation, transactionScope);
-            base.Open(transactionScope, spName, spParameters);
+            Open(transactionScope, spName, spParameters);
         }
 
         /// <summary>Initializes this data updater.</summary>
@@ -322,7 +322,7 @@ namespace Caldedex.Vap.Runtime.DAL.SQLite
         public override void Open(DataCacheInformation cacheInformation, IAdoNetTransactionScope transactionScope, string query)
         {
             Initialize(cacheInformation, transactionScope);
-            base.Open(transactionScope, query);
+            Open(transactionScope, query);
         }
 
         /// <summary>
@@ -398,7 +398,7 @@ namespace Caldedex.Vap.Runtime.DAL.SQLite
                 query = mrsa.Sql;
 
                 // Connection is only assigned once the rewriting has succeeded.
-                Connection = connection;
+                Connection = (SQLiteConnection)connection;
 
                 DataAdapter = new SQLiteDataAdapter(query, Connection);
                 // The row events send each row change to the base handlers while Update runs.
@@ -467,7 +467,7 @@ namespace Caldedex.Vap.Runtime.DAL.SQLite
             ConnectionString = new SmartConnectionString(connection.ConnectionString);
 
             // Unlike the query path, Connection is assigned before the text is rewritten.
-            Connection = connection;
+            Connection = (SQLiteConnection)connection;
 
             spName = CSManager.CheckGet(ConnectionString).ReplaceQueryBoolean(spName);
             var mrsa2 = new ReplaceSpecificSqlEventArgs(spName);

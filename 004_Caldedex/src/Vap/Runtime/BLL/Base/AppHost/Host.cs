@@ -4,7 +4,6 @@ using Caldedex.Vap.Runtime.DAL.Managers;
 using Zeta.EnterpriseLibrary.Data.Base;
 using Zeta.EnterpriseLibrary.Data.Common;
 using Caldedex.Vap.Runtime.DAL;
-using Zeta.EnterpriseLibrary.Data.Table;
 using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
 
 namespace Caldedex.Vap.Runtime.BLL.Base.AppHost

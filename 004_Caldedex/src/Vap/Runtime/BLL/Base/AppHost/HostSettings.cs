@@ -180,6 +180,15 @@ namespace Caldedex.Vap.Runtime.BLL.Base.AppHost
 		{
 			get { return PathHelper.Combine(DataBasePath, "Images"); }
 		}
+		public string ArticleImagePreviewFolderPath
+		{
+			get { return PathHelper.Combine(DataBasePath, "ImagePreviews"); }
+		}
+		public string DocumentationFilesPath
+		{
+			// Callers append the file name directly, so the folder ends with a separator.
+			get { return PathHelper.Combine(DataBasePath, "DocumentationFiles") + Path.DirectorySeparatorChar; }
+		}
 		public string WebArticleConstructionImagesPathVirtual
 		{
 			get

@@ -1,6 +1,5 @@
 using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Runtime.BLL.Collections;
-using Caldedex.Vap.Runtime.BLL.Objects;
 using Caldedex.Vap.Runtime.DAL.Base;
 using Zeta.EnterpriseLibrary.Common;
 using Zeta.EnterpriseLibrary.Data;

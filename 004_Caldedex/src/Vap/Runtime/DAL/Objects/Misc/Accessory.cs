@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Caldedex.Vap.Runtime.BLL.Base.AppHost;
-using Caldedex.Vap.Runtime.BLL.Logic;
 using Caldedex.Vap.Runtime.DAL.Base;
 using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Zeta.EnterpriseLibrary.Data;

@@ -9,7 +9,6 @@ using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Caldedex.Vap.Runtime.DAL.Objects.Misc;
 using Zeta.EnterpriseLibrary.Data;
 using Zeta.EnterpriseLibrary.Data.Base;
-using Zeta.EnterpriseLibrary.Data.MsSql;
 
 namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
 {
@@ -59,7 +58,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
         
         private VapCapacityDataAxisGroup _capacityDataTranscriticalAxisGroup;
         private VapCapacityDataAxisGroup _capacityDataSubcriticalAxisGroup;
-        private Article _article;
+        private Article.Article _article;
         private VapRefrigerant _vapRefrigerant;
         private LegendText _legendText1;
         private TextResource _informationText1TextResource;
@@ -188,7 +187,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
         /// Loaded lazily on first access and then cached. Changing ArticleID afterwards does not
         /// refresh the cached article; the same holds for the other cached lookups below.
         /// </summary>
-        public Article Article => _article ?? (_article = AppHost.DboManager.GetArticleByID(ArticleID));
+        public Article.Article Article => _article ?? (_article = AppHost.DboManager.GetArticleByID(ArticleID));
         public VapRefrigerant VapRefrigerant => _vapRefrigerant ?? (_vapRefrigerant = AppHost.DboManager.GetVapRefrigerantByID(VapRefrigerantID));
 
         public VapCapacityDataAxisGroup CapacityDataSubcriticalAxisGroup =>

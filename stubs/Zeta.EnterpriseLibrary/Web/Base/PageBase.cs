@@ -1,0 +1,25 @@
+// Replacement of Zeta.EnterpriseLibrary (not public), written from its callers in this tree; not the original code.
+using System.Web;
+
+namespace Zeta.EnterpriseLibrary.Web.Base
+{
+	/// <summary>
+	/// Base of the web pages.
+	/// </summary>
+	public class PageBase : System.Web.UI.Page
+	{
+		/// <summary>
+		/// "~" becomes the application's virtual root ("" outside a web application).
+		/// </summary>
+		public static string ReplaceTilde(string url)
+		{
+			if (url == null || !url.StartsWith("~"))
+			{
+				return url;
+			}
+			string root = (HttpRuntime.AppDomainAppVirtualPath ?? string.Empty).TrimEnd('/');
+			return root + url.Substring(1);
+		}
+	}
+
+}

@@ -1,0 +1,27 @@
+// Replacement of ZetaLongPaths' ZlpFileInfo (not served), written from its callers in this tree; not the original code.
+using System.IO;
+
+namespace ZetaLongPaths
+{
+	/// <summary>
+	/// A file by its full path.
+	/// </summary>
+	public class ZlpFileInfo
+	{
+		public ZlpFileInfo(string path)
+		{
+			FullName = Path.GetFullPath(path);
+		}
+
+		public string FullName { get; }
+
+		public string Name => Path.GetFileName(FullName);
+
+		public bool Exists => File.Exists(FullName);
+
+		public override string ToString()
+		{
+			return FullName;
+		}
+	}
+}
