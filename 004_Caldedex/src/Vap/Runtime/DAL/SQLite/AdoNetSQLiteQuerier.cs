@@ -39,6 +39,8 @@ namespace Caldedex.Vap.Runtime.DAL.SQLite
             // instance. It stays open until Dispose.
             _connection = new SQLiteConnection {ConnectionString = connectionString.ConnectionString};
             _connection.Open();
+            // The updaters and non-queries of this querier use the same database.
+            ConnectionString = connectionString;
         }
 
         #endregion Constructor(s)

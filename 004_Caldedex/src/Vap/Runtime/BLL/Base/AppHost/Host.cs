@@ -23,6 +23,7 @@ namespace Caldedex.Vap.Runtime.BLL.Base.AppHost
         protected AdoNetUpdaterInformation _dataUpdaterInfo;
         protected IVapLogging _logger;
         private readonly IVapHttpContext _httpContext;
+        protected static Host _host;
         #endregion Private Variables
 
         #region Construcotr & Dispose
@@ -62,6 +63,18 @@ namespace Caldedex.Vap.Runtime.BLL.Base.AppHost
         #endregion Public
 
         #region Interfaces
+        /// <summary>
+        /// The host of a desktop program, set once by its start.
+        /// </summary>
+        public static Host Current
+        {
+            get
+            {
+                if (_host == null)
+                    throw new System.Exception("Host not initialized. Please call Host.Initialize() at the start of your application.");
+                return _host;
+            }
+        }
         public IVapLogging Loggger
         {
             get { return _logger; }
