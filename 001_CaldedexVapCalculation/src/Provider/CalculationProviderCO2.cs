@@ -48,7 +48,7 @@ namespace Caldedex.Vap.Calculation.Provider
             }
 			// Only the To reference temperature is supported. M is rejected, so later steps take
 			// To and Tc as plain values.
-			if( parameter.ReferenceTemperature == ReferenceTemperature.M )
+			if( parameter.ReferenceTemperature == ReferenceTemperature.MediumTemperature )
 			{
 			    throw new ValidationException( $"{nameof( CalculationProviderCO2 )}: Calculation of {nameof( ReferenceTemperature )}.{parameter.ReferenceTemperature} is not implemented" );
 			}

@@ -3,7 +3,6 @@ namespace Caldedex.Vap.Calculation.Provider {
     using Caldedex.Vap.Calculation.Formula;
     using Caldedex.Vap.Calculation.Specifications;
     using Caldedex.Vap.Runtime.BLL.Base.AppHost;
-    using Caldedex.Vap.Runtime.BLL.Dto;
     using Caldedex.Vap.Runtime.BLL.Exceptions;
     using Caldedex.Vap.Runtime.DAL.Objects.Vap;
     using Enums = Caldedex.Vap.Runtime.BLL.Enums;
@@ -40,13 +39,13 @@ namespace Caldedex.Vap.Calculation.Provider {
             this.Validate(cparams);
             VapCapacityData capacityData = cparams.CapacityData;
             VapMotor vapMotor = cparams.Motor;
-            double ts = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
+            double ts = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double pHd = Standard.pHD(cparams.RefrigerantAshrae, ts);
             double num = Standard.tc2_std(cparams.RefrigerantAshrae, pHd);
             double num2 = HG.hc2u(cparams.RefrigerantAshrae, num, cparams.Dtc2u);
             // The converted To depends on the subcooled liquid enthalpy num2, so hc2u has to be
             // computed first.
-            double num3 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, num2 * 1000.0, 20);
+            double num3 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, num2 * 1000.0, 20);
             double num4 = HG.po(cparams.RefrigerantAshrae, num3);
             double num5 = cparams.IsSuctionGasTemp ? cparams.Tv1 : HG.tv1(num3, cparams.Tv1);
             double dto2h;

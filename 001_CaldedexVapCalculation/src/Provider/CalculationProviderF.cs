@@ -1,7 +1,6 @@
 namespace Caldedex.Vap.Calculation.Provider {
     using Caldedex.Vap.Calculation.Formula;
     using Caldedex.Vap.Runtime.BLL.Base.AppHost;
-    using Caldedex.Vap.Runtime.BLL.Dto;
     using Caldedex.Vap.Runtime.BLL.Exceptions;
     using Caldedex.Vap.Runtime.DAL.Objects.Vap;
     using Enums = Caldedex.Vap.Runtime.BLL.Enums;
@@ -33,13 +32,13 @@ namespace Caldedex.Vap.Calculation.Provider {
         private CalculationResults doCalculate(CalculationParameters cparams) {
             this.Validate(cparams);
             VapCapacityData capacityData = cparams.CapacityData;
-            double ts = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
+            double ts = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double pHd = Standard.pHD(cparams.RefrigerantAshrae, ts);
             double num = Standard.tc2_std(cparams.RefrigerantAshrae, pHd);
             double num2 = F.hc2u(cparams.RefrigerantAshrae, num, cparams.Dtc2u);
             // The converted To depends on the subcooled liquid enthalpy num2, so it comes after
             // hc2u; the enthalpy is scaled by 1000.0 before toD gets it.
-            double num3 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, num2 * 1000.0, 20);
+            double num3 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, num2 * 1000.0, 20);
             double num4 = F.po(cparams.RefrigerantAshrae, num3);
             double num5 = cparams.IsSuctionGasTemp ? cparams.Tv1 : F.tv1(num3, cparams.Tv1);
             double dto2h;

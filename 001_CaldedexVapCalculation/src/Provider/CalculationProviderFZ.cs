@@ -2,7 +2,6 @@ namespace Caldedex.Vap.Calculation.Provider {
     using Caldedex.Vap.Calculation.Formula;
     using Caldedex.Vap.Calculation.Specifications;
     using Caldedex.Vap.Runtime.BLL.Base.AppHost;
-    using Caldedex.Vap.Runtime.BLL.Dto;
     using Caldedex.Vap.Runtime.BLL.Exceptions;
     using Caldedex.Vap.Runtime.DAL.Objects.Vap;
     using Enums = Caldedex.Vap.Runtime.BLL.Enums;
@@ -33,7 +32,7 @@ namespace Caldedex.Vap.Calculation.Provider {
         private CalculationResults DoCalculate(CalculationParameters cparams) {
             this.Validate(cparams);
             VapCapacityData capacityData = cparams.CapacityData;
-            double ts = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard
+            double ts = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint
                 ? cparams.Tc
                 : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double pHd = Standard.pHD(cparams.RefrigerantAshrae, ts);
@@ -41,7 +40,7 @@ namespace Caldedex.Vap.Calculation.Provider {
             double hu = HG.hc2u(cparams.RefrigerantAshrae, num, cparams.Dtc2u);
             // The converted To depends on the subcooled liquid enthalpy hu, so hc2u has to be
             // computed first.
-            double num2 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard
+            double num2 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint
                 ? cparams.To
                 : Standard.toD(cparams.RefrigerantAshrae, cparams.To, hu * 1000.0, 20);
             double num3 = HG.po(cparams.RefrigerantAshrae, num2);

@@ -60,11 +60,11 @@ namespace Caldedex.Vap.Calculation.Provider
             VapMotor        motor           = cparams.Motor;
             // With ToDef the input Tc is used directly. Otherwise it is converted to the reference
             // condensing temperature before the pressure is derived.
-            double tcAshrae = cparams.ReferenceTemperature == ReferenceTemperature.ToDef ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
+            double tcAshrae = cparams.ReferenceTemperature == ReferenceTemperature.DewPoint ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double phd                      = Standard.pHD(cparams.RefrigerantAshrae, tcAshrae);
             double tc                       =Standard.tc2_std(cparams.RefrigerantAshrae, phd);
             double hc2u                     =HG.hc2u(cparams.RefrigerantAshrae, tc, cparams.Dtc2u);
-            double toAshrae                 =cparams.ReferenceTemperature == ReferenceTemperature.ToDef ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, hc2u * 1000 , 20);
+            double toAshrae                 =cparams.ReferenceTemperature == ReferenceTemperature.DewPoint ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, hc2u * 1000 , 20);
             double po                       =HG.po(cparams.RefrigerantAshrae, toAshrae);
             double tv1                      =cparams.IsSuctionGasTemp ? cparams.Tv1 : HG.tv1(toAshrae, cparams.Tv1);
             double dto2h                    =cparams.IsDto2h100P ? HG.dto2h100P(toAshrae, tv1) : cparams.Dto2h;
@@ -107,7 +107,7 @@ namespace Caldedex.Vap.Calculation.Provider
 
             // The 50 Hz power always uses the Efc coefficient, whatever converter is selected. The
             // frequency calculation on the next line uses the selected converter's coefficient.
-            double pElc                     = HG.Pel(Pclc, HG.Fp(50, cparams.Compressor.GetFpCoefficient(FrequencyChanger.Efc)));
+            double pElc                     = HG.Pel(Pclc, HG.Fp(50, cparams.Compressor.GetFpCoefficient(FrequencyChanger.EFC)));
             double FEFC                     = Standard.MaxEfcFq(cparams.Compressor.PmaxEfc, pElc, cparams.FrequencyMotor, cparams.Compressor.GetFpCoefficient(cparams.FrequencyChanger));
 
             // These listed models get a maximum converter frequency 5 lower. The reduction is

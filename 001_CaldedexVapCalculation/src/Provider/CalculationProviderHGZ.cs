@@ -2,7 +2,6 @@ namespace Caldedex.Vap.Calculation.Provider {
     using Caldedex.Vap.Calculation.Formula;
     using Caldedex.Vap.Calculation.Specifications;
     using Caldedex.Vap.Runtime.BLL.Base.AppHost;
-    using Caldedex.Vap.Runtime.BLL.Dto;
     using Caldedex.Vap.Runtime.BLL.Exceptions;
     using Caldedex.Vap.Runtime.DAL.Objects.Vap;
     using Enums = Caldedex.Vap.Runtime.BLL.Enums;
@@ -37,13 +36,13 @@ namespace Caldedex.Vap.Calculation.Provider {
             VapMotor vapMotor = cparams.Motor;
             // When the reference is not Standard, Tc is converted to the standard basis, and every
             // later condensing-side value is built on that converted temperature.
-            double num = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
+            double num = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double pHd = Standard.pHD(cparams.RefrigerantAshrae, num);
             double num2 = Standard.tc2_std(cparams.RefrigerantAshrae, pHd);
             double num3 = HG.hc2u(cparams.RefrigerantAshrae, num2, cparams.Dtc2u);
             // The converted To depends on the subcooled liquid enthalpy, so it has to come after
             // hc2u; the enthalpy is scaled by 1000.0 before toD gets it.
-            double num4 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.Standard ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, num3 * 1000.0, 20);
+            double num4 = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, num3 * 1000.0, 20);
             double num5 = HG.po(cparams.RefrigerantAshrae, num4);
             // When IsSuctionGasTemp is set, Tv1 is taken as an absolute suction gas temperature;
             // otherwise HG.tv1 derives it from To.

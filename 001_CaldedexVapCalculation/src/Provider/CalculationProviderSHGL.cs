@@ -71,7 +71,7 @@ namespace Caldedex.Vap.Calculation.Provider
 			double pHD = Standard.pHD(cparams.RefrigerantAshrae, tc);
 			double tc2 = Standard.tc2_std(cparams.RefrigerantAshrae, pHD);
 			double hc2u = HG.hc2u(cparams.RefrigerantAshrae, tc2, cparams.Dtc2u);
-			bool isMidPoint = cparams.ReferenceTemperature == ReferenceTemperature.MidPoint;
+			bool isMidPoint = cparams.ReferenceTemperature == ReferenceTemperature.MediumTemperature;
 			if (isMidPoint)
 			{
 				// toD is always given the caller's original cparams.To. Only its hc2u input

@@ -7,7 +7,6 @@ using Caldedex.Vap.Runtime.BLL.Enums;
 using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Runtime.BLL.Exceptions;
 using Caldedex.Vap.Resources;
-using Caldedex.Vap.Calculation.Functionality;
 using Caldedex.Vap.Reflib;
 
 namespace Caldedex.Vap.Calculation.Provider
@@ -110,7 +109,7 @@ namespace Caldedex.Vap.Calculation.Provider
             // For ET the evaporating temperature Xp is found by fixed-point iteration, because the
             // condensing temperature and the enthalpy hc2u both depend on it and feed back into
             // toD.
-            if (cparams.ReferenceTemperature == ReferenceTemperature.ET)
+            if (cparams.ReferenceTemperature == ReferenceTemperature.MediumTemperature)
             {
                 var Tef = Standard.toD(cparams.RefrigerantAshrae, cparams.To, hc2u * 1000, 20);
 
@@ -195,7 +194,7 @@ namespace Caldedex.Vap.Calculation.Provider
 
             // For ST the reported condensing temperature is Xc unchanged; otherwise it is
             // converted through tcM.
-            if (cparams.ReferenceTemperature == ReferenceTemperature.ST)
+            if (cparams.ReferenceTemperature == ReferenceTemperature.DewPoint)
                 Xh = Xc;
             else
                 Xh = Standard.tcM(cparams.RefrigerantAshrae, Xc);

@@ -17,7 +17,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 		/// Minimum evaporating temperature from the article's capacity data; -999 means no data, so
 		/// no lower bound.
 		/// </summary>
-		public static double GetMinTo( this Article article, string refrigerant, double? tcD = null, double? dtc2u = null, ReferenceTemperature reftemp = ReferenceTemperature.To )
+		public static double GetMinTo( this Article article, string refrigerant, double? tcD = null, double? dtc2u = null, ReferenceTemperature reftemp = ReferenceTemperature.DewPoint )
 		{
 			if( article.VapCapacityData != null && article.VapCapacityData.HasItems )
 			{
@@ -37,7 +37,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 
 				// Rounded up to one decimal so the limit stays inside the range, e.g. -35.04 gives
 				// -35.0. In M reference tcD and dtc2u default to 0 when not given.
-				return ( CalculationManager.RoundUp( reftemp == ReferenceTemperature.To ? minTo : Standard.toM( refrigerant, minTo, tcD ?? 0, dtc2u ?? 0 ), 1 ) );
+				return ( CalculationManager.RoundUp( reftemp == ReferenceTemperature.DewPoint ? minTo : Standard.toM( refrigerant, minTo, tcD ?? 0, dtc2u ?? 0 ), 1 ) );
 			}
 
 			return -999;
@@ -47,7 +47,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 		/// Mirror of GetMinTo: 5 K margin above the data for non-CO2 articles, rounded down so the
 		/// limit stays inside the range; 999 means no data.
 		/// </summary>
-		public static double GetMaxTo( this Article article, string refrigerant, double? tcD = null, double? dtc2u = null, ReferenceTemperature reftemp = ReferenceTemperature.To )
+		public static double GetMaxTo( this Article article, string refrigerant, double? tcD = null, double? dtc2u = null, ReferenceTemperature reftemp = ReferenceTemperature.DewPoint )
 		{
 			if( article.VapCapacityData != null && article.VapCapacityData.HasItems )
 			{
@@ -62,7 +62,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 					maxTo += 5;
 				}
 
-				return ( CalculationManager.RoundDown( reftemp == ReferenceTemperature.To ? maxTo : Standard.toM( refrigerant, maxTo, tcD ?? 0, dtc2u ?? 0 ), 1 ) );
+				return ( CalculationManager.RoundDown( reftemp == ReferenceTemperature.DewPoint ? maxTo : Standard.toM( refrigerant, maxTo, tcD ?? 0, dtc2u ?? 0 ), 1 ) );
 			}
 
 			return 999;
@@ -73,7 +73,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 		/// stays at least 5 K above evaporating. Example: data min 20 with To 18 gives max(15, 23)
 		/// = 23.
 		/// </summary>
-		public static double GetMinTc( this Article article, string refrigerant, double? to = null, ReferenceTemperature reftemp = ReferenceTemperature.To )
+		public static double GetMinTc( this Article article, string refrigerant, double? to = null, ReferenceTemperature reftemp = ReferenceTemperature.DewPoint )
 		{
 			if( article.VapCapacityData != null && article.VapCapacityData.HasItems )
 			{
@@ -88,7 +88,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 					minTc = minTc - 5 > ( to ?? 0 ) + 5 ? minTc - 5 : ( to ?? 0 ) + 5;
 				}
 
-				return ( CalculationManager.RoundUp( reftemp == ReferenceTemperature.To ? minTc : Standard.tcM( refrigerant, minTc ), 1 ) );
+				return ( CalculationManager.RoundUp( reftemp == ReferenceTemperature.DewPoint ? minTc : Standard.tcM( refrigerant, minTc ), 1 ) );
 			}
 
 			return -999;
@@ -108,7 +108,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 					maxTc = CO2.t( refrigerant, maxTc );
 				}
 
-				return ( CalculationManager.RoundDown( reftemp == ReferenceTemperature.To ? maxTc : Standard.tcM( refrigerant, maxTc ), 1 ) );
+				return ( CalculationManager.RoundDown( reftemp == ReferenceTemperature.DewPoint ? maxTc : Standard.tcM( refrigerant, maxTc ), 1 ) );
 			}
 
 			return 999;

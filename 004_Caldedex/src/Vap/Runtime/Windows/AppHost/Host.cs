@@ -61,36 +61,36 @@ namespace Caldedex.Vap.Runtime.Windows.AppHost
 			bool isNewer;
 			try
 			{
-				isNewer = host.IsNewerVersionAvailable(out latestVersion);
+				isNewer = host.IsNewerVersionAvailable(ConfigurationManager.AppSettings["UpdateCheckUrl"], out latestVersion);
 			}
 			catch (WebException x)
 			{
 				host.Loggger.LogWarning("Check for updates failed.", x);
 				if (showIfUpToDate)
 				{
-					MessageBox.Show(host.ResMan["Update_CheckFailed"], host.Settings.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
+					MessageBox.Show(host.ResMan["Vap.Update.CheckFailed"], host.Settings.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
 				}
 				return;
 			}
 			if (isNewer)
 			{
-				MessageBox.Show(string.Format(host.ResMan["Update_NewVersionAvailable"], latestVersion), host.Settings.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Information);
+				MessageBox.Show(string.Format(host.ResMan["Vap.Update.NewVersionAvailable"], latestVersion), host.Settings.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Information);
 			}
 			else if (showIfUpToDate)
 			{
-				MessageBox.Show(host.ResMan["Update_NoNewVersion"], host.Settings.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Information);
+				MessageBox.Show(host.ResMan["Vap.Update.NoNewVersion"], host.Settings.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Information);
 			}
 		}
 
 		/// <summary>
-		/// Reads the latest version from the address in the setting "UpdateCheckUrl", compares it with the
-		/// program's version and remembers the date of this check.
+		/// Reads the latest version from the address (absolute, or relative to the program's folder),
+		/// compares it with the program's version and remembers the date of this check.
 		/// </summary>
-		public bool IsNewerVersionAvailable(out string latestVersion)
+		public bool IsNewerVersionAvailable(string versionAddress, out string latestVersion)
 		{
 			using (var client = new WebClient())
 			{
-				latestVersion = client.DownloadString(ConfigurationManager.AppSettings["UpdateCheckUrl"]).Trim();
+				latestVersion = client.DownloadString(new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), versionAddress)).Trim();
 			}
 			Settings.UserLastCheckForUpdate = DateTime.Now;
 			return new Version(latestVersion) > new Version(Settings.ApplicationVersionFull ?? "0.0");
@@ -120,7 +120,7 @@ namespace Caldedex.Vap.Runtime.Windows.AppHost
 				string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
 				foreach (string script in CatalogueScripts)
 				{
-					querier.ExecuteNonQuery("BEGIN TRANSACTION;\n" + File.ReadAllText(Path.Combine(folder, script)) + "\nCOMMIT;");
+					querier.ExecuteNonQuery(File.ReadAllText(Path.Combine(folder, script)));
 				}
 			}
 			_dataQuerier = querier;
