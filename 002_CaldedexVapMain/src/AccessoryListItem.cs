@@ -1,5 +1,5 @@
-using Caldedex.Runtime.DataLayer.Misc;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
+using Caldedex.Vap.Runtime.BLL.Helper;
 
 /// <summary>
 /// Представляет объект "Особенность работы".

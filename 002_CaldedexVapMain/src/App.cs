@@ -11,13 +11,13 @@ namespace Caldedex.Vap.Main
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Editors;
     using Zeta.EnterpriseLibrary.Logging;
-    using Caldedex.Vap.Runtime.Base;
+    using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
     using Caldedex.Vap.Runtime.Base.Windows;
-    using Caldedex.Vap.Runtime.Exceptions;
+    using Caldedex.Vap.Runtime.BLL.Exceptions;
     using Caldedex.Vap.Main.Properties;
     using Caldedex.Vap.Main.Forms.Helper;
     using Caldedex.Vap.Main.Code.Interfaces;
-    using Caldedex.Vap.Runtime.Helper;
+    using Caldedex.Vap.Runtime.BLL.Helper;
     using Caldedex.Vap.Runtime.Windows.AppHost;
     using Aspose.Words;
 
@@ -165,7 +165,7 @@ namespace Caldedex.Vap.Main
         private void showMainForm(string version)
         {
             // The version settings must be set before the main form is constructed.
-            Runtime.Base.AppHost.Host.Current.Settings.InitializeVersion(version);
+            Runtime.BLL.Base.AppHost.Host.Current.Settings.InitializeVersion(version);
             _mainForm = new Forms.MainForm();
             _mainForm.CloseWindow += mainFormCloseWindow;
             _mainForm.Closed += mainFormCloseWindow;
@@ -223,20 +223,20 @@ namespace Caldedex.Vap.Main
         {
             // Without a stored default, or when the user asks for the start centre, the start form
             // is shown.
-            if (Runtime.Base.AppHost.Host.Current.Settings.UserStartDefault == null || overrideUserDefault)
+            if (Runtime.BLL.Base.AppHost.Host.Current.Settings.UserStartDefault == null || overrideUserDefault)
             {
                 showStartForm();
             }
             else
             {
-                showMainForm(Runtime.Base.AppHost.Host.Current.Settings.UserStartDefault);
+                showMainForm(Runtime.BLL.Base.AppHost.Host.Current.Settings.UserStartDefault);
             }
         }
 
         private void registerEvents()
         {
             LogCentral.FindConfigurationFilePath += logCentralOnFindConfigurationFilePath;
-            Runtime.Base.AppHost.Host.Current.Settings.CultureChanged += settingsOnCultureChanged;
+            Runtime.BLL.Base.AppHost.Host.Current.Settings.CultureChanged += settingsOnCultureChanged;
             // In the development environment the global handlers are left out, so exceptions reach
             // the debugger.
             if (ApplicationHelper.IsDevelopmentEnvironment)
@@ -306,9 +306,9 @@ namespace Caldedex.Vap.Main
 
         private static void setCulture(bool setXamlLanguageProperty)
         {
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(Runtime.Base.AppHost.Host.Current.Settings.UserLanguage);
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(Runtime.BLL.Base.AppHost.Host.Current.Settings.UserLanguage);
             // A specific culture is needed for formatting. For example, "de" becomes "de-DE".
-            Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(Runtime.Base.AppHost.Host.Current.Settings.UserLanguage);
+            Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(Runtime.BLL.Base.AppHost.Host.Current.Settings.UserLanguage);
 
             if (setXamlLanguageProperty)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using Caldedex.Runtime.DataLayer.Misc;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
+using Caldedex.Vap.Runtime.BLL.Helper;
 
 /// <summary>
 /// Shows one numbered footnote.
@@ -17,7 +17,7 @@ public class FootnoteListItem : ListItemBase<FootnoteListItem, FootnoteTextBlock
 	public string Value
 	{
 		// Converts to plain text first, then replaces the Greek characters.
-		get { return Caldedex.Vap.Runtime.Helper.ApplicationHelper.ReplaceGreekChars(StringHelper.ConvertToPlainText(Item.Text)); }
+		get { return Caldedex.Vap.Runtime.BLL.Helper.ApplicationHelper.ReplaceGreekChars(StringHelper.ConvertToPlainText(Item.Text)); }
 	}
 
 	protected override void invokePropertyChanged()

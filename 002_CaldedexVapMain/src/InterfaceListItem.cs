@@ -1,8 +1,8 @@
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Runtime.Base;
-using Caldedex.Runtime.DataLayer.Misc;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
 
 /// <summary>
 /// 界面列表项

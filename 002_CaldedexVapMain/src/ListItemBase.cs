@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Caldedex.Vap.Main.Code.Localization;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.DataLayer.StringResources;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
 
 // ReSharper disable CheckNamespace
 

@@ -2,7 +2,7 @@ using System;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main;
 using Caldedex.Vap.Main.Code.Data;
-using Caldedex.Runtime.DataLayer.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Zeta.EnterpriseLibrary.Tools;
 
 /// <summary>

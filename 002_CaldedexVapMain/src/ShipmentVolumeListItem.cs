@@ -1,6 +1,6 @@
 using System;
-using Caldedex.Runtime.DataLayer.Misc;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Caldedex.Vap.Main.Code.ListItems;
 
 public class ShipmentVolumeListItem : ListItemBase<ShipmentVolumeListItem, ShipmentVolume>

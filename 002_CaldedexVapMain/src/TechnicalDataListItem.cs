@@ -1,5 +1,5 @@
-using Caldedex.Runtime.DataLayer.TechnicalData;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.DAL.Objects.TechnicalData;
+using Caldedex.Vap.Runtime.BLL.Helper;
 
 public class TechnicalDataListItem : ListItemBase<TechnicalDataListItem, TechnicalDataValue>
 {

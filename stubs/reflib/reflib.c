@@ -650,13 +650,15 @@ EXPORT CALL void PTVCO2(double *T, double *V, short *ISTOFF, double *PTV_CO2)
     put(rc, p, PTV_CO2);
 }
 
-/* temperature from p and v; v < 0: saturation temperature */
+/* temperature from p and v; v < 0: saturation temperature, above the critical pressure continued
+   along ln(p/pc) = A(1 - Tc/T) as for the components of blends */
 EXPORT CALL void TPVCO2(double *P, double *V, short *ISTOFF, double *TPV_CO2)
 {
     const fluid_t *f = co2();
     ctx_t c = { f, *P, *V * f->M, 0 };
     double T = 0;
-    int rc = *V < 0 ? t_sat(f, *P, 1, &T) : solve(f_pTv, &c, f->Tlo, T_HIGH, 1e-10, &T);
+    int rc = *V < 0 && *P >= f->Pc ? (T = f->Tc / (1 - log(*P / f->Pc) / g_ext[f->ci[0]]), 0)
+           : *V < 0 ? t_sat(f, *P, 1, &T) : solve(f_pTv, &c, f->Tlo, T_HIGH, 1e-10, &T);
     (void)ISTOFF;
     put(rc, T, TPV_CO2);
 }

@@ -41,8 +41,8 @@ namespace Caldedex.Vap.Main.Forms
         {
             this.Title = this.ResMan["Vap.About.HeaderText"];
 
-            this.TextBlockAppTitle.Text = Caldedex.Vap.Runtime.Base.AppHost.Host.Current.Settings.ApplicationTitle;
-            this.TextBlockAppVersion.Text = Caldedex.Vap.Runtime.Base.AppHost.Host.Current.Settings.ApplicationVersion;
+            this.TextBlockAppTitle.Text = Caldedex.Vap.Runtime.BLL.Base.AppHost.Host.Current.Settings.ApplicationTitle;
+            this.TextBlockAppVersion.Text = Caldedex.Vap.Runtime.BLL.Base.AppHost.Host.Current.Settings.ApplicationVersion;
             this.TextBlockAddress.Text = "Example Compressors GmbH\r\nSample Street 1\r\nD-00000 Sampletown";
         }
 

@@ -1,8 +1,8 @@
 using System.Windows;
-using Caldedex.Runtime.DataLayer.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Caldedex.Vap.Main.Code.Data;
 using Caldedex.Vap.Main.Controls.Content.Article;
-using Caldedex.Vap.Runtime.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Runtime.Windows.Controls;
 
 namespace Caldedex.Vap.Main.Forms

@@ -1,10 +1,10 @@
 using System.IO;
 using System.Windows;
 using System.Windows.Media;
-using Caldedex.Runtime.DataLayer.Misc;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Helper;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Zeta.EnterpriseLibrary.Common.IO;
 
 namespace Caldedex.Vap.Main.Forms
@@ -50,7 +50,7 @@ namespace Caldedex.Vap.Main.Forms
             // The image file name is resolved inside the configured certification images folder.
             // If the file is missing, no image is shown, but title and description are still
             // filled.
-            string virtualPath = PathHelper.CombineVirtual(Runtime.Base.AppHost.Host.Current.Settings.CertificationImagesPath,
+            string virtualPath = PathHelper.CombineVirtual(Runtime.BLL.Base.AppHost.Host.Current.Settings.CertificationImagesPath,
                                                            _certificationType.ImageFilename);
             if (File.Exists(virtualPath))
             {

@@ -1,7 +1,6 @@
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Controls.Content;
-using Caldedex.Vap.Main.Language;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,9 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Zeta.EnterpriseLibrary.Common;
-using Caldedex.Vap.Runtime.Print;
+using Caldedex.Vap.Runtime.BLL.Print;
 using Caldedex.Vap.Runtime.Windows.Helper;
 
 namespace Caldedex.Vap.Main.Forms

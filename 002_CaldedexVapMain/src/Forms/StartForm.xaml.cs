@@ -1,10 +1,10 @@
 using System;
 using Caldedex.Vap.Main.Code.Interfaces;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using System.Windows;
 using System.Windows.Controls;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
 namespace Caldedex.Vap.Main.Forms
 {
@@ -69,18 +69,18 @@ namespace Caldedex.Vap.Main.Forms
 
             Title = string.Format("{0} - {1}", ResMan["Vap.Start.Title"], "BRINEBEX Caldedex VAP");
 
-            // Only the exact values "standard" and "railway" restore a tick. Null or any other
+            // Only the exact values "standard" and "mobile" restore a tick. Null or any other
             // stored value leaves both boxes unchecked.
             if (AppHost.Host.Current.Settings.UserStartDefault == "standard")
                 CheckBoxStandardVersion.IsChecked = true;
 
-            if (AppHost.Host.Current.Settings.UserStartDefault == "railway")
+            if (AppHost.Host.Current.Settings.UserStartDefault == AppHost.AppVersion.Mobile)
                 CheckBoxMobileVersion.IsChecked = true;
         }
 
         private void initializeStartRailwayVersion()
         {
-            invokeApplicationSelected(new ApplicationSelectedEventArgs("railway"));
+            invokeApplicationSelected(new ApplicationSelectedEventArgs(AppHost.AppVersion.Mobile));
         }
         private void initializeStartStandardVersion()
         {
@@ -99,7 +99,7 @@ namespace Caldedex.Vap.Main.Forms
 
             if (CheckBoxMobileVersion.IsChecked != null)
                 if (CheckBoxMobileVersion.IsChecked.Value)
-                    AppHost.Host.Current.Settings.UserStartDefault = "railway";
+                    AppHost.Host.Current.Settings.UserStartDefault = AppHost.AppVersion.Mobile;
         }
         #endregion
 

@@ -1,5 +1,6 @@
 namespace Caldedex.Vap.Main.Properties
 {
+    using System.CodeDom.Compiler;
     using System.Configuration;
     using System.Diagnostics;
     using System.Runtime.CompilerServices;

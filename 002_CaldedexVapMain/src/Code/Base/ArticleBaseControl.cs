@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-using Caldedex.Vap.Runtime.Data;
-using Caldedex.Vap.Runtime.Reporting;
-using Caldedex.Runtime.DataLayer.Article;
-using Caldedex.Runtime.DataLayer.Contact;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.Class;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
 using Caldedex.Vap.Main.Code.ListItems;
 using Aspose.Words.Saving;
 

@@ -1,9 +1,10 @@
-using Caldedex.Vap.Calculation.Helper;
+using CalculationHelper = Caldedex.Vap.Calculation.CalculationManager;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.ListItems;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.Base;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Zeta.EnterpriseLibrary.Tools;
 
 namespace Caldedex.Vap.Main.Code.Base
@@ -14,9 +15,9 @@ namespace Caldedex.Vap.Main.Code.Base
     public abstract class PerformanceDataListItemBase
     {
         /// <summary>
-        /// The <see cref="CalculationParams"/> to use for calculations.
+        /// The <see cref="CalculationParameters"/> to use for calculations.
         /// </summary>
-        protected readonly CalculationParams[] _cparams;
+        protected readonly CalculationParameters[] _cparams;
 
         /// <summary>
         /// The calculated <see cref="CalculationResults"/>s.
@@ -26,8 +27,8 @@ namespace Caldedex.Vap.Main.Code.Base
         /// <summary>
         /// Creates a new instance of the <see cref="PerformanceDataListItemBase"/> class.
         /// </summary>
-        /// <param name="params">The array of <see cref="CalculationParams"/>.</param>
-        protected PerformanceDataListItemBase(CalculationParams[] @params)
+        /// <param name="params">The array of <see cref="CalculationParameters"/>.</param>
+        protected PerformanceDataListItemBase(CalculationParameters[] @params)
         {
             // _cparams must be set before the Calculate call below, because Calculate reads it.
             _cparams = @params;
@@ -158,7 +159,7 @@ namespace Caldedex.Vap.Main.Code.Base
             // The railway version always shows the current. Otherwise the current is shown only if
             // there is at least one parameter and both frequencies of the first one are 50 or 60.
             // For example, 50/60 shows it, 50/0 hides it, and a null or empty array hides it.
-            get { return AppHost.Host.Current.Settings.IsRailwayVersion ? true : _cparams != null && _cparams.Length > 0 && ((_cparams[0].Frequency1 == 50 || _cparams[0].Frequency1 == 60) && (_cparams[0].Frequency2 == 50 || _cparams[0].Frequency2 == 60)); }
+            get { return AppHost.Host.Current.Settings.IsMobileVersion ? true : _cparams != null && _cparams.Length > 0 && ((_cparams[0].Frequency1 == 50 || _cparams[0].Frequency1 == 60) && (_cparams[0].Frequency2 == 50 || _cparams[0].Frequency2 == 60)); }
         }
     }
 }

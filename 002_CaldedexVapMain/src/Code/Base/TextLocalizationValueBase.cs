@@ -4,7 +4,7 @@ namespace Caldedex.Vap.Main.Code.Base
     using System.ComponentModel;
     using System.Windows;
 	using Caldedex.Vap.Main.Code.Localization;
-    using Caldedex.Vap.Runtime.Base;
+    using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
     /// <summary>
     /// Base for localised text. On each culture change it raises PropertyChanged for Value and
@@ -15,7 +15,7 @@ namespace Caldedex.Vap.Main.Code.Base
         public TextLocalizationValueBase() {
             // A weak listener does not let the settings keep this object alive. Dispose removes it
             // early.
-            CultureChangedWeakEventManager.Current.AddListener(Runtime.Base.AppHost.Host.Current.Settings, this);
+            CultureChangedWeakEventManager.Current.AddListener(Runtime.BLL.Base.AppHost.Host.Current.Settings, this);
         }
 
         ~TextLocalizationValueBase() {
@@ -61,7 +61,7 @@ namespace Caldedex.Vap.Main.Code.Base
 			// From the finalizer, removal is left to the weak event manager, which does not touch
 			// other managed objects.
 			if (disposing) {
-                CultureChangedWeakEventManager.Current.RemoveListener(Runtime.Base.AppHost.Host.Current.Settings, this);
+                CultureChangedWeakEventManager.Current.RemoveListener(Runtime.BLL.Base.AppHost.Host.Current.Settings, this);
 			}
         }
 

@@ -1,5 +1,5 @@
-using Caldedex.Vap.Runtime.Base.AppHost;
-using Caldedex.Vap.Runtime.DataLayer.StringResources;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
 using Caldedex.Vap.Runtime.Windows.Helper;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,5 @@
-using Caldedex.Vap.Runtime.Base.AppHost;
-using Caldedex.Vap.Runtime.DataLayer.StringResources;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
 using System.Windows;
 
 namespace Caldedex.Vap.Main.Code.Base

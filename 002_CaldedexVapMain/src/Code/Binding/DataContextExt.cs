@@ -2,8 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.DataLayer.StringResources;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
+using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
 
 namespace Caldedex.Vap.Main.Code.Binding
 {

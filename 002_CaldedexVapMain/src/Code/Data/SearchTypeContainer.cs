@@ -5,12 +5,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using Caldedex.Runtime.DataLayer.Article;
-using Caldedex.Runtime.DataLayer.ProductGroup;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.ProductGroup;
 using Caldedex.Vap.Main.Code.Localization;
-using Caldedex.Vap.Main.Code.Localization.Binding;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Data;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 
 #endregion
 

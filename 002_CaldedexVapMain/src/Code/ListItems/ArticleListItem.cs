@@ -1,8 +1,8 @@
 using System;
-using Caldedex.Runtime.DataLayer.Article;
-using Caldedex.Vap.Runtime.Data;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 using Zeta.EnterpriseLibrary.Common;
-using Caldedex.Runtime.Data;
+using Caldedex.Vap.Runtime.BLL.Collections;
 using System.Globalization;
 using System.Threading;
 

@@ -1,7 +1,7 @@
 using System.Text;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Data;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 
 namespace Caldedex.Vap.Main.Code.ListItems
 {

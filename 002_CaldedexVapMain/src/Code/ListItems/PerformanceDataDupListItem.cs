@@ -4,7 +4,7 @@ namespace Caldedex.Vap.Main.Code.ListItems {
 	/// compressors at one operating point.
 	/// </summary>
 	public class PerformanceDataDupListItem : Caldedex.Vap.Main.Code.Base.PerformanceDataListItemBase {
-		public PerformanceDataDupListItem(Caldedex.Vap.Calculation.Provider.CalculationParams[] @params) : base(@params) {
+		public PerformanceDataDupListItem(Caldedex.Vap.Calculation.CalculationParameters[] @params) : base(@params) {
 		}
 		public override string RowHead1 {
 			get {
@@ -159,7 +159,7 @@ namespace Caldedex.Vap.Main.Code.ListItems {
 		protected override void Calculate() {
 			// One provider is chosen from the Product of the first column and is used for every
 			// column, so all parameter sets in a row must name the same product.
-			Caldedex.Vap.Calculation.Provider.ICalculationProvider provider = Caldedex.Vap.Calculation.Provider.CalculationManager.Current.GetCalculationProvider(this._cparams[0].Product);
+			Caldedex.Vap.Calculation.Provider.ICalculationProvider provider = Caldedex.Vap.Calculation.CalculationManager.GetCalculationProvider(this._cparams[0].Compressor, Caldedex.Vap.Runtime.BLL.Base.AppHost.Host.Current);
 			for (int i = 0; i < this._cparams.Length; i++) {
 				// Each result is stored at the index of its parameter set, and the value cells
 				// rely on that pairing. The value getters read these results, so Calculate must
@@ -167,7 +167,7 @@ namespace Caldedex.Vap.Main.Code.ListItems {
 				this._cresults[i] = provider.Calculate(this._cparams[i]);
 			}
 		}
-		protected override bool InsideApplicationLimits(double value1, double value2, Caldedex.Vap.Runtime.DataLayer.Vap.VapCapacityData capacityData) {
+		protected override bool InsideApplicationLimits(double value1, double value2, Caldedex.Vap.Runtime.DAL.Objects.Vap.VapCapacityData capacityData) {
 			// The point counts as permitted if it lies inside any of the three envelope polygons.
 			// It is tested with To as the first coordinate and Tc as the second.
 			return (Caldedex.Vap.Calculation.Helper.CalculationHelper.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits) || Caldedex.Vap.Calculation.Helper.CalculationHelper.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits1) || Caldedex.Vap.Calculation.Helper.CalculationHelper.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits2));

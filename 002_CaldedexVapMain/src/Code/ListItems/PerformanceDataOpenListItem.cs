@@ -1,8 +1,9 @@
 using System.Text;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Zeta.EnterpriseLibrary.Tools;
 
 namespace Caldedex.Vap.Main.Code.ListItems
@@ -16,7 +17,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         /// 构造参数
         /// </summary>
         /// <param name="params">参数列表</param>
-        public PerformanceDataOpenListItem(CalculationParams[] @params)
+        public PerformanceDataOpenListItem(CalculationParameters[] @params)
             : base(@params)
         {
         }
@@ -333,7 +334,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         {
             // One provider, chosen by the first point's product, calculates every point in the
             // row.
-            var cp = CalculationManager.Current.GetCalculationProvider(_cparams[0].Product);
+            var cp = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
 
             // Results are stored at the same index as their parameters, so ValueN shows point N-1.
             // _cresults must be at least as long as _cparams.

@@ -1,4 +1,5 @@
 using System.Text;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
@@ -12,7 +13,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
     /// </summary>
     public class PerformanceDataShlListItem : PerformanceDataListItemBase
     {
-        public PerformanceDataShlListItem(CalculationParams[] @params) : base(@params)
+        public PerformanceDataShlListItem(CalculationParameters[] @params) : base(@params)
         {
         }
 
@@ -308,7 +309,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         {
             // The provider is chosen from the first point's product only, so every point in the
             // row is calculated with it.
-            var cp = CalculationManager.Current.GetCalculationProvider(_cparams[0].Product);
+            var cp = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
 
             for (var i = 0; i < _cparams.Length; i++)
             {

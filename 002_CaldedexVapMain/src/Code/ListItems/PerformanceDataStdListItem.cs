@@ -1,3 +1,4 @@
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Main.Code.Base;
 using System;
@@ -12,7 +13,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
     /// </summary>
     public class PerformanceDataStdListItem : PerformanceDataListItemBase
     {
-        public PerformanceDataStdListItem(CalculationParams[] @params)
+        public PerformanceDataStdListItem(CalculationParameters[] @params)
             : base(@params){}
 
         public override string RowHead1
@@ -244,7 +245,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         {
             // The provider is chosen once from the first entry's Product, so all entries in the
             // row are calculated with that provider.
-            ICalculationProvider provider = CalculationManager.Current.GetCalculationProvider(_cparams[0].Product);
+            ICalculationProvider provider = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
             for (int i = 0; i < _cparams.Length; i++)
             {
                 // An exception from the provider leaves this and any later results unset.

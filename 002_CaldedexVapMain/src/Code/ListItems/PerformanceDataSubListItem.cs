@@ -1,4 +1,5 @@
 using System.Text;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
@@ -14,8 +15,8 @@ namespace Caldedex.Vap.Main.Code.ListItems
         /// <summary>
         /// Creates a new instance of the <see cref="PerformanceDataSubListItem"/> class.
         /// </summary>
-        /// <param name="params">The <see cref="CalculationParams"/>.</param>
-        public PerformanceDataSubListItem(CalculationParams[] @params)
+        /// <param name="params">The <see cref="CalculationParameters"/>.</param>
+        public PerformanceDataSubListItem(CalculationParameters[] @params)
             : base(@params)
         {
         }
@@ -361,7 +362,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         {
             // Runs from the base constructor. A single provider, chosen by the first parameter's
             // Product, computes every point, including points whose Product differs.
-            var calculationProvider = CalculationManager.Current.GetCalculationProvider(_cparams[0].Product);
+            var calculationProvider = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
 
             // _cresults has 10 slots. More than 10 parameters throw IndexOutOfRangeException here,
             // and fewer leave the trailing slots null.

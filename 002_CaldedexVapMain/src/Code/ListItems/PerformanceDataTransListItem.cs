@@ -1,4 +1,5 @@
 using System;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Zeta.EnterpriseLibrary.Tools;
@@ -13,7 +14,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
     /// </summary>
     public class PerformanceDataTransListItem : PerformanceDataListItemBase
     {
-        public PerformanceDataTransListItem(CalculationParams[] @params)
+        public PerformanceDataTransListItem(CalculationParameters[] @params)
             : base(@params)
         {
         }
@@ -248,7 +249,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         {
             // One provider for the whole row, chosen by the first params' product. All params sets
             // are passed to it.
-            ICalculationProvider calc = CalculationManager.Current.GetCalculationProvider(_cparams[0].Product);
+            ICalculationProvider calc = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
             for (int i = 0; i < _cparams.Length; i++)
             {
                 // PHD is looked up from the transcritical axis for this To and Tg2 and written

@@ -2,12 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Media.Imaging;
-using Caldedex.Runtime.DataLayer.ProductGroup;
+using Caldedex.Vap.Runtime.DAL.Objects.ProductGroup;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Helper;
 using Caldedex.Vap.Main.Code.Localization;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Data;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 using Zeta.EnterpriseLibrary.Common.IO;
 
 namespace Caldedex.Vap.Main.Code.ListItems

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.Base;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
 namespace Caldedex.Vap.Main.Code.ListItems
 {

@@ -1,5 +1,5 @@
 using System;
-using Caldedex.Vap.Runtime.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using System.Windows;
 
 namespace Caldedex.Vap.Main.Code.Localization

@@ -1,6 +1,6 @@
 using System;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Helper;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
@@ -59,7 +59,7 @@ namespace Caldedex.Vap.Main.Code.Localization
         {
             // Looks the key up in the current host's resources on every read and strips formatting
             // to plain text.
-            get { return Caldedex.Vap.Runtime.Helper.StringHelper.ConvertToPlainText(AppHost.Host.Current.ResMan[_key]); }
+            get { return Caldedex.Vap.Runtime.BLL.Helper.StringHelper.ConvertToPlainText(AppHost.Host.Current.ResMan[_key]); }
         }
 
         public override string ValuePlainText

@@ -1,6 +1,6 @@
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Properties;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Runtime.Data.Resources;
 
 namespace Caldedex.Vap.Main.Code.Localization

@@ -1,7 +1,6 @@
-using Caldedex.Runtime.Data;
-using Caldedex.Runtime.Global;
+using Caldedex.Vap.Runtime.BLL.Collections;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Helper;
 
 namespace Caldedex.Vap.Main.Code.Localization
 {

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using Caldedex.Vap.Main.Code.Localization;
-using Caldedex.Vap.Runtime.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
 namespace Caldedex.Vap.Main.Code.Navigation
 {

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Caldedex.Runtime.DataLayer.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Caldedex.Vap.Main.Code.Helper;
-using Caldedex.Vap.Runtime.DataLayer.StringResources;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.Print;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
+using Caldedex.Vap.Runtime.BLL.Print;
+using Caldedex.Vap.Runtime.BLL.Helper;
 
 namespace Caldedex.Vap.Main.Code.Print
 {

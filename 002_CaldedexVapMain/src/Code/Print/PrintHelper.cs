@@ -1,18 +1,18 @@
 using System;
 using System.Collections.Generic;
-using Caldedex.Runtime.DataLayer.Article;
-using Caldedex.Runtime.DataLayer.Misc;
-using Caldedex.Runtime.DataLayer.TechnicalData;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
+using Caldedex.Vap.Runtime.DAL.Objects.TechnicalData;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.ListItems;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Base.DataLayer;
-using Caldedex.Vap.Runtime.DataLayer.StringResources;
-using Caldedex.Vap.Runtime.Helper;
-using Caldedex.Vap.Runtime.Print;
-using Caldedex.Vap.Runtime.Print.FieldMerginCallback;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.DAL.Objects.StringResources;
+using Caldedex.Vap.Runtime.BLL.Helper;
+using Caldedex.Vap.Runtime.BLL.Print;
+using Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback;
 using System.Drawing;
 using Zeta.EnterpriseLibrary.Common;
 using System.Data;
@@ -875,14 +875,14 @@ namespace Caldedex.Vap.Main.Code.Print {
 
                 // The row is added before its values are computed and filled in below.
                 DataRow dataRow = temp2.Rows.Add();
-                List<CalculationParams> tempCalculations = new List<CalculationParams>();
+                List<CalculationParameters> tempCalculations = new List<CalculationParameters>();
 
                 // Each To gives one grid cell. The list item exposes only Value1 to Value10, so To
                 // entries beyond ten are not printed.
                 foreach (var to in toValues) {
                     double tEva = to;
 
-                    var calculationParam = new CalculationParams() {
+                    var calculationParam = new CalculationParameters() {
                         Product = args.Article,
                         CapacityData = args.CapactiyData,
                         Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
@@ -948,14 +948,14 @@ namespace Caldedex.Vap.Main.Code.Print {
                 double tCond = tg;
 
                 DataRow dataRow = temp2.Rows.Add();
-                List<CalculationParams> tempCalculations = new List<CalculationParams>();
+                List<CalculationParameters> tempCalculations = new List<CalculationParameters>();
 
                 foreach (var to in toValues) {
                     double tEva = to;
 
                     // Here the row temperature goes into Tg2; Tc is not set for these
                     // calculations.
-                    var calculationParam = new CalculationParams() {
+                    var calculationParam = new CalculationParameters() {
                         Product = args.Article,
                         CapacityData = args.CapactiyData,
                         Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
@@ -1053,7 +1053,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 toValues[9] == double.MinValue ? null : UnitConverter.ConvertTemperatureForDisplay(toValues[9]).ToString("N0"),
 
                 // Display for railway version weitherdata
-                AppHost.Host.Current.Settings.IsRailwayVersion
+                AppHost.Host.Current.Settings.IsMobileVersion
                 ? string.Format("{0}: {1} {2} / {3} {4}", args.ResMan["Vap.General.FrequencyVoltage"], args.Values["ValueFrequency1"], args.Values["UnitFrequency"], args.Values["ValueVoltage1"], args.Values["UnitVoltage"])
                 : string.Format("{0}: {1} {2}", args.ResMan["Vap.General.Frequency"], args.Values["ValueFrequency1"], args.Values["UnitFrequency"]),
 
@@ -1092,14 +1092,14 @@ namespace Caldedex.Vap.Main.Code.Print {
             // Each Tc value produces one row. An empty TcValues array gives a header with no rows.
             foreach (var tc in tcValues) {
                 double tCond = tc;
-                List<CalculationParams> tempCalculations = new List<CalculationParams>();
+                List<CalculationParameters> tempCalculations = new List<CalculationParameters>();
 
                 foreach (var to in toValues) {
                     double tEva = to;
 
                     // Both Tc and Tle receive the row temperature, so one grid serves standard and
                     // SHL articles alike.
-                    var calculationParam = new CalculationParams() {
+                    var calculationParam = new CalculationParameters() {
                         Product = args.Article,
                         CapacityData = args.CapactiyData,
                         Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
@@ -1232,14 +1232,14 @@ namespace Caldedex.Vap.Main.Code.Print {
 
             foreach (var tc in tcValues) {
                 double tCond = tc;
-                List<CalculationParams> tempCalculations = new List<CalculationParams>();
+                List<CalculationParameters> tempCalculations = new List<CalculationParameters>();
 
                 foreach (var to in toValues) {
                     double tEva = to;
 
                     // No frequency or voltage is set for these calculations; RotationSpeed is set
                     // instead.
-                    var calculationParam = new CalculationParams() {
+                    var calculationParam = new CalculationParameters() {
                         Product = args.Article,
                         CapacityData = args.CapactiyData,
                         Refrigerant = args.Values.GetValue("Ashrae", string.Empty),

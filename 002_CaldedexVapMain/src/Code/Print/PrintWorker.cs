@@ -6,11 +6,11 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Windows;
-using Caldedex.Runtime.DataLayer.Misc;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
 using Caldedex.Vap.Main.Forms.Helper;
-using Caldedex.Vap.Runtime.Base.AppHost;
-using Caldedex.Vap.Runtime.Helper;
-using Caldedex.Vap.Runtime.Print;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Helper;
+using Caldedex.Vap.Runtime.BLL.Print;
 using Zeta.EnterpriseLibrary.Common.IO;
 
 namespace Caldedex.Vap.Main.Code.Print
@@ -142,7 +142,7 @@ namespace Caldedex.Vap.Main.Code.Print
             {
                 PrintTemplatePart operatingLimitsHtml = new PrintTemplatePart("Templates.Print.print-part-generic-html.doc")
                 {
-                    FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage)
+                    FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage)
                 };
 
                 DataTable dtoperatingLimitsHtml = new DataTable("Data");
@@ -167,37 +167,37 @@ namespace Caldedex.Vap.Main.Code.Print
                 if (args.Values.GetValue<bool>("IsDuplexCompressor", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartDuplex("Templates.Print.print-part-PD-Duplex.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsOpenCompressor", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartOpen("Templates.Print.print-part-PD-F.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsTranscriticalCompressor", false) && args.Values.GetValue<bool>("IsTranscriticalCalculation", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartTranscritical("Templates.Print.print-part-PD-CO2-T.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsTwoStageCompressor", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartHGZ("Templates.Print.print-part-PD-HGZ.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsShAggregat", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartShL("Templates.Print.print-part-PD-SHG-L.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
-                else if (Host.Current.Settings.IsRailwayVersion)
+                else if (Host.Current.Settings.IsMobileVersion)
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartRailway("Templates.Print.print-part-PD-HH-Mobil.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
                 else
                 {
                     pdPart = PrintHelper.AddPerformanceDataPart("Templates.Print.print-part-PD-HH.doc", args, true);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
                 }
 
                 // zertifizierung und technische betriebsgrenzen
@@ -328,7 +328,7 @@ namespace Caldedex.Vap.Main.Code.Print
             {
                 PrintTemplatePart productPhotoPart = new PrintTemplatePart("Templates.Print.print-part-PP.doc")
                 {
-                    FieldMergingCallback = new Caldedex.Vap.Runtime.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage)
+                    FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage)
                 };
 
                 DataTable dtProductPhoto = new DataTable("Data");
@@ -348,7 +348,7 @@ namespace Caldedex.Vap.Main.Code.Print
             fileName = fileName.Replace("/", "-");
             fileName = fileName.Replace(" ", "_");
 
-            string tempFile = Caldedex.Vap.Runtime.Helper.FileHelper.SafeGetWritableFilePath(Path.GetTempPath(), fileName);
+            string tempFile = Caldedex.Vap.Runtime.BLL.Helper.FileHelper.SafeGetWritableFilePath(Path.GetTempPath(), fileName);
 
             if (args.CoverLetter)
             {

@@ -11,13 +11,13 @@ namespace Caldedex.Vap.Main.Controls.Content
     using System.Windows.Data;
     using System.Windows.Documents;
     using System.Windows.Media;
-    using Caldedex.Runtime.DataLayer.Article;
-    using Caldedex.Runtime.DataLayer.ProductGroup;
+    using Caldedex.Vap.Runtime.DAL.Objects.Article;
+    using Caldedex.Vap.Runtime.DAL.Objects.ProductGroup;
     using Caldedex.Vap.Main.Code.Base;
     using Caldedex.Vap.Main.Code.Helper;
     using Caldedex.Vap.Main.Code.ListItems;
     using Caldedex.Vap.Main.Code.Localization;
-    using Caldedex.Vap.Runtime.Base.AppHost;
+    using Caldedex.Vap.Runtime.BLL.Base.AppHost;
     using Caldedex.Vap.Runtime.Windows.Controls;
     using Zeta.EnterpriseLibrary.Common.IO;
 

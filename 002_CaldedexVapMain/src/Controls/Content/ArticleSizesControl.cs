@@ -6,7 +6,7 @@ using Caldedex.Vap.Main.Code.Controls;
 using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Main.Code.Localization;
 using Caldedex.Vap.Main.Controls.Panels;
-using Caldedex.Vap.Runtime.Data;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 using Caldedex.Vap.Runtime.Windows.Controls;
 
 namespace Caldedex.Vap.Main.Controls.Content

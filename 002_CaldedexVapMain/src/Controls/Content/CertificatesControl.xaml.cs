@@ -1,5 +1,3 @@
-using Caldedex.Runtime.Misc;
-using Caldedex.Runtime.System.Misc;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Forms;
 using System.Collections;
@@ -74,10 +72,10 @@ namespace Caldedex.Vap.Main.Controls.Content
                 var hyperlink = e.OriginalSource as Hyperlink;
 
                 // Only CertificationType items open a dialog; other tags are ignored.
-                if (hyperlink.Tag is Caldedex.Runtime.DataLayer.Misc.CertificationType)
+                if (hyperlink.Tag is Caldedex.Vap.Runtime.DAL.Objects.Misc.CertificationType)
                 {
                     // The form is disposed once the modal dialog closes.
-                    using (var form = new CertificateForm(ParentWindow, hyperlink.Tag as Caldedex.Runtime.DataLayer.Misc.CertificationType))
+                    using (var form = new CertificateForm(ParentWindow, hyperlink.Tag as Caldedex.Vap.Runtime.DAL.Objects.Misc.CertificationType))
                         form.ShowDialog();
                 }
             }

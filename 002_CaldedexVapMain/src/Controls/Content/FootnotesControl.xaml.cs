@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Main.Code.Controls.Content.Compressor;
 using System.Windows;
 
 namespace Caldedex.Vap.Main.Controls.Content

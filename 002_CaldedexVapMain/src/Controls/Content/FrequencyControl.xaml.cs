@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Configuration;
 using Zeta.EnterpriseLibrary.Common;
 using System.Collections;
 using System.Windows;

@@ -1,14 +1,10 @@
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Forms.Helper;
-using Caldedex.Vap.Main.Code.Content;
 using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Units;
-using Caldedex.Vap.Runtime.Configuration;
 using System.Windows.Input;
 using System.Windows;
-using Caldedex.Vap.Main.Code.Extensions;
 using Caldedex.Vap.Main.Code.Interfaces;
-using Caldedex.Vap.Main.Code.Utilities;
 
 using Zeta.EnterpriseLibrary.Tools;
 using System.Windows.Forms;

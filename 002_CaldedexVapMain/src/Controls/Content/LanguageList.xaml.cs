@@ -1,10 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Caldedex.Runtime.Data;
-using Caldedex.Vap.Runtime.Base;
+using Caldedex.Vap.Runtime.BLL.Collections;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Caldedex.Vap.Runtime.Windows.Controls;
 using Zeta.EnterpriseLibrary.Common;
 

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Caldedex.Runtime.DataLayer.Misc;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Helper;
 using Caldedex.Vap.Main.Code.Localization;

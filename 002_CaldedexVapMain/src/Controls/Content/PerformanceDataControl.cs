@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Interfaces;
 using System.Windows.Controls;
-using Caldedex.Vap.Main.Code.Controls.Content.Compressor;
 using Caldedex.Vap.Calculation.Units;
 
 namespace Caldedex.Vap.Main.Controls.Content

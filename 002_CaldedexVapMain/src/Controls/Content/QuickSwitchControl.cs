@@ -7,8 +7,8 @@ namespace Caldedex.Vap.Main.Controls.Content
     using System.Windows.Media.Effects;
     using Caldedex.Vap.Main.Code.Base;
     using Caldedex.Vap.Main.Code.Interfaces;
-    using Caldedex.Vap.Runtime.Base;
-    using Caldedex.Vap.Runtime.Helper;
+    using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+    using Caldedex.Vap.Runtime.BLL.Helper;
 
     public partial class QuickSwitchControl : UserControlBase, IStartCenter
     {
@@ -32,13 +32,13 @@ namespace Caldedex.Vap.Main.Controls.Content
         private void hyperlinkStartStationaryClick(object sender, RoutedEventArgs e)
         {
             // The string is the application key subscribers receive: "standard" for stationary,
-            // "railway" for the mobile image.
+            // "mobile" for the mobile image.
             this.invokeApplicationSelected(new ApplicationSelectedEventArgs("standard"));
         }
 
         private void hyperlinkStartMobileClick(object sender, RoutedEventArgs e)
         {
-            this.invokeApplicationSelected(new ApplicationSelectedEventArgs("railway"));
+            this.invokeApplicationSelected(new ApplicationSelectedEventArgs(AppHost.AppVersion.Mobile));
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Caldedex.Vap.Main.Controls.Content
             };
 
             // Only the image for the mode the settings currently select gets the glow.
-            if (AppHost.Host.Current.Settings.IsRailwayVersion)
+            if (AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 this.ImageStartMobile.Effect = dropShadowEffect;
             }

@@ -8,7 +8,6 @@ using Caldedex.Vap.Main.Code.Interfaces;
 using Caldedex.Vap.Main.Code.Localization;
 using Caldedex.Vap.Runtime.Base;
 using Caldedex.Vap.Tools;
-using ExceptionHandler = Caldedex.Vap.Main.Code.Base.ExceptionHandler;
 
 namespace Caldedex.Vap.Main.Controls.Content
 {

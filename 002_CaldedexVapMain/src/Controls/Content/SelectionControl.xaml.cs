@@ -6,9 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Interfaces;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
 using Zeta.EnterpriseLibrary.Common;
-using ExceptionHandler = Caldedex.Vap.Main.Code.Base.ExceptionHandler;
 
 namespace Caldedex.Vap.Main.Controls.Content
 {

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Media;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Zeta.EnterpriseLibrary.Tools;
 
 namespace Caldedex.Vap.Main.Controls.Content

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Zeta.EnterpriseLibrary.Common;
 
 namespace Caldedex.Vap.Main.Controls.Content
@@ -39,7 +39,7 @@ namespace Caldedex.Vap.Main.Controls.Content
                 EnableValueChangedEvent = true;
                 // The mask culture follows the current thread culture, so separators change when
                 // the user switches language.
-                Runtime.Base.AppHost.Host.Current.Settings.CultureChanged += hostSettingsOnCultureChanged;
+                Runtime.BLL.Base.AppHost.Host.Current.Settings.CultureChanged += hostSettingsOnCultureChanged;
                 setCulture();
             }
         }

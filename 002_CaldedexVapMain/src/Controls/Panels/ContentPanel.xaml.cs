@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Caldedex.Runtime.DataLayer.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Main.Code.Localization;
 using Caldedex.Vap.Main.Code.Navigation;
 using Caldedex.Vap.Main.Controls.Content;
 using Caldedex.Vap.Main.Controls.Content.Article;
-using Caldedex.Vap.Runtime.Base.DataLayer;
-using Caldedex.Vap.Runtime.Data;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 using Caldedex.Vap.Runtime.Windows.Controls;
 
 namespace Caldedex.Vap.Main.Controls.Panels

@@ -6,28 +6,26 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Aspose.Words.Reporting;
-using Caldedex.Runtime.DataLayer.Article;
-using Caldedex.Vap.Calculation.AbstractProvider;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
 using Caldedex.Vap.Calculation.Formula;
-using Caldedex.Vap.Calculation.Helper;
+using CalculationHelper = Caldedex.Vap.Calculation.CalculationManager;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Specifications;
 using Caldedex.Vap.Calculation.Units;
-using Caldedex.Vap.Main.Code.ArticleSearch;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Controls;
 using Caldedex.Vap.Main.Code.Data;
 using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Main.Code.Localization;
 using Caldedex.Vap.Reflib.Exceptions;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Base.DataLayer;
-using Caldedex.Vap.Runtime.Data;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.Exceptions;
-using Caldedex.Vap.Runtime.Helper;
-using Caldedex.Vap.Runtime.Print;
-using Caldedex.Vap.Runtime.Print.FieldMerginCallback;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Collections;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
+using Caldedex.Vap.Runtime.BLL.Exceptions;
+using Caldedex.Vap.Runtime.BLL.Helper;
+using Caldedex.Vap.Runtime.BLL.Print;
+using Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback;
 using Caldedex.Vap.Runtime.Windows.Controls;
 using Zeta.EnterpriseLibrary.Common;
 using Zeta.EnterpriseLibrary.Logging;
@@ -526,7 +524,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                             if ((data != null) && isInsideApplicationLimits(article, data.EffectiveVapCapacityData, null))
                             {
                                 // Kalkulationsparameter
-                                var param = new CalculationParams
+                                var param = new CalculationParameters
                                 {
                                     Product = article,
                                     CapacityData = data.EffectiveVapCapacityData,
@@ -546,7 +544,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                                 };
 
                                 // Berechnungsvorschrift
-                                using (ICalculationProvider provider = CalculationManager.Current.GetCalculationProvider(article))
+                                using (ICalculationProvider provider = CalculationManager.GetCalculationProvider(article, AppHost.Host.Current))
                                 {
                                     // A ReflibCalculationException is logged and only drops this
                                     // article from the result. Any other exception leaves
@@ -897,10 +895,10 @@ namespace Caldedex.Vap.Main.Controls.Panels
         /// <param name="article">Der zu verwendende Artikel.</param>
         /// <param name="param">Berechnungsparameter.</param>
         /// <returns>Ergebnis ob die Suche eine zulässige Eingabe enthält.</returns>
-        private bool isValidSearchResult(Article article, CalculationParams param)
+        private bool isValidSearchResult(Article article, CalculationParameters param)
         {
             // In the railway version, sizes HG6, HG7 and HG8 never appear in the result.
-            if (AppHost.Host.Current.Settings.IsRailwayVersion)
+            if (AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 if (article.Size == "HG6"
                     || article.Size == "HG7"

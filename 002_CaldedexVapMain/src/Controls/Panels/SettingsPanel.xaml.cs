@@ -1,12 +1,12 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Caldedex.Runtime.Data;
+using Caldedex.Vap.Runtime.BLL.Collections;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Forms.Helper;
-using Caldedex.Vap.Runtime.Base.AppHost;
-using Caldedex.Vap.Runtime.Helper;
+using Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Caldedex.Vap.Runtime.Windows.Controls;
 using Zeta.EnterpriseLibrary.Common;
 using Zeta.EnterpriseLibrary.Tools;

@@ -3,13 +3,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Caldedex.Vap.Main.Code.Base;
-using Caldedex.Vap.Main.Code.History;
 using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Main.Code.Navigation;
 using Caldedex.Vap.Main.Controls.Content;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.Data;
-using Zeta.EnterpriseLibrary.Common.Windows.Extensions;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
 
 namespace Caldedex.Vap.Main.Controls.Panels
   {

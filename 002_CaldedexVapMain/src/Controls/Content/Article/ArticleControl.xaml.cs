@@ -7,13 +7,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 
-using Caldedex.Runtime.DataLayer.Article;
-using Caldedex.Runtime.DataLayer.Misc;
-using Caldedex.Runtime.Logic.Misc;
+using Caldedex.Vap.Runtime.DAL.Objects.Article;
+using Caldedex.Vap.Runtime.DAL.Objects.Misc;
 using Caldedex.Vap.Calculation.Drawing;
 using Caldedex.Vap.Calculation.Exceptions;
 using Caldedex.Vap.Calculation.Formula;
-using Caldedex.Vap.Calculation.Helper;
+using CalculationHelper = Caldedex.Vap.Calculation.CalculationManager;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Specifications;
 using Caldedex.Vap.Calculation.Units;
@@ -25,15 +25,11 @@ using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Main.Code.Localization;
 using Caldedex.Vap.Main.Code.Print;
 using Caldedex.Vap.Main.Forms;
-using Caldedex.Vap.Runtime.Base;
-using Caldedex.Vap.Runtime.DataLayer.Vap;
-using Caldedex.Vap.Runtime.Exceptions;
-using Caldedex.Vap.Runtime.Helper;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
+using Caldedex.Vap.Runtime.BLL.Exceptions;
+using Caldedex.Vap.Runtime.BLL.Helper;
 using Caldedex.Vap.Runtime.Windows.Controls;
-using Caldedex.Vap.Main.Code.Document;
-using Caldedex.Vap.Calculation.Data;
-using Caldedex.Vap.Main.Code.Controller;
-using Caldedex.Vap.Calculation.Controller;
 using Zeta.EnterpriseLibrary.Common;
 using Zeta.EnterpriseLibrary.Common.IO;
 
@@ -225,7 +221,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// reads it into the calculation parameters. setDefaultValues reads capacity data at its
         /// start, so a refrigerant must already be selected by then.
         /// </summary>
-        public void Load(Caldedex.Runtime.DataLayer.Article.Article article, PredefinedValueCollection param)
+        public void Load(Caldedex.Vap.Runtime.DAL.Objects.Article.Article article, PredefinedValueCollection param)
         {
             base.Load(article);
 
@@ -244,7 +240,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// <summary>
         /// Same sequence as the overload above, without predefined values.
         /// </summary>
-        public override void Load(Caldedex.Runtime.DataLayer.Article.Article article)
+        public override void Load(Caldedex.Vap.Runtime.DAL.Objects.Article.Article article)
         {
             base.Load(article);
 
@@ -335,7 +331,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             FrequencyControl.IsSingleValue = !IsDuplexCompressor;
             FrequencyControl.IsPredefinedSelection = !enableVariableFrequency;
 
-            if (AppHost.Host.Current.Settings.IsRailwayVersion)
+            if (AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 if (IsOpenCompressor)
                 {
@@ -463,7 +459,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             FrequencyControl.ResetLimits();
 
-            if (AppHost.Host.Current.Settings.IsRailwayVersion)
+            if (AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 FrequencyControl.ItemsSource = FrequencyVoltagePair.CommonPairs;
             }
@@ -899,7 +895,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             }
 
             // validate leistungsaufname
-            if (currentArticle.MaximumDrivingPower > 0 && !AppHost.Host.Current.Settings.IsRailwayVersion)
+            if (currentArticle.MaximumDrivingPower > 0 && !AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 // A maximum of zero means no limit, and the railway version never checks it. The
                 // compared value is the displayed power of the first compressor read back from
@@ -971,7 +967,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// Snapshot of the form inputs for one calculation. Tg2 is the tga field, and an
         /// undetermined 100% check counts as off.
         /// </summary>
-        private CalculationParams getCalculationParameters()
+        private CalculationParameters getCalculationParameters()
         {
             var po = ValueControlTo.Value;
             var pc = ValueControlTc.Value;
@@ -982,7 +978,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             var tga = ValueControlTga.Value;
             var tle = ValueControlTle.Value;
 
-            return new CalculationParams()
+            return new CalculationParameters()
             {
                 Product = currentArticle,
                 CapacityData = currentCapacityData,
@@ -1006,7 +1002,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         private void calculate()
         {
             // The provider is picked per article and disposed after this one calculation.
-            using (var provider = CalculationManager.Current.GetCalculationProvider(currentArticle))
+            using (var provider = CalculationManager.GetCalculationProvider(currentArticle, AppHost.Host.Current))
             {
                 var p = getCalculationParameters();
 
@@ -1369,11 +1365,11 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             foreach (double pc in pcValues)
             {
-                List<CalculationParams> parameters = new List<CalculationParams>();
+                List<CalculationParameters> parameters = new List<CalculationParameters>();
 
                 foreach (double po in poValues)
                 {
-                    CalculationParams p = new CalculationParams()
+                    CalculationParameters p = new CalculationParameters()
                     {
                         Product = currentArticle,
                         CapacityData = currentCapacityData,
@@ -1406,12 +1402,12 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
                 foreach (double tga in tgaValues)
                 {
-                    List<CalculationParams> parameters = new List<CalculationParams>();
+                    List<CalculationParameters> parameters = new List<CalculationParameters>();
 
                     foreach (double po in poValues)
                     {
                         // The tga rows set Tg2 but not Tc or PHD.
-                        CalculationParams p = new CalculationParams()
+                        CalculationParameters p = new CalculationParameters()
                         {
                             Product = currentArticle,
                             CapacityData = currentCapacityData,
@@ -2224,7 +2220,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             if (rc != null)
             {
-                if (AppHost.Host.Current.Settings.IsRailwayVersion)
+                if (AppHost.Host.Current.Settings.IsMobileVersion)
                 {
                     rc.VisibilityCurrent = Visibility.Visible;
                 }
@@ -2263,7 +2259,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// </summary>
         private void updateVoltageField()
         {
-            if (AppHost.Host.Current.Settings.IsRailwayVersion)
+            if (AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 ValueControlVoltage.Value = FrequencyVoltagePair.GetVoltageByFrequency(selectedFrequency1);
             }
@@ -2335,7 +2331,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// The first match wins: duplex, transcritical, ShaL or ShgL, open, then the standard item.
         /// Two-stage compressors have no item of their own and fall into open or standard.
         /// </summary>
-        private PerformanceDataListItemBase getPerformanceDataListItemObject(CalculationParams[] parameters)
+        private PerformanceDataListItemBase getPerformanceDataListItemObject(CalculationParameters[] parameters)
         {
             if (IsDuplexCompressor == true)
             {
@@ -2360,7 +2356,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             return new PerformanceDataStdListItem(parameters);
         }
 
-        private PerformanceDataListItemBase getExtPerformanceDataListItemObject(CalculationParams[] parameters)
+        private PerformanceDataListItemBase getExtPerformanceDataListItemObject(CalculationParameters[] parameters)
         {
             return new PerformanceDataTransListItem(parameters);
         }
@@ -2376,7 +2372,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         {
             get
             {
-                if (AppHost.Host.Current.Settings.IsRailwayVersion ||
+                if (AppHost.Host.Current.Settings.IsMobileVersion ||
                     IsTranscriticalCompressor ||
                     (IsTwoStageCompressor && IsOpenCompressor == false) ||
                 (currentArticle.Size == "HA4" || currentArticle.Size == "HA5" || currentArticle.Size == "HA6" || currentArticle.Size == "DHA4" || currentArticle.Size == "DHA5" || currentArticle.Size == "DHA6" || currentArticle.Size == "SHA4" || currentArticle.Size == "SHA5" || currentArticle.Size == "SHA6"))
@@ -2395,7 +2391,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         {
             get
             {                                                
-                if (AppHost.Host.Current.Settings.IsRailwayVersion ||
+                if (AppHost.Host.Current.Settings.IsMobileVersion ||
                     IsTwoStageCompressor || 
                     IsTranscriticalCompressor || 
                     IsOpenCompressor || 
@@ -2420,7 +2416,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             get
             {
                 // Nicht für Freiläufer: HA, DHA, SHA, CO2, NH3, Hgz und fz.
-                if(AppHost.Host.Current.Settings.IsStandardVersion || AppHost.Host.Current.Settings.IsRailwayVersion)
+                if(AppHost.Host.Current.Settings.IsStandardVersion || AppHost.Host.Current.Settings.IsMobileVersion)
                 {
                     bool show = (
                         currentArticle.IsHAArticle || 

@@ -2,12 +2,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Caldedex.Vap.Calculation.Formula;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Interfaces;
 using Caldedex.Vap.Main.Code.Localization;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
 namespace Caldedex.Vap.Main.Controls.Content.Article
 {

@@ -1,9 +1,9 @@
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Interfaces;
-using Caldedex.Vap.Main.Controls.Content.Report;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,11 +3,12 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
     using System;
     using System.Windows;
     using System.Windows.Controls;
+    using Caldedex.Vap.Calculation;
     using Caldedex.Vap.Calculation.Provider;
     using Caldedex.Vap.Calculation.Units;
     using Caldedex.Vap.Main.Code.Base;
     using Caldedex.Vap.Main.Code.Interfaces;
-    using Caldedex.Vap.Runtime.Base;
+    using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
     public partial class ArticleResultOpenControl : UserControlBase, IArticleResultControl
     {

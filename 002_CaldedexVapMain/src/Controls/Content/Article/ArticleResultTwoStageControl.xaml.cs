@@ -1,7 +1,6 @@
-using Caldedex.Runtime.Misc;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Interfaces;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -19,7 +18,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// Kept so a culture change can rebuild the texts from the same results; null means the
         /// boxes stay empty.
         /// </summary>
-        private Calculation.Provider.CalculationResults _results;
+        private Calculation.CalculationResults _results;
 
         #endregion Fields
 
@@ -257,7 +256,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
         #region Methods
 
-        public void Load(Calculation.Provider.CalculationResults results)
+        public void Load(Calculation.CalculationResults results)
         {
             _results = results;
 

@@ -1,11 +1,12 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Windows;
+using Caldedex.Vap.Calculation;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Code.Interfaces;
-using Caldedex.Vap.Runtime.Base;
+using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 
 namespace Caldedex.Vap.Main.Controls.Content.Article {
   public partial class ArticleResultSimpleControl : IArticleResultControl {

@@ -12,7 +12,7 @@ namespace Caldedex.Vap.Runtime.BLL.Helper
 		/// </summary>
 		public static void SetLicenses()
 		{
-			string str_AsposeLicense_Words = Resources.Str_AsposeLicense_Words;
+			string str_AsposeLicense_Words = Properties.Resources.Str_AsposeLicense_Words;
 			if (string.IsNullOrWhiteSpace(str_AsposeLicense_Words))
 			{
 				return;

@@ -102,15 +102,15 @@ namespace Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback
                 {
                     // Each image field resolves its file name against its own virtual folder from
                     // the host settings.
-                    path = HttpContext.Current.Server.MapPath(_appHost.Settings.WebArticleImagesPathVirtual.CombineVirtual((string)e.FieldValue));
+                    path = _appHost.HttpContext.ServerMapPath(PathHelper.CombineVirtual(_appHost.Settings.WebArticleImagesPathVirtual, (string)e.FieldValue));
                 }
                 if (e.FieldName.Equals("Maßzeichnung"))
                 {
-                    path = HttpContext.Current.Server.MapPath(_appHost.Settings.WebArticleConstructionImagesPathVirtual.CombineVirtual((string)e.FieldValue));
+                    path = _appHost.HttpContext.ServerMapPath(PathHelper.CombineVirtual(_appHost.Settings.WebArticleConstructionImagesPathVirtual, (string)e.FieldValue));
                 }
                 if (e.FieldName.Equals("CertificateImage"))
                 {
-                    path = HttpContext.Current.Server.MapPath(_appHost.Settings.WebCertificationImagesPathVirtual.CombineVirtual((string)e.FieldValue));
+                    path = _appHost.HttpContext.ServerMapPath(PathHelper.CombineVirtual(_appHost.Settings.WebCertificationImagesPathVirtual, (string)e.FieldValue));
                 }
 
 
