@@ -13,7 +13,7 @@ public class AccessoryListItem : ListItemBase<AccessoryListItem, Accessory>
   {
     get {
       // The block text is reduced to plain text first, and Greek letters are replaced after that.
-      var result = ApplicationHelper.ReplaceGreekChars(StringHelper.ConvertToPlainText(Item.AccessoryTextBlock.Text));
+      var result = ApplicationHelper.ReplaceGreekChars(StringHelper.GetPlainText(Item.AccessoryTextBlock.Text));
       return result;
     }
   }
@@ -25,7 +25,7 @@ public class AccessoryListItem : ListItemBase<AccessoryListItem, Accessory>
   {
     get {
       // Only a positive index gets a mark, and zero or negative returns null. Index 3 gives "3)".
-      if (Item.FootnoteIndex > 0)
+      if (Item.HasFootnote && Item.FootnoteIndex > 0)
       {
         return string.Format("{0})", Item.FootnoteIndex);
       }

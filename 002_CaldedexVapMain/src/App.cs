@@ -1,6 +1,7 @@
 namespace Caldedex.Vap.Main
 {
     using System;
+    using System.Linq;
     using System.Threading;
     using System.Reflection;
     using System.ComponentModel;
@@ -116,8 +117,8 @@ namespace Caldedex.Vap.Main
             // is why the culture, the events and the windows are set up there.
             BackgroundWorker worker = new BackgroundWorker();
             ProgressDialog pd = new ProgressDialog(
-                Properties.Resources.InitializationTitle,
-                Properties.Resources.InitializationMsg,
+                Caldedex.Vap.Main.Properties.Resources.InitializationTitle,
+                Caldedex.Vap.Main.Properties.Resources.InitializationMsg,
                 worker
                 );
 
@@ -261,7 +262,7 @@ namespace Caldedex.Vap.Main
             if (e is ValidationException)
             {
                 MessageBox.Show(
-                    Current.ActiveWindow,
+                    Current.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive),
                     e.Message,
                     "BRINEBEX Caldedex VAP",
                     MessageBoxButton.OK,

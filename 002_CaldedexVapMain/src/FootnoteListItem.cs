@@ -17,7 +17,7 @@ public class FootnoteListItem : ListItemBase<FootnoteListItem, FootnoteTextBlock
 	public string Value
 	{
 		// Converts to plain text first, then replaces the Greek characters.
-		get { return Caldedex.Vap.Runtime.BLL.Helper.ApplicationHelper.ReplaceGreekChars(StringHelper.ConvertToPlainText(Item.Text)); }
+		get { return Caldedex.Vap.Runtime.BLL.Helper.ApplicationHelper.ReplaceGreekChars(StringHelper.GetPlainText(Item.Text)); }
 	}
 
 	protected override void invokePropertyChanged()

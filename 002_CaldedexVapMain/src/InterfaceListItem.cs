@@ -26,7 +26,7 @@ public class InterfaceListItem : ListItemBase<InterfaceListItem, InterfaceValue>
     {
         // Markup is stripped from the title first, and the Greek character replacement then runs
         // on that plain text.
-        get { return ApplicationHelper.ReplaceGreekCharsHtml(StringHelper.ConvertToPlainText(Item.InterfaceType.Title)); }
+        get { return ApplicationHelper.ReplaceGreekCharsHtml(StringHelper.GetPlainText(Item.InterfaceType.Title)); }
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ public class InterfaceListItem : ListItemBase<InterfaceListItem, InterfaceValue>
         get
         {
             // Zero or a negative index means no footnote. An index of 3 is shown as "3)".
-            if (Item.FootnoteIndex > 0)
+            if (Item.HasFootnote && Item.FootnoteIndex > 0)
                 return string.Format("{0})", Item.FootnoteIndex);
             else
                 return null;

@@ -35,7 +35,7 @@ public class SearchResultListItem : ListItemBase<SearchResultListItem, Article>
             var unit = UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity);
             // W and Btu/h are shown without decimals and every other capacity unit with two. For
             // example, 1234.56 shows as "1,235" or as "1,234.56" in an en-US culture.
-            if(unit == Unit.W || unit == Unit.Btu_div_h)
+            if(unit == Unit.Watt || unit == Unit.BTUh)
             {
                 return string.Format("{0} {1}", qo.ToString("N0"), unit.GetEnumDescription());
             }

@@ -10,7 +10,7 @@ public class ShipmentVolumeListItem : ListItemBase<ShipmentVolumeListItem, Shipm
 		get
 		{
 			// Formatting is stripped first, then Greek characters are replaced.
-			string value = StringHelper.ConvertToPlainText(Item.ShipmentVolumeTextBlock.Text);
+			string value = StringHelper.GetPlainText(Item.ShipmentVolumeTextBlock.Text);
 			
 			return ApplicationHelper.ReplaceGreekChars(value);
 		}
@@ -21,7 +21,7 @@ public class ShipmentVolumeListItem : ListItemBase<ShipmentVolumeListItem, Shipm
 		get
 		{
 			// Index 3 shows as "3)"; zero or below gives null.
-			if (Item.FootnoteIndex > 0)
+			if (Item.HasFootnote && Item.FootnoteIndex > 0)
 			{
 				return String.Format("{0})", Item.FootnoteIndex);
 			}

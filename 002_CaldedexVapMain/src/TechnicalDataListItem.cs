@@ -26,7 +26,7 @@ public class TechnicalDataListItem : ListItemBase<TechnicalDataListItem, Technic
         get
         {
             // Only positive indexes get a marker, e.g. 3 gives "3)"; zero or below yields null.
-            if (Item.FootnoteIndex > 0)
+            if (Item.HasFootnote && Item.FootnoteIndex > 0)
             {
                 return string.Format("{0})", Item.FootnoteIndex);
             }

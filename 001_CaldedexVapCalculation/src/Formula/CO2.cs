@@ -118,6 +118,18 @@ namespace Caldedex.Vap.Calculation.Formula
         }
 
         /// <summary>
+        /// Calculate the high-side pressure (Point 2 in h,log p diagram) from <i>Tc</i>.
+        /// </summary>
+        /// <param name="refrigerant">The refrigerant</param>
+        /// <param name="tc">Condensing temperature in °C</param>
+        /// <returns>High-side pressure in bar</returns>
+        public static double pHD(String refrigerant, double tc)
+        {
+            // The same dew-point lookup as po; pHD and po differ only in their meaning.
+            return po(refrigerant, tc);
+        }
+
+        /// <summary>
         /// Calculate the evaporation temperature (Point 1 in h,log p diagram) from <i>po</i>.
         /// </summary>
         /// <param name="refrigerant">The refrigerant</param>

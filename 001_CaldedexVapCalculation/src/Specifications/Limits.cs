@@ -97,7 +97,7 @@ namespace Caldedex.Vap.Calculation.Specifications
 		/// <summary>
 		/// Unlike the other bounds, non-CO2 articles get no 5 K margin above the largest Tc.
 		/// </summary>
-		public static double GetMaxTc( this Article article, string refrigerant, ReferenceTemperature reftemp )
+		public static double GetMaxTc( this Article article, string refrigerant, ReferenceTemperature reftemp = ReferenceTemperature.DewPoint )
 		{
 			if( article.VapCapacityData != null && article.VapCapacityData.HasItems )
 			{

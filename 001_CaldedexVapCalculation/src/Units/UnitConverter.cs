@@ -1,5 +1,7 @@
 namespace Caldedex.Vap.Calculation.Units
 {
+	using Caldedex.Vap.Runtime.BLL.Base.AppHost;
+
 	public static class UnitConverter
 	{
 		/// <summary>
@@ -131,6 +133,83 @@ namespace Caldedex.Vap.Calculation.Units
 				value = value * 5 / 9;
 
 			return value;
+		}
+
+
+		/// <summary>
+		/// Desktop overload: converts to the user's pressure unit of <see cref="Host.Current"/>.
+		/// </summary>
+		public static double ConvertPressureForDisplay(double value)
+		{
+			return ConvertPressureForDisplay(value, UnitHelper.GetUnitByUnitType(UnitType.Pressure));
+		}
+
+		/// <summary>
+		/// Desktop overload: converts to the user's drive power unit of <see cref="Host.Current"/>.
+		/// </summary>
+		public static double ConvertDrivePowerForDisplay(double value)
+		{
+			return ConvertDrivePowerForDisplay(value, UnitHelper.GetUnitByUnitType(UnitType.DrivePower));
+		}
+
+		/// <summary>
+		/// Desktop overload: converts to the user's capacity unit of <see cref="Host.Current"/>.
+		/// </summary>
+		public static double ConvertRefrigerantCapacityForDisplay(double value)
+		{
+			return ConvertRefrigerantCapacityForDisplay(value, null, null);
+		}
+
+		/// <summary>
+		/// Desktop overload: converts to the user's capacity unit of <see cref="Host.Current"/>, with
+		/// the same override rule as the overload that takes the unit.
+		/// </summary>
+		public static double ConvertRefrigerantCapacityForDisplay(double value, Unit? overrideTargetUnit, Unit? overrideUnit)
+		{
+			return ConvertRefrigerantCapacityForDisplay(value, UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity), overrideTargetUnit, overrideUnit);
+		}
+
+		/// <summary>
+		/// Desktop overload: converts to the user's temperature unit of <see cref="Host.Current"/>.
+		/// </summary>
+		public static double ConvertTemperatureForDisplay(double value)
+		{
+			return ConvertTemperatureForDisplay(value, UnitHelper.GetUnitByUnitType(UnitType.Temperature));
+		}
+
+		/// <summary>
+		/// Desktop: converts a calculation value of the given type to the user's unit of
+		/// <see cref="Host.Current"/>. Types without a user unit pass through unchanged.
+		/// Temperature differences follow the temperature unit (°F gives the scale without offset).
+		/// </summary>
+		public static double ConvertForDisplay(UnitType type, double value)
+		{
+			switch (type)
+			{
+				case UnitType.Pressure: return ConvertPressureForDisplay(value);
+				case UnitType.DrivePower: return ConvertDrivePowerForDisplay(value);
+				case UnitType.RefrigerantCapacity: return ConvertRefrigerantCapacityForDisplay(value, null, null);
+				case UnitType.Temperature: return ConvertTemperatureForDisplay(value);
+				case UnitType.TemperatureOffset: return ConvertTemperatureOffsetForDisplay(value, UnitHelper.GetUnitByUnitType(UnitType.Temperature));
+				default: return value;
+			}
+		}
+
+		/// <summary>
+		/// Desktop: the inverse of <see cref="ConvertForDisplay"/>, from the user's unit back to the
+		/// calculation unit.
+		/// </summary>
+		public static double ConvertForCalculation(UnitType type, double value)
+		{
+			switch (type)
+			{
+				case UnitType.Pressure: return ConvertPressureForCalculation(value, UnitHelper.GetUnitByUnitType(UnitType.Pressure));
+				case UnitType.DrivePower: return ConvertDrivePowerForCalculation(value, UnitHelper.GetUnitByUnitType(UnitType.DrivePower));
+				case UnitType.RefrigerantCapacity: return ConvertRefrigerantCapacityForCalculation(value, UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity));
+				case UnitType.Temperature: return ConvertTemperatureForCalculation(value, UnitHelper.GetUnitByUnitType(UnitType.Temperature));
+				case UnitType.TemperatureOffset: return ConvertTemperatureOffsetForCalculation(value, UnitHelper.GetUnitByUnitType(UnitType.Temperature));
+				default: return value;
+			}
 		}
 	}
 }

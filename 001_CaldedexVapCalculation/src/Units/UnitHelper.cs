@@ -62,6 +62,15 @@ namespace Caldedex.Vap.Calculation.Units
 		}
 
 		/// <summary>
+		/// Desktop overload: the unit for the settings of <see cref="Host.Current"/>; no type
+		/// (<see cref="UnitType.None"/>) gives <see cref="Unit.None"/>.
+		/// </summary>
+		public static Unit GetUnitByUnitType(UnitType type)
+		{
+			return type == UnitType.None ? Unit.None : GetUnitByUnitType(type, Host.Current.Settings);
+		}
+
+		/// <summary>
 		/// Same override rule as ConvertRefrigerantCapacityForDisplay, so the unit label and the
 		/// converted value agree.
 		/// </summary>

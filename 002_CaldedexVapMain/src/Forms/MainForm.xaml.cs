@@ -393,7 +393,7 @@ namespace Caldedex.Vap.Main.Forms {
 			// still no instance of type window in panelstorage
 			if(wb == null) {
 				wb = new T();
-				panelStorage.AddDistinct<T>(wb);
+				panelStorage.AddDistinct((T)wb);
 			}
 			// retrun instance
 			return wb as T;

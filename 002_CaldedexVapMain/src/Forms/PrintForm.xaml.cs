@@ -159,7 +159,7 @@ namespace Caldedex.Vap.Main.Forms
             {
                 // Sets one flag for each ticked section. Because of updateUI, Print is only
                 // enabled when at least one flag is set.
-                PrintOptions result = PrintOptions.Undefined;
+                PrintOptions result = PrintOptions.None;
 
                 if (CheckBoxDimensionsAndConnections.IsChecked == true)
                 {
@@ -167,11 +167,11 @@ namespace Caldedex.Vap.Main.Forms
                 }
                 if (CheckBoxPerformanceDataAndOperatingLimits.IsChecked == true)
                 {
-                    result = result | PrintOptions.PerformanceDataAndOperatingLimits;
+                    result = result | PrintOptions.PerformanceData;
                 }
                 if(CheckBoxPhoto.IsChecked == true)
                 {
-                    result = result | PrintOptions.Photo;
+                    result = result | PrintOptions.ProductImage;
                 }
                 if(CheckBoxScopeOfSupplyAndAccessories.IsChecked == true)
                 {
@@ -199,24 +199,24 @@ namespace Caldedex.Vap.Main.Forms
             base.restoreSettings();
             HostSettings s = Host.Current.Settings;
 
-            TextBoxReturnAddress.Text = s.GetValue("PrintForm.TextBoxReturnAddress.Text", string.Empty);
-            TextBoxShortSign.Text = s.GetValue("PrintForm.TextBoxShortSign.Text", string.Empty);
-            TextBoxDirectDial.Text = s.GetValue("PrintForm.TextBoxDirectDial.Text", string.Empty);
+            TextBoxReturnAddress.Text = s.GetValueOrDefault("PrintForm.TextBoxReturnAddress.Text", string.Empty);
+            TextBoxShortSign.Text = s.GetValueOrDefault("PrintForm.TextBoxShortSign.Text", string.Empty);
+            TextBoxDirectDial.Text = s.GetValueOrDefault("PrintForm.TextBoxDirectDial.Text", string.Empty);
             
             // If the stored cover-letter state is missing, it defaults to off, while every
             // datasheet section defaults to on.
-            TextBoxCoverLetter.Text = s.GetValue("PrintForm.TextBoxCoverLetter.Text", string.Empty);
-            CheckBoxCoverLetter.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxCoverLetter.IsChecked", "false"));
+            TextBoxCoverLetter.Text = s.GetValueOrDefault("PrintForm.TextBoxCoverLetter.Text", string.Empty);
+            CheckBoxCoverLetter.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxCoverLetter.IsChecked", "false"));
 
-            TextBoxReceiverAddress.Text = s.GetValue("PrintForm.TextBoxReceiverAddress.Text", string.Empty);
-            TextBoxSubject.Text = s.GetValue("PrintForm.TextBoxSubject.Text", string.Empty);
+            TextBoxReceiverAddress.Text = s.GetValueOrDefault("PrintForm.TextBoxReceiverAddress.Text", string.Empty);
+            TextBoxSubject.Text = s.GetValueOrDefault("PrintForm.TextBoxSubject.Text", string.Empty);
 
-            CheckBoxDimensionsAndConnections.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxDimensionsAndConnections.IsChecked", "true"));
-            CheckBoxPerformanceDataAndOperatingLimits.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxPerformanceDataAndOperatingLimits.IsChecked", "true"));
-            CheckBoxPhoto.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxPhoto.IsChecked", "true"));
-            CheckBoxScopeOfSupplyAndAccessories.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxScopeOfSupplyAndAccessories.IsChecked", "true"));
-            CheckBoxTablePerformanceData.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxTablePerformanceData.IsChecked", "true"));
-            CheckBoxTechnicalData.IsChecked = ConvertHelper.ToBoolean(s.GetValue("PrintForm.CheckBoxTechnicalData.IsChecked", "true"));
+            CheckBoxDimensionsAndConnections.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxDimensionsAndConnections.IsChecked", "true"));
+            CheckBoxPerformanceDataAndOperatingLimits.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxPerformanceDataAndOperatingLimits.IsChecked", "true"));
+            CheckBoxPhoto.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxPhoto.IsChecked", "true"));
+            CheckBoxScopeOfSupplyAndAccessories.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxScopeOfSupplyAndAccessories.IsChecked", "true"));
+            CheckBoxTablePerformanceData.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxTablePerformanceData.IsChecked", "true"));
+            CheckBoxTechnicalData.IsChecked = ConvertHelper.ToBoolean(s.GetValueOrDefault("PrintForm.CheckBoxTechnicalData.IsChecked", "true"));
 
 
         }

@@ -196,7 +196,7 @@ namespace Aspose.Words.Internal
                     break;
             }
 
-            Frame frame = PushFrame(name);
+            PushFrame(name);
             if (BlockTags.Contains(name))
             {
                 _paragraph = null;

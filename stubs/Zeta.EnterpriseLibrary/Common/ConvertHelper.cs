@@ -38,7 +38,7 @@ namespace Zeta.EnterpriseLibrary.Common
 			return double.IsNaN(d) ? fallBackTo : (int)Math.Round(d);
 		}
 
-		public static double ToDouble(object o, double fallBackTo = 0)
+		public static double ToDouble(this object o, double fallBackTo = 0)
 		{
 			if (o == null || o == DBNull.Value)
 			{
@@ -62,6 +62,26 @@ namespace Zeta.EnterpriseLibrary.Common
 				return d;
 			}
 			return fallBackTo;
+		}
+
+		/// <summary>
+		/// Like <see cref="ToDouble"/>; a value outside the decimal range gives the fallback.
+		/// </summary>
+		public static decimal ToDecimal(this object o, decimal fallBackTo = 0)
+		{
+			if (o is decimal m)
+			{
+				return m;
+			}
+			double d = ToDouble(o, double.NaN);
+			try
+			{
+				return double.IsNaN(d) ? fallBackTo : Convert.ToDecimal(d);
+			}
+			catch (OverflowException)
+			{
+				return fallBackTo;
+			}
 		}
 
 		public static bool IsDouble(object o)

@@ -15,7 +15,7 @@ namespace Zeta.EnterpriseLibrary.Tools
 		/// The text of the enum value's [Description] attribute, else its name (or, with
 		/// fallBackToName false, null).
 		/// </summary>
-		public static string GetEnumDescription(object value, bool fallBackToName = true)
+		public static string GetEnumDescription(this object value, bool fallBackToName = true)
 		{
 			if (value == null)
 			{

@@ -136,7 +136,7 @@ namespace Caldedex.Vap.Main.Code.Base
         /// <returns>The <see cref="String"/> representation of the refrigerant capacity.</returns>
         protected string GetRefrigerantCapacityForDisplay(double qo)
         {
-            var finalValue = UnitConverter.ConvertRefrigerantCapacityForDisplay(qo, Unit.kW, Unit.kcal_div_h);
+            var finalValue = UnitConverter.ConvertRefrigerantCapacityForDisplay(qo, Unit.kWatt, Unit.Watt);
 
             // Values above 99 lose their decimals and all others keep two. For example, 123.456
             // shows as "123" and 99.5 as "99.50", in the current culture's number format.

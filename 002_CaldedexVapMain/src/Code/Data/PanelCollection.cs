@@ -11,7 +11,7 @@ namespace Caldedex.Vap.Main.Code.Data
 		/// <summary>
 		/// Adds only if no panel's exact runtime type is T; subclasses of T don't count.
 		/// </summary>
-		public void AddDistinct<T>(PanelBase panel)
+		public void AddDistinct<T>(T panel) where T : PanelBase
 		{
 			PanelBase existing = this.Find(control => control.GetType() == typeof(T));
 			if (existing == null)

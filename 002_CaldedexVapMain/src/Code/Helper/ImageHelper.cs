@@ -17,7 +17,7 @@ namespace Caldedex.Vap.Main.Code.Helper
 
 		public const int DefaultDpi = 96;
 
-		public static BitmapSource GetBitmapSource(Bitmap source)
+		public static BitmapSource GetBitmapSource(this Bitmap source)
 		{
 			if (source == null)
 				return null;

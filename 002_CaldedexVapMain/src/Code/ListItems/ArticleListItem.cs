@@ -48,7 +48,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
 				// decimal.ToString.
 				if (ConvertHelper.IsFloat(this.StrokeVolume))
 				{
-					NumberFormatInfo nfi = LanguageStringCollection.CurrentUserCulture.NumberFormat.Clone() as NumberFormatInfo;
+					NumberFormatInfo nfi = AppHost.Host.Current.Settings.CurrentUserCulture.NumberFormat.Clone() as NumberFormatInfo;
 					if (nfi != null)
 					{
 						nfi.NumberDecimalDigits = 1;
@@ -69,7 +69,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
 				}
 				if (Item.IsHgzArticle || Item.IsFZArticle)
 				{
-					NumberFormatInfo nfiUpper = LanguageStringCollection.CurrentUserCulture.NumberFormat.Clone() as NumberFormatInfo;
+					NumberFormatInfo nfiUpper = AppHost.Host.Current.Settings.CurrentUserCulture.NumberFormat.Clone() as NumberFormatInfo;
 					if (nfiUpper != null)
 					{
 						nfiUpper.NumberDecimalDigits = 1;

@@ -18,10 +18,10 @@ namespace Caldedex.Vap.Main.Code.ListItems {
 				System.Text.StringBuilder sb = new System.Text.StringBuilder();
 				// Leistung
 				// Einheit Q abhängig von Benutzereinstellung (KW , TR , BTUH, W)
-				if (Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.CAPACITY) == Caldedex.Vap.Calculation.Units.Unit.W) sb.AppendLine("Q [W]");
-				else sb.AppendLine(string.Format("Q [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.CAPACITY))));
-				sb.AppendLine(string.Format("P [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.DRIVEPOWER))));
-				if (this.IsCurrentVisible) sb.Append(string.Format("I [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.CURRENT))));
+				if (Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.RefrigerantCapacity) == Caldedex.Vap.Calculation.Units.Unit.kWatt) sb.AppendLine("Q [W]");
+				else sb.AppendLine(string.Format("Q [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.RefrigerantCapacity))));
+				sb.AppendLine(string.Format("P [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.DrivePower))));
+				if (this.IsCurrentVisible) sb.Append(string.Format("I [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Caldedex.Vap.Calculation.Units.UnitHelper.GetUnitByUnitType(Caldedex.Vap.Calculation.Units.UnitType.Current))));
 				return sb.ToString();
 			}
 		}
@@ -170,7 +170,7 @@ namespace Caldedex.Vap.Main.Code.ListItems {
 		protected override bool InsideApplicationLimits(double value1, double value2, Caldedex.Vap.Runtime.DAL.Objects.Vap.VapCapacityData capacityData) {
 			// The point counts as permitted if it lies inside any of the three envelope polygons.
 			// It is tested with To as the first coordinate and Tc as the second.
-			return (Caldedex.Vap.Calculation.Helper.CalculationHelper.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits) || Caldedex.Vap.Calculation.Helper.CalculationHelper.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits1) || Caldedex.Vap.Calculation.Helper.CalculationHelper.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits2));
+			return (Caldedex.Vap.Calculation.CalculationManager.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits) || Caldedex.Vap.Calculation.CalculationManager.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits1) || Caldedex.Vap.Calculation.CalculationManager.IsPointInsidePolygon(value1, value2, capacityData.ValidApplicationLimits2));
 		}
 	}
 }

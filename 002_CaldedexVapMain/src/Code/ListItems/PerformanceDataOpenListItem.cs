@@ -50,11 +50,11 @@ namespace Caldedex.Vap.Main.Code.ListItems
                 // W is written out directly, and any other capacity unit is named by its enum
                 // description. The two lines match the two lines of each value cell: capacity
                 // above, power below.
-                if (UnitHelper.GetUnitByUnitType(UnitType.CoolingCapacity) == Unit.W)
+                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                     sb.AppendLine("Q [W]");
                 else
                     sb.AppendLine(string.Format("Q [{0}]", 
-                        StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.CoolingCapacity))));
+                        StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity))));
                 sb.Append(string.Format("P [{0}]", StringHelper.GetEnumDescription(
                     UnitHelper.GetUnitByUnitType(UnitType.DrivePower))));
 

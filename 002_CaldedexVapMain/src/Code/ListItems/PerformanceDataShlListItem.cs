@@ -22,7 +22,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
         /// Display temperature in the user's unit, rounded to a whole number, that labels this row.
         /// </summary>
         public override string RowHead1
-        { get { return UnitConverter.ConvertTemperatureForDisplay(_cparams[0].Tle).ToString("N0"); } }
+        { get { return UnitConverter.ConvertTemperatureForDisplay(_cparams[0].Tle.Value).ToString("N0"); } }
 
         /// <summary>
         /// These lines must keep the same order and count as each Value property (Q, P, optional I,
@@ -37,10 +37,10 @@ namespace Caldedex.Vap.Main.Code.ListItems
 
                 // For W the label is written literally. Other heat-output units use their enum
                 // description.
-                if (UnitHelper.GetUnitByUnitType(UnitType.HeatOutput) == Unit.W)
+                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                     sb.AppendLine("Q [W]");
                 else
-                    sb.AppendLine(string.Format("Q [{0}]", UnitHelper.GetUnitByUnitType(UnitType.HeatOutput).GetEnumDescription()));
+                    sb.AppendLine(string.Format("Q [{0}]", UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity).GetEnumDescription()));
 
                 sb.AppendLine(string.Format("P [{0}]", UnitHelper.GetUnitByUnitType(UnitType.DrivePower).GetEnumDescription()));
 

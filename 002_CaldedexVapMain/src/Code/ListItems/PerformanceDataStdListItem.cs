@@ -30,8 +30,8 @@ namespace Caldedex.Vap.Main.Code.ListItems
             get
             {
                 StringBuilder sb = new StringBuilder();
-                // For Unit.A30 the header shows a literal "W" instead of the enum description.
-                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.A30)
+                // For Unit.kWatt the header shows a literal "W" instead of the enum description.
+                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                 {
                     sb.AppendLine("Q [W]");
                 }
@@ -39,12 +39,12 @@ namespace Caldedex.Vap.Main.Code.ListItems
                 {
                     sb.AppendLine(String.Format("Q [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity))));
                 }
-                sb.AppendLine(String.Format("P [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.Power))));
+                sb.AppendLine(String.Format("P [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.DrivePower))));
                 // The current line must be added under the same condition as in the Value getters,
                 // or header lines and cell lines stop lining up.
                 if (IsCurrentVisible)
                 {
-                    sb.Append(String.Format("I [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.MotorCurrent))));
+                    sb.Append(String.Format("I [{0}]", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(UnitHelper.GetUnitByUnitType(UnitType.Current))));
                 }
                 return sb.ToString();
             }

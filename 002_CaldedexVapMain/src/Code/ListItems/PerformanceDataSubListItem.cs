@@ -43,7 +43,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
                 // Heading lines are stacked in the same order as each value cell: capacity, then
                 // drive power, then current.
                 var sb = new StringBuilder();
-                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kW)
+                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                 {
                     sb.AppendLine("Q [W]");
                 }
@@ -52,7 +52,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
                     sb.AppendLine(string.Format("Q [{0}]", UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity).GetEnumDescription()));
                 }
 
-                sb.AppendLine(string.Format("P [{0}]", UnitHelper.GetUnitByUnitType(UnitType.Power).GetEnumDescription()));
+                sb.AppendLine(string.Format("P [{0}]", UnitHelper.GetUnitByUnitType(UnitType.DrivePower).GetEnumDescription()));
 
                 // Uses the same IsCurrentVisible test as the value cells, so the heading and the
                 // cells keep the same number of lines.

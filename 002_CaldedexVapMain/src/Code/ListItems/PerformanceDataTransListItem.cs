@@ -34,17 +34,17 @@ namespace Caldedex.Vap.Main.Code.ListItems
             get
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                sb.AppendLine(string.Format("pV2 [{0}]", UnitHelper.GetUnitByUnitType(UnitType.pressure).GetEnumDescription()));
+                sb.AppendLine(string.Format("pV2 [{0}]", UnitHelper.GetUnitByUnitType(UnitType.Pressure).GetEnumDescription()));
                 // When the capacity unit is W, the label is written as a literal "Q [W]" instead
                 // of the enum description.
-                if (UnitHelper.GetUnitByUnitType(UnitType.outputCapacity) == Unit.W)
+                if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                     sb.AppendLine("Q [W]");
                 else
-                    sb.AppendLine(string.Format("Q [{0}]", UnitHelper.GetUnitByUnitType(UnitType.outputCapacity).GetEnumDescription()));
-                sb.AppendLine(string.Format("P [{0}]", UnitHelper.GetUnitByUnitType(UnitType.drivePower).GetEnumDescription()));
+                    sb.AppendLine(string.Format("Q [{0}]", UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity).GetEnumDescription()));
+                sb.AppendLine(string.Format("P [{0}]", UnitHelper.GetUnitByUnitType(UnitType.DrivePower).GetEnumDescription()));
                 // Append without a newline, like the last line of every value cell, so header and
                 // cell both have exactly four lines with no trailing break.
-                sb.Append(string.Format("I [{0}]", UnitHelper.GetUnitByUnitType(UnitType.current).GetEnumDescription()));
+                sb.Append(string.Format("I [{0}]", UnitHelper.GetUnitByUnitType(UnitType.Current).GetEnumDescription()));
 
                 return sb.ToString();
             }
@@ -254,7 +254,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
             {
                 // PHD is looked up from the transcritical axis for this To and Tg2 and written
                 // into the params before they go to the provider.
-                _cparams[i].PHD = _cparams[i].CapacityData.CapacityDataTranscriticalAxisGroup.GetAxisPositionValue(_cparams[i].To, _cparams[i].Tg2);
+                _cparams[i].Phd = _cparams[i].CapacityData.CapacityDataTranscriticalAxisGroup.GetAxisPositionValue(_cparams[i].To, _cparams[i].Tg2);
                 _cresults[i] = calc.Calculate(_cparams[i]);
             }
         }

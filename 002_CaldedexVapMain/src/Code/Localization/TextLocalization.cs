@@ -27,7 +27,7 @@ namespace Caldedex.Vap.Main.Code.Localization
             if (ApplicationHelper.IsDesignMode)
                 return "Localized value";
 
-            var binding = new Binding("Value")
+            var binding = new System.Windows.Data.Binding("Value")
                               { 
                                   Source = new TextLocalizationValue(_key)
                               };
@@ -59,7 +59,7 @@ namespace Caldedex.Vap.Main.Code.Localization
         {
             // Looks the key up in the current host's resources on every read and strips formatting
             // to plain text.
-            get { return Caldedex.Vap.Runtime.BLL.Helper.StringHelper.ConvertToPlainText(AppHost.Host.Current.ResMan[_key]); }
+            get { return Caldedex.Vap.Runtime.BLL.Helper.StringHelper.GetPlainText(AppHost.Host.Current.ResMan[_key]); }
         }
 
         public override string ValuePlainText

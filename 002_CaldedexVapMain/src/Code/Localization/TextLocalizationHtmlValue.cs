@@ -1,7 +1,7 @@
 using Caldedex.Vap.Main.Code.Base;
 using Caldedex.Vap.Main.Properties;
 using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
-using Caldedex.Vap.Runtime.Data.Resources;
+using Caldedex.Vap.Runtime.BLL.Helper;
 
 namespace Caldedex.Vap.Main.Code.Localization
 {
@@ -34,6 +34,14 @@ namespace Caldedex.Vap.Main.Code.Localization
                 // manager and language. Only the key is stored here.
                 return AppHost.Host.Current.ResMan.GetString(_key, false);
             }
+        }
+
+        /// <summary>
+        /// Gets the value as plain text
+        /// </summary>
+        public override string ValuePlainText
+        {
+            get { return StringHelper.GetPlainText(Value); }
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Caldedex.Vap.Main.Code.Localization
             {
                 // Asterisks are removed from both ends only: "*Speed*" gives "Speed", while
                 // "Sp*eed" stays the same.
-                return _value.GetString().Trim(new char[] { '*' });
+                return (_value.GetString(AppHost.Host.Current.Settings.DefaultLanguage) ?? string.Empty).Trim(new char[] { '*' });
             }
         }
 
@@ -28,7 +28,7 @@ namespace Caldedex.Vap.Main.Code.Localization
             get
             {
                 // The plain text is built from the already trimmed Value.
-                return StringHelper.ConvertToPlainText(Value);
+                return StringHelper.GetPlainText(Value);
             }
         }
     }

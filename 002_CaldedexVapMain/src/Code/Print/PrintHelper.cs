@@ -34,8 +34,8 @@ namespace Caldedex.Vap.Main.Code.Print {
             // Footnotes are collected per part, so numbering restarts at 1 in every part that uses
             // this pattern.
             List<FootnoteTextBlock> footnotes = new List<FootnoteTextBlock>();
-            var templatePart = new PrintTemplatePart(templateFile) {
-                FieldMergingCallback = new ArticlePrintCallback(null)
+            var templatePart = new PrintTemplatePart(templateFile, template.Parts.Count > 0) {
+                FieldMergingCallback = new ArticlePrintCallback(AppHost.Host.Current, null)
             };
 
 
@@ -51,7 +51,7 @@ namespace Caldedex.Vap.Main.Code.Print {
 
             templatePart.DataSources.Add(
                 new PrintTemplateDatasource(temp,
-                    PrintTemplateDatasourceType.Header));
+                    PrintTemplateDatasourceType.Simple));
 
             var lines = new DataTable("Values");
 
@@ -125,7 +125,7 @@ namespace Caldedex.Vap.Main.Code.Print {
 
             // Added even when there are no values, so the template region is always bound,
             // possibly with zero rows.
-            templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.Items));
+            templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.List));
             
             /* Print footnotes */
             AddFootnotes(templatePart, "Templates.Print.print-part-FN.doc", resMan, footnotes);
@@ -144,8 +144,8 @@ namespace Caldedex.Vap.Main.Code.Print {
             // Shared by both loops below, so a footnote used in both tables gets a single number
             // and a single note line.
             List<FootnoteTextBlock> footnotes = new List<FootnoteTextBlock>();
-            var templatePart = new PrintTemplatePart(templateFile) {
-                FieldMergingCallback = new ArticlePrintCallback(null)
+            var templatePart = new PrintTemplatePart(templateFile, template.Parts.Count > 0) {
+                FieldMergingCallback = new ArticlePrintCallback(AppHost.Host.Current, null)
             };
 
 
@@ -156,7 +156,7 @@ namespace Caldedex.Vap.Main.Code.Print {
 
             // Two header labels filled by position: scope of supply first, accessories second.
             temp.Rows.Add(resMan["Vap.General.ScopeOfSupply"], resMan["Vap.General.Accessory"]);
-            templatePart.DataSources.Add(new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+            templatePart.DataSources.Add(new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
 
 
             var lines = new DataTable("ScopeOfSupply");
@@ -208,7 +208,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 }
             }
 
-            templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.Items));
+            templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.List));
 
             var lines2 = new DataTable("Accessory");
 
@@ -262,7 +262,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 }
             }
 
-            templatePart.DataSources.Add(new PrintTemplateDatasource(lines2, PrintTemplateDatasourceType.Items));
+            templatePart.DataSources.Add(new PrintTemplateDatasource(lines2, PrintTemplateDatasourceType.List));
 
             /* Print footnotes */
             AddFootnotes(templatePart, "Templates.Print.print-part-FN.doc", resMan, footnotes);
@@ -281,8 +281,8 @@ namespace Caldedex.Vap.Main.Code.Print {
             List<FootnoteTextBlock> footnotes = new List<FootnoteTextBlock>();
             // The callback receives the image passed by the caller; what it does with it is
             // decided inside ArticlePrintCallback.
-            var templatePart = new PrintTemplatePart(templateFile) {
-                FieldMergingCallback = new ArticlePrintCallback(oplImage)
+            var templatePart = new PrintTemplatePart(templateFile, template.Parts.Count > 0) {
+                FieldMergingCallback = new ArticlePrintCallback(AppHost.Host.Current, oplImage)
             };
 
 
@@ -294,7 +294,7 @@ namespace Caldedex.Vap.Main.Code.Print {
             // Index 1 requires at least two entries in WebConstructionMeasurementImageFilenames,
             // otherwise this line throws.
             temp.Rows.Add(resMan["Vap.Product.DimensionsAndConnections"], product.WebConstructionMeasurementImageFilenames[1]);
-            templatePart.DataSources.Add(new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+            templatePart.DataSources.Add(new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
 
             var lines = new DataTable("Values");
             // Three columns per connection: shortcut, title and display value. Only the title
@@ -349,7 +349,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 }
             }
 
-            templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.Items));
+            templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.List));
 
             /* Print footnotes */
             AddFootnotes(templatePart, "Templates.Print.print-part-FN.doc", resMan, footnotes);
@@ -363,7 +363,7 @@ namespace Caldedex.Vap.Main.Code.Print {
         /// so a variant method can add its own header table first and then add the part itself.
         /// </summary>
         public static PrintTemplatePart AddPerformanceDataPart(string templateFile, PrintArgs args, bool addPart) {
-            var templatePart = new PrintTemplatePart(templateFile);
+            var templatePart = new PrintTemplatePart(templateFile, args.Template.Parts.Count > 0);
             #region set header and row row
 
             var temp = new DataTable("PD");
@@ -499,7 +499,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 args.Values["PerformanceDataHint"]);
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             // Variant methods pass false and add the part once themselves; passing true there as
             // well would put the part into the template twice.
@@ -550,7 +550,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 args.Values["UnitM"]);
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             args.Template.Parts.Add(templatePart);
             return templatePart;
@@ -580,7 +580,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 args.Values["UnitTle"]);
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             args.Template.Parts.Add(templatePart);
             return templatePart;
@@ -610,7 +610,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 string.Format("{0} {1}", args.Values["ValueVoltage1"], args.Values["UnitVoltage"]));
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             args.Template.Parts.Add(templatePart);
             return templatePart;
@@ -665,7 +665,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 args.Values["ValueITotal"]);
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             args.Template.Parts.Add(templatePart);
             return templatePart;
@@ -707,7 +707,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 args.Values["UnitQc"]);
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             args.Template.Parts.Add(templatePart);
             return templatePart;
@@ -736,7 +736,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 args.Values["UnittFUA"]);
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
             args.Template.Parts.Add(templatePart);
             return templatePart;
@@ -748,7 +748,7 @@ namespace Caldedex.Vap.Main.Code.Print {
         public static void AddFootnotes(PrintTemplatePart template, string templateFile ,StringResources resMan, List<FootnoteTextBlock> blocks) {
             // A null or empty list adds nothing, so the sheet shows no notes heading at all.
             if((blocks != null) && (blocks.Count > 0)) {
-                var templatePart = new PrintTemplatePart(templateFile);
+                var templatePart = new PrintTemplatePart(templateFile, template.Parts.Count > 0);
 
                 #region Build data
 
@@ -760,7 +760,7 @@ namespace Caldedex.Vap.Main.Code.Print {
 
                 templatePart.DataSources.Add(
                     new PrintTemplateDatasource(temp,
-                        PrintTemplateDatasourceType.Header));
+                        PrintTemplateDatasourceType.Simple));
 
                 var lines = new DataTable("Values");
 
@@ -773,10 +773,10 @@ namespace Caldedex.Vap.Main.Code.Print {
                 {
                     // Index is the number assigned by the calling method; the stored text is
                     // converted to plain text for printing.
-                    lines.Rows.Add(l.Index, l.Text.ConvertToPlainText());
+                    lines.Rows.Add(l.Index, Caldedex.Vap.Runtime.BLL.Helper.StringHelper.GetPlainText(l.Text));
                 }
 
-                templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.Items));
+                templatePart.DataSources.Add(new PrintTemplateDatasource(lines, PrintTemplateDatasourceType.List));
                 #endregion
 
                 template.Parts.Add(templatePart);
@@ -789,7 +789,7 @@ namespace Caldedex.Vap.Main.Code.Print {
         /// cooler outlet temperature.
         /// </summary>
         public static void AddPerformanceDataTableT(string templateFile, PrintArgs args) {
-            var templatePart = new PrintTemplatePart(templateFile);
+            var templatePart = new PrintTemplatePart(templateFile, args.Template.Parts.Count > 0);
 
             // The empty-array defaults are not enough: the header below reads toValues[0] to
             // toValues[9] directly, so fewer than ten entries throws IndexOutOfRangeException.
@@ -846,7 +846,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 );
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
 
             #region T Table
@@ -883,19 +883,19 @@ namespace Caldedex.Vap.Main.Code.Print {
                     double tEva = to;
 
                     var calculationParam = new CalculationParameters() {
-                        Product = args.Article,
+                        Compressor = args.Article,
                         CapacityData = args.CapactiyData,
-                        Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
+                        RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         To = tEva,
                         Tc = tCond,
-                        TV1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
+                        Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
                         Dtc2u = ConvertHelper.ToDouble(args.Values.GetValue("ValueDtc2u")),
                         Dto2h = ConvertHelper.ToDouble(args.Values.GetValue("ValueDto2h")),
-                        Dto2h_100P = args.Values.GetValue("IsDto2h100P", true),
-                        SuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
+                        IsDto2h100P = args.Values.GetValue("IsDto2h100P", true),
+                        IsSuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
                     };
 
                     tempCalculations.Add(calculationParam);
@@ -920,7 +920,7 @@ namespace Caldedex.Vap.Main.Code.Print {
             }
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.Items));
+                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.List));
             #endregion
 
             #region Tg Table
@@ -956,19 +956,19 @@ namespace Caldedex.Vap.Main.Code.Print {
                     // Here the row temperature goes into Tg2; Tc is not set for these
                     // calculations.
                     var calculationParam = new CalculationParameters() {
-                        Product = args.Article,
+                        Compressor = args.Article,
                         CapacityData = args.CapactiyData,
-                        Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
+                        RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         To = tEva,
                         Tg2 = tCond,
-                        TV1 = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueTv1")),
+                        Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueTv1")),
                         Dtc2u = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueDtc2u")),
                         Dto2h = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueDto2h")),
-                        Dto2h_100P = args.Values.GetValue("IsDto2h100P", true),
-                        SuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
+                        IsDto2h100P = args.Values.GetValue("IsDto2h100P", true),
+                        IsSuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
                     };
 
                     tempCalculations.Add(calculationParam);
@@ -993,7 +993,7 @@ namespace Caldedex.Vap.Main.Code.Print {
             }
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.Items));
+                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.List));
             #endregion
 
             args.Template.Parts.Add(templatePart);
@@ -1003,7 +1003,7 @@ namespace Caldedex.Vap.Main.Code.Print {
         /// also covers duplex and SHL articles.
         /// </summary>
         public static void AddPerformanceDataTable(string templateFile, PrintArgs args) {
-            var templatePart = new PrintTemplatePart(templateFile);
+            var templatePart = new PrintTemplatePart(templateFile, args.Template.Parts.Count > 0);
 
             // Empty defaults still fail in the header, which needs at least ten To values.
             double[] tcValues = args.Values.GetValue("TcValues", new double[] { });
@@ -1069,7 +1069,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 );
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
 
             #region Performance Data
@@ -1100,20 +1100,20 @@ namespace Caldedex.Vap.Main.Code.Print {
                     // Both Tc and Tle receive the row temperature, so one grid serves standard and
                     // SHL articles alike.
                     var calculationParam = new CalculationParameters() {
-                        Product = args.Article,
+                        Compressor = args.Article,
                         CapacityData = args.CapactiyData,
-                        Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
+                        RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         To = tEva,
                         Tc = tCond,
                         Tle = tCond,
-                        TV1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
+                        Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
                         Dtc2u = ConvertHelper.ToDouble(args.Values.GetValue("ValueDtc2u")),
                         Dto2h = ConvertHelper.ToDouble(args.Values.GetValue("ValueDto2h")),
-                        Dto2h_100P = args.Values.GetValue("IsDto2h100P", true),
-                        SuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
+                        IsDto2h100P = args.Values.GetValue("IsDto2h100P", true),
+                        IsSuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
                     };
 
                     tempCalculations.Add(calculationParam);
@@ -1145,7 +1145,7 @@ namespace Caldedex.Vap.Main.Code.Print {
             }
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.Items));
+                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.List));
             #endregion
 
             args.Template.Parts.Add(templatePart);
@@ -1156,7 +1156,7 @@ namespace Caldedex.Vap.Main.Code.Print {
         /// both in the header and in the calculation.
         /// </summary>
         public static void AddPerformanceDataTableF(string templateFile, PrintArgs args) {
-            var templatePart = new PrintTemplatePart(templateFile);
+            var templatePart = new PrintTemplatePart(templateFile, args.Template.Parts.Count > 0);
             #region Set Column Header and row
 
             double[] tcValues = args.Values.GetValue("TcValues", new double[] { });
@@ -1210,7 +1210,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                 );
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Header));
+                new PrintTemplateDatasource(temp, PrintTemplateDatasourceType.Simple));
             #endregion
 
             #region Performance Data
@@ -1240,17 +1240,17 @@ namespace Caldedex.Vap.Main.Code.Print {
                     // No frequency or voltage is set for these calculations; RotationSpeed is set
                     // instead.
                     var calculationParam = new CalculationParameters() {
-                        Product = args.Article,
+                        Compressor = args.Article,
                         CapacityData = args.CapactiyData,
-                        Refrigerant = args.Values.GetValue("Ashrae", string.Empty),
+                        RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         RotationSpeed = ConvertHelper.ToDouble(args.Values.GetValue("ValueRotationSpeed")),
                         To = tEva,
                         Tc = tCond,
-                        TV1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
+                        Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
                         Dtc2u = ConvertHelper.ToDouble(args.Values.GetValue("ValueDtc2u")),
                         Dto2h = ConvertHelper.ToDouble(args.Values.GetValue("ValueDto2h")),
-                        Dto2h_100P = args.Values.GetValue("IsDto2h100P", true),
-                        SuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
+                        IsDto2h100P = args.Values.GetValue("IsDto2h100P", true),
+                        IsSuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
                     };
 
                     tempCalculations.Add(calculationParam);
@@ -1275,7 +1275,7 @@ namespace Caldedex.Vap.Main.Code.Print {
             }
 
             templatePart.DataSources.Add(
-                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.Items));
+                new PrintTemplateDatasource(temp2, PrintTemplateDatasourceType.List));
             #endregion
 
             args.Template.Parts.Add(templatePart);

@@ -74,13 +74,13 @@ namespace Caldedex.Vap.Main.Code.Print
             PrintArgs args = (PrintArgs)e.Argument;
 
             // Always built, but used only when args.CoverLetter is set.
-            PrintTemplate printCoverTemplate = new PrintTemplate("Templates.Print.print-cover.doc");
+            PrintTemplate printCoverTemplate = new PrintTemplate("Templates.Print.print-cover.doc", Host.Current.Settings);
             PrintTemplate printTemplate;
 
             if (args.Article.IsFArticle)
-                printTemplate = new PrintTemplate("Templates.Print.print-template-F.doc");
+                printTemplate = new PrintTemplate("Templates.Print.print-template-F.doc", Host.Current.Settings);
             else
-                printTemplate = new PrintTemplate("Templates.Print.print-template.doc");
+                printTemplate = new PrintTemplate("Templates.Print.print-template.doc", Host.Current.Settings);
 
             // Set before the PrintHelper calls below that receive only args; those calls get the
             // template only through it.
@@ -133,16 +133,16 @@ namespace Caldedex.Vap.Main.Code.Print
 
             // The same MAIN table feeds both templates, so the merge fields resolve whether or not
             // printTemplate ends up nested in the cover.
-            printTemplate.DataSources.Add(new PrintTemplateDatasource(dtCoverData, PrintTemplateDatasourceType.WordMailMerge));
-            printCoverTemplate.DataSources.Add(new PrintTemplateDatasource(dtCoverData, PrintTemplateDatasourceType.WordMailMerge));
+            printTemplate.DataSources.Add(new PrintTemplateDatasource(dtCoverData, PrintTemplateDatasourceType.Simple));
+            printCoverTemplate.DataSources.Add(new PrintTemplateDatasource(dtCoverData, PrintTemplateDatasourceType.Simple));
 
             // CO2 articles get a note part. It is added before any other part in this method, so
             // it comes ahead of the selected sections.
             if (args.Article.IsCO2TArticle)
             {
-                PrintTemplatePart operatingLimitsHtml = new PrintTemplatePart("Templates.Print.print-part-generic-html.doc")
+                PrintTemplatePart operatingLimitsHtml = new PrintTemplatePart("Templates.Print.print-part-generic-html.doc", printTemplate.Parts.Count > 0)
                 {
-                    FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage)
+                    FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage)
                 };
 
                 DataTable dtoperatingLimitsHtml = new DataTable("Data");
@@ -150,13 +150,13 @@ namespace Caldedex.Vap.Main.Code.Print
                 dtoperatingLimitsHtml.Rows.Add(new object[] {
                     args.ResMan["Vap.Start.Note.Co2"]
                 });
-                operatingLimitsHtml.DataSources.Add(new PrintTemplateDatasource(dtoperatingLimitsHtml, PrintTemplateDatasourceType.WordMailMerge));
+                operatingLimitsHtml.DataSources.Add(new PrintTemplateDatasource(dtoperatingLimitsHtml, PrintTemplateDatasourceType.Simple));
                 printTemplate.Parts.Add(operatingLimitsHtml);
             }
 
             // The certification, operating-limit and legend tables are attached to pdPart, so they
             // appear only when ArticleIdentification is selected.
-            if ((args.SelectedOptions & PrintOptions.ArticleIdentification) == PrintOptions.ArticleIdentification)
+            if ((args.SelectedOptions & PrintOptions.PerformanceData) == PrintOptions.PerformanceData)
             {
                 PrintTemplatePart pdPart;
 
@@ -167,37 +167,37 @@ namespace Caldedex.Vap.Main.Code.Print
                 if (args.Values.GetValue<bool>("IsDuplexCompressor", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartDuplex("Templates.Print.print-part-PD-Duplex.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsOpenCompressor", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartOpen("Templates.Print.print-part-PD-F.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsTranscriticalCompressor", false) && args.Values.GetValue<bool>("IsTranscriticalCalculation", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartTranscritical("Templates.Print.print-part-PD-CO2-T.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsTwoStageCompressor", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartHGZ("Templates.Print.print-part-PD-HGZ.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
                 else if (args.Values.GetValue<bool>("IsShAggregat", false))
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartShL("Templates.Print.print-part-PD-SHG-L.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
                 else if (Host.Current.Settings.IsMobileVersion)
                 {
                     pdPart = PrintHelper.AddPerformanceDataPartRailway("Templates.Print.print-part-PD-HH-Mobil.doc", args);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
                 else
                 {
                     pdPart = PrintHelper.AddPerformanceDataPart("Templates.Print.print-part-PD-HH.doc", args, true);
-                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage);
+                    pdPart.FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage);
                 }
 
                 // zertifizierung und technische betriebsgrenzen
@@ -227,7 +227,7 @@ namespace Caldedex.Vap.Main.Code.Print
 
                     // Added even with no rows, so the repeater in the part always finds its
                     // Zertifikate table.
-                    pdPart.DataSources.Add(new PrintTemplateDatasource(dtCertifications, PrintTemplateDatasourceType.WordRepeater));
+                    pdPart.DataSources.Add(new PrintTemplateDatasource(dtCertifications, PrintTemplateDatasourceType.List));
 
                     // Operating Limits
                     DataTable dtOperatingLimits = new DataTable("OperatingLimits");
@@ -238,11 +238,11 @@ namespace Caldedex.Vap.Main.Code.Print
                     // field merges empty.
                     dtOperatingLimits.Rows.Add(new object[] { 
                                                                 args.ResMan["Vap.Product.OperatingLimits"],
-                                                                StringHelper.ConvertToPlainText(args.CapactiyData.HasInformationText1TextResource ?
+                                                                StringHelper.GetPlainText(args.CapactiyData.HasInformationText1TextResource ?
                                                                     args.CapactiyData.InformationText1TextResource.Text : string.Empty)
                                                             });
 
-                    pdPart.DataSources.Add(new PrintTemplateDatasource(dtOperatingLimits, PrintTemplateDatasourceType.WordMailMerge));
+                    pdPart.DataSources.Add(new PrintTemplateDatasource(dtOperatingLimits, PrintTemplateDatasourceType.Simple));
 
                     {
                         // Operating Limits - Legends
@@ -280,7 +280,7 @@ namespace Caldedex.Vap.Main.Code.Print
                         }
 
                         // May hold zero rows when none of the three legend IDs is set.
-                        pdPart.DataSources.Add(new PrintTemplateDatasource(dtOperatingLimitLegends, PrintTemplateDatasourceType.WordRepeater));
+                        pdPart.DataSources.Add(new PrintTemplateDatasource(dtOperatingLimitLegends, PrintTemplateDatasourceType.List));
 
                     }
                 }
@@ -292,7 +292,7 @@ namespace Caldedex.Vap.Main.Code.Print
                 PrintHelper.AddTechnicalDataPart(printTemplate, "Templates.Print.print-part-TD.doc", args.Article, args.ResMan);
             }
 
-            if ((args.SelectedOptions & PrintOptions.PerformanceDataTable) == PrintOptions.PerformanceDataTable)
+            if ((args.SelectedOptions & PrintOptions.TablePerformanceData) == PrintOptions.TablePerformanceData)
             {
                 // Unlike the performance data part above, only IsTranscriticalCompressor is
                 // checked here, not IsTranscriticalCalculation.
@@ -324,11 +324,11 @@ namespace Caldedex.Vap.Main.Code.Print
             }
 
             // ProductPhoto
-            if ((args.SelectedOptions & PrintOptions.ProductPhoto) == PrintOptions.ProductPhoto)
+            if ((args.SelectedOptions & PrintOptions.ProductImage) == PrintOptions.ProductImage)
             {
-                PrintTemplatePart productPhotoPart = new PrintTemplatePart("Templates.Print.print-part-PP.doc")
+                PrintTemplatePart productPhotoPart = new PrintTemplatePart("Templates.Print.print-part-PP.doc", printTemplate.Parts.Count > 0)
                 {
-                    FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(args.OperationLimitImage)
+                    FieldMergingCallback = new Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback.ArticlePrintCallback(Host.Current, args.OperationLimitImage)
                 };
 
                 DataTable dtProductPhoto = new DataTable("Data");
@@ -336,7 +336,7 @@ namespace Caldedex.Vap.Main.Code.Print
                 dtProductPhoto.Columns.Add("ProductPhotoFile");
 
                 dtProductPhoto.Rows.Add(new object[] { args.ResMan["Vap.Product.Photo"], args.Article.WebImageLargeFilename });
-                productPhotoPart.DataSources.Add(new PrintTemplateDatasource(dtProductPhoto, PrintTemplateDatasourceType.WordMailMerge));
+                productPhotoPart.DataSources.Add(new PrintTemplateDatasource(dtProductPhoto, PrintTemplateDatasourceType.Simple));
                 printTemplate.Parts.Add(productPhotoPart);
             }
 

@@ -105,10 +105,10 @@ namespace Caldedex.Vap.Main.Controls.Content
         private IEnumerable createDataSource(ArticleSizeListItem item)
         {
             var tmp = new List<ArticleListItem>();
-            Article[] articles = item.StructureItem.Products;
+            Runtime.DAL.Objects.Article.Article[] articles = item.StructureItem.Products;
             if (articles != null)
             {
-                foreach (Article article in articles)
+                foreach (Runtime.DAL.Objects.Article.Article article in articles)
                 {
                     // Only articles whose size equals the selected size are listed and counted for
                     // the flags.
@@ -136,7 +136,7 @@ namespace Caldedex.Vap.Main.Controls.Content
 
         private ImageSource createImageSource(ProductGroup productGroup)
         {
-            string path = PathHelper.Combine(AppHost.Host.Current.Settings.ProductGroupImagesPath, productGroup.ImageSmallFilename);
+            string path = PathHelper.Combine(Host.Current.Settings.ProductGroupImagesPath, productGroup.ImageSmallFilename);
             // A missing image file yields null, and updateUI then collapses the image.
             if (File.Exists(path))
             {

@@ -50,7 +50,7 @@ namespace Caldedex.Vap.Main.Controls.Content
 		{
 			// Cleared first, so the list stays empty when no languages exist.
 			ItemsControlLanguages.ItemsSource = null;
-			LanguageStringCollection languageStringCollection = new LanguageStringCollection(true);
+			LanguageStringCollection languageStringCollection = new LanguageStringCollection(AppHost.Host.Current.Settings.CurrentUserLanguage, true);
 
 			if (languageStringCollection.Items != null)
 			{

@@ -30,7 +30,7 @@ namespace Caldedex.Vap.Main.Controls.Content {
                 // The Tag keeps the resource for the getter. The binding goes through
                 // TextLocalizationMlValue so the text follows language changes. Assigning null
                 // throws NullReferenceException here.
-                TextBlockOperatingLimitsInfoText.SetBinding(TextBlock.TextProperty, new Binding("ValuePlainText") { Source = new TextLocalizationMlValue(value._textML) });
+                TextBlockOperatingLimitsInfoText.SetBinding(TextBlock.TextProperty, new Binding("ValuePlainText") { Source = new TextLocalizationMlValue(value.TextMl) });
 	        }
 	    }
 

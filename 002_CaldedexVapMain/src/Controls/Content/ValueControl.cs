@@ -239,7 +239,7 @@ namespace Caldedex.Vap.Main.Controls.Content
         {
             return ApplicationHelper.IsDesignMode
                        ? input.ToDouble()
-                       : UnitConverter.ConvertForCalculation(Type, input);
+                       : UnitConverter.ConvertForCalculation(Type, input.ToDouble());
         }
 
         private void raiseValueChangedEvent()

@@ -325,8 +325,8 @@ namespace Caldedex.Vap.Main.Controls.Panels
                     {
                         foreach (Article article in articles)
                         {
-                            allRefs.AddDistinctRange(AppHost.Host.Current.DboManager.GetDistinctVapRefrigerantsByArticleID(article.EffectiveArticleForVap.ID));
-                            result = (!article.IsFKArticle && !article.IsCo2Article);
+                            allRefs.AddRange(AppHost.Host.Current.DboManager.GetDistinctVapRefrigerantsByArticleID(article.EffectiveVapArticle.ID));
+                            result = (!article.IsFKArticle && !article.IsCO2Article);
                         }
                     }
                 }
@@ -435,7 +435,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
             ValueControlRotationSpeed.Value = Defaults.GetRotationSpeed(article);
 
             // Sauggastemperatur
-            VapCapacityData capacityData = AppHost.Host.Current.DboManager.GetVapCapacityDataByArticleAndAshrae(article.EffectiveArticleForVap, (string)ComboBoxRefrigerant.SelectedValue);
+            VapCapacityData capacityData = AppHost.Host.Current.DboManager.GetVapCapacityDataByArticleAndAshrae(article.EffectiveVapArticle, (string)ComboBoxRefrigerant.SelectedValue);
             // The lookup uses the refrigerant selected above, so it must stay after that
             // selection. When data exists, its suction gas flag overrides the "dtv1h" default set
             // earlier.
@@ -516,7 +516,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                     {
                         foreach (Article article in container.GetArticles())
                         {
-                            VapCapacityData data = AppHost.Host.Current.DboManager.GetVapCapacityDataByArticleAndAshrae(article.EffectiveArticleForVap, selectedRefrigerantAshrae);
+                            VapCapacityData data = AppHost.Host.Current.DboManager.GetVapCapacityDataByArticleAndAshrae(article.EffectiveVapArticle, selectedRefrigerantAshrae);
                             // The first limit check runs without a calculation result, so articles
                             // whose input point lies outside every polygon are skipped before
                             // calculating. ShaL/ShgL articles always pass here and are checked
@@ -526,21 +526,21 @@ namespace Caldedex.Vap.Main.Controls.Panels
                                 // Kalkulationsparameter
                                 var param = new CalculationParameters
                                 {
-                                    Product = article,
+                                    Compressor = article,
                                     CapacityData = data.EffectiveVapCapacityData,
-                                    Refrigerant = selectedRefrigerantAshrae,
+                                    RefrigerantAshrae = selectedRefrigerantAshrae,
                                     Frequency1 = selectedFrequency,
                                     Frequency2 = selectedFrequency,
                                     RotationSpeed = selectedRotationSpeed,
                                     To = ValueControlTo.Value,
                                     Tc = tc,
                                     Tle = tc,
-                                    PHD = phd,
+                                    Phd = phd,
                                     Tg2 = tga,
-                                    TV1 = ValueControlTv1.Value,
+                                    Tv1 = ValueControlTv1.Value,
                                     Dtc2u = ValueControlDtc2u.Value,
-                                    Dto2h_100P = true,
-                                    SuctionGasTemp = isSuctionGasTemp
+                                    IsDto2h100P = true,
+                                    IsSuctionGasTemp = isSuctionGasTemp
                                 };
 
                                 // Berechnungsvorschrift
@@ -675,7 +675,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
         /// </summary>
         private void doPrintSearchResult()
         {
-            var print = new PrintTemplate("Templates.Print.print-search-result.doc");
+            var print = new PrintTemplate("Templates.Print.print-search-result.doc", AppHost.Host.Current.Settings);
 
             // Header
             var headerTable = new DataTable("Data");
@@ -714,7 +714,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
             // own caption and unit, in the frequency fields.
             string frequencyHeader = groupBoxFrequency.Visibility == Visibility.Visible ? ResMan["Vap.Search.FrequencyHeaderText"] : ResMan["Vap.General.RotationSpeed"];
             string frequencyValue = groupBoxFrequency.Visibility != Visibility.Visible ? selectedRotationSpeed.ToString("N0") : selectedFrequency.ToString("N0");
-            string frequencyUnit = groupBoxFrequency.Visibility == Visibility.Visible ? Unit.RotationPerSecond.GetEnumDescription() : Unit.RotationSpeed.GetEnumDescription();
+            string frequencyUnit = groupBoxFrequency.Visibility == Visibility.Visible ? Unit.Hz.GetEnumDescription() : Unit.rpm.GetEnumDescription();
 
             // The row values follow the column order above. The table names "Data" and "Values"
             // and the column names must match the merge fields in the template.
@@ -746,7 +746,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                                  frequencyValue,
                                  frequencyUnit);
 
-            print.DataSources.Add(new PrintTemplateDatasource(headerTable, PrintTemplateDatasourceType.Master));
+            print.DataSources.Add(new PrintTemplateDatasource(headerTable, PrintTemplateDatasourceType.Simple));
 
             // Platzhalter im Template ersetzen für berechneten Werte (alle zwichen Start- und Endpunkt)
             var dataTable = new DataTable("Values");
@@ -768,7 +768,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                                        resultRow.Suitable);
                 }
             }
-            print.DataSources.Add(new PrintTemplateDatasource(dataTable, PrintTemplateDatasourceType.Detail));
+            print.DataSources.Add(new PrintTemplateDatasource(dataTable, PrintTemplateDatasourceType.List));
 
             // Callback für das Zusammenführen der Felder
             var callback = new SearchResultCallback(print.WordDoc, dataTable);
@@ -817,7 +817,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                         // Zunächst wird geprüft ob die Eingabe der Verflüssigungstemperatur im
                         // überkritischen Bereich liegt, falls ja, liegt der Artikel außerhalb
                         // des Geltungsbereichs.
-                        double pkrit = CO2.pkrit(selectedRefrigerantAshrae);
+                        double pkrit = CO2.pKrit(selectedRefrigerantAshrae);
                         // A condensing temperature at or above the temperature at critical
                         // pressure has no subcritical condensing pressure, so such input counts as
                         // outside the limits.
@@ -909,7 +909,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
             }
 
             // Auf min und max Frequenz des jeweiligen Artikels prüfen
-            if (param.Frequency1 < Limits.GetMinFrequency(article) || param.Frequency1 > Limits.GetMaxFrequency(article))
+            if (param.Frequency1 < Limits.GetMinFq(article) || param.Frequency1 > Limits.GetMaxFq(article))
             {
                 return false;
             }
@@ -942,7 +942,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
             unattachEventHandlers();
 
             // Typauswahl nur in der Standard-Version anzeigen
-            StackPanelType.Visibility = AppHost.Host.Current.Settings.IsStandardVersion ? Visibility.Visible : Visibility.Collapsed;
+            StackPanelType.Visibility = AppHost.Host.Current.Settings.IsStationaryVersion ? Visibility.Visible : Visibility.Collapsed;
 
             // Button und Datagrid
             ButtonPrint.Visibility = ScrollViewerSearchResult.Visibility = DataGridSearchResult.HasItems ? Visibility.Visible : Visibility.Collapsed;
@@ -962,10 +962,10 @@ namespace Caldedex.Vap.Main.Controls.Panels
 
             // Btu/h and kJ/h are shown without decimals; other performance units are shown with
             // one.
-            ValueControlQo.Mask = UnitHelper.GetUnitByUnitType(UnitType.Performance) == Unit.Btu_h || UnitHelper.GetUnitByUnitType(UnitType.Performance) == Unit.kJ_h ? "N0" : "N1";
+            ValueControlQo.Mask = UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.BTUh || UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kcalh ? "N0" : "N1";
             // The unit types follow the current combo selections, so they are set after the
             // defaults may have changed them.
-            ValueControlTv1.Type = UnitLiteralTv1.Type = (string)ComboBoxTv1.SelectedValue == "tv1" ? UnitType.Temperature : UnitType.Delta;
+            ValueControlTv1.Type = UnitLiteralTv1.Type = (string)ComboBoxTv1.SelectedValue == "tv1" ? UnitType.Temperature : UnitType.TemperatureOffset;
             ValueControlVarParam1.Type = UnitLiteralVarParam1.Type = (string)ComboBoxVarParam1.SelectedValue == "phd" ? UnitType.Pressure : UnitType.Temperature;
 
             // Event-Handler wieder einhängen

@@ -105,7 +105,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
 			// control that still holds items. With no languages, ItemsSource stays unset and the
 			// list stays empty.
 			ComboBoxLanguages.Items.Clear();
-			var languages = new LanguageStringCollection(true);
+			var languages = new LanguageStringCollection(Host.Current.Settings.CurrentUserLanguage, true);
 			if (languages.Items != null && languages.Items.Length > 0)
 			{
 				ComboBoxLanguages.ItemsSource = LanguageStringListItem.GetItemsFromArray(languages.Items);
@@ -120,16 +120,16 @@ namespace Caldedex.Vap.Main.Controls.Panels
 				// ToString(). GroupName keeps the choice within each list exclusive.
 				RadioButtonListKL.Children.Add(new RadioButton
 				{
-					Content = Unit.KG.GetEnumDescription(true),
-					Tag = Unit.KG.ToString(),
+					Content = Unit.kWatt.GetEnumDescription(true),
+					Tag = Unit.kWatt.ToString(),
 					Margin = new Thickness(0,0,10,0),
 					GroupName = "KL",
 					Width = 50,
 				});
 				RadioButtonListKL.Children.Add(new RadioButton
 				{
-					Content = Unit.LB.GetEnumDescription(true),
-					Tag = Unit.LB.ToString(),
+					Content = Unit.BTUh.GetEnumDescription(true),
+					Tag = Unit.BTUh.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "KL",
 					Width = 50,
@@ -137,8 +137,8 @@ namespace Caldedex.Vap.Main.Controls.Panels
 
 				RadioButtonListKL.Children.Add(new RadioButton
 				{
-					Content = Unit.TON.GetEnumDescription(true),
-					Tag = Unit.TON.ToString(),
+					Content = Unit.ton.GetEnumDescription(true),
+					Tag = Unit.ton.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "KL",
 					Width = 50,
@@ -146,8 +146,8 @@ namespace Caldedex.Vap.Main.Controls.Panels
 
 				RadioButtonListKL.Children.Add(new RadioButton
 				{
-					Content = Unit.OZ.GetEnumDescription(true),
-					Tag = Unit.OZ.ToString(),
+					Content = Unit.kcalh.GetEnumDescription(true),
+					Tag = Unit.kcalh.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "KL",
 					Width = 50,
@@ -158,16 +158,16 @@ namespace Caldedex.Vap.Main.Controls.Panels
 			{
 				RadioButtonListAL.Children.Add(new RadioButton
 				{
-					Content = Unit.KG.GetEnumDescription(true),
-					Tag = Unit.KG.ToString(),
+					Content = Unit.kWatt.GetEnumDescription(true),
+					Tag = Unit.kWatt.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "AL",
 					Width = 50,
 				});
 				RadioButtonListAL.Children.Add(new RadioButton
 				{
-					Content = Unit.KW.GetEnumDescription(true),
-					Tag = Unit.KW.ToString(),
+					Content = Unit.PS.GetEnumDescription(true),
+					Tag = Unit.PS.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "AL",
 					Width = 50,
@@ -175,8 +175,8 @@ namespace Caldedex.Vap.Main.Controls.Panels
 
 				RadioButtonListAL.Children.Add(new RadioButton
 				{
-					Content = Unit.HP.GetEnumDescription(true),
-					Tag = Unit.HP.ToString(),
+					Content = Unit.hp.GetEnumDescription(true),
+					Tag = Unit.hp.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "AL",
 					Width = 50,
@@ -186,19 +186,19 @@ namespace Caldedex.Vap.Main.Controls.Panels
 			if (RadioButtonListTemperature.Children.Count <= 0)
 			{
 				// Each temperature button shows two units, but its Tag stores only the first. The
-				// saved value is therefore CEL or KEL.
+				// saved value is therefore Celsius or Fahrenheit.
 				RadioButtonListTemperature.Children.Add(new RadioButton
 				{
-					Content = string.Format("{0}/{1}", Unit.CEL.GetEnumDescription(true), Unit.FAH.GetEnumDescription(true)),
-					Tag = Unit.CEL.ToString(),
+					Content = string.Format("{0}/{1}", Unit.Celsius.GetEnumDescription(true), Unit.Kelvin.GetEnumDescription(true)),
+					Tag = Unit.Celsius.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "Temperature",
 					Width = 50,
 				});
 				RadioButtonListTemperature.Children.Add(new RadioButton
 				{
-					Content = string.Format("{0}/{1}", Unit.KEL.GetEnumDescription(true), Unit.RKEL.GetEnumDescription(true)),
-					Tag = Unit.KEL.ToString(),
+					Content = string.Format("{0}/{1}", Unit.Fahrenheit.GetEnumDescription(true), Unit.Rankine.GetEnumDescription(true)),
+					Tag = Unit.Fahrenheit.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "Temperature",
 					Width = 50,
@@ -209,24 +209,24 @@ namespace Caldedex.Vap.Main.Controls.Panels
 			{
 				RadioButtonListPressure.Children.Add(new RadioButton
 				{
-					Content = Unit.Bar.GetEnumDescription(true),
-					Tag = Unit.Bar.ToString(),
+					Content = Unit.bar.GetEnumDescription(true),
+					Tag = Unit.bar.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "Pressure",
 					Width = 50,
 				});
 				RadioButtonListPressure.Children.Add(new RadioButton
 				{
-					Content = Unit.PSIG.GetEnumDescription(true),
-					Tag = Unit.PSIG.ToString(),
+					Content = Unit.psi.GetEnumDescription(true),
+					Tag = Unit.psi.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "Pressure",
 					Width = 50,
 				});
 				RadioButtonListPressure.Children.Add(new RadioButton
 				{
-					Content = Unit.PSIA.GetEnumDescription(true),
-					Tag = Unit.PSIA.ToString(),
+					Content = Unit.kPa.GetEnumDescription(true),
+					Tag = Unit.kPa.ToString(),
 					Margin = new Thickness(0, 0, 10, 0),
 					GroupName = "Pressure",
 					Width = 50,

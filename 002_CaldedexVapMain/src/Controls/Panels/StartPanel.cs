@@ -46,7 +46,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
             // Quickstart
             Quickstart.ItemsSource
               = ListItemBase<QuickstartListItem, MenuStructureItem>.GetItemsFromArray
-                  (AppHost.Host.Current.Settings.Menu.QuickstartMenuStructureItems);
+                  (AppHost.Host.Current.Settings.Menu.QuickStartMenuStructureItems);
           }
 
         private void updateUi()

@@ -25,6 +25,7 @@ using Caldedex.Vap.Main.Code.ListItems;
 using Caldedex.Vap.Main.Code.Localization;
 using Caldedex.Vap.Main.Code.Print;
 using Caldedex.Vap.Main.Forms;
+using Caldedex.Vap.Main.Controls.Content.Article.TabPages;
 using AppHost = Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Runtime.DAL.Objects.Vap;
 using Caldedex.Vap.Runtime.BLL.Exceptions;
@@ -419,7 +420,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             else
             {
                 StackPanelHeadlineSubTitle.Visibility = Visibility.Visible;
-                TextBlockHeadlineSubTitle.Text = StringHelper.Trim(StringHelper.TrimMode.Both, ApplicationHelper.ReplaceGreekChars(currentArticle.Description2));
+                TextBlockHeadlineSubTitle.Text = StringHelper.Trim(StringHelper.TrimMode.Normal, ApplicationHelper.ReplaceGreekChars(currentArticle.Description2));
             }
         }
         /// <summary>
@@ -428,11 +429,11 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// </summary>
         private void fillRefrigerantControl()
         {
-            var showCO2AndR744 = (!currentArticle.IsFKArticle && !currentArticle.IsCo2Article);
+            var showCO2AndR744 = (!currentArticle.IsFKArticle && !currentArticle.IsCO2Article);
             var currentRefrigerant = selectedRefrigerantAshrae;
 
             SelectionRefrigerant.ItemsSource = Caldedex.Vap.Main.Code.ListItems.RefrigerantListItem.GetItemsFromArray(
-                AppHost.Host.Current.DboManager.GetDistinctVapRefrigerantsByArticleID(currentArticle.EffectiveArticleForVap.ID),
+                AppHost.Host.Current.DboManager.GetDistinctVapRefrigerantsByArticleID(currentArticle.EffectiveVapArticle.ID),
                 showCO2AndR744);
 
             if (!string.IsNullOrWhiteSpace(currentRefrigerant))
@@ -652,7 +653,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             if (predefinedValueCollection.ContainsKey("dtv1h"))
             {
                 // dtv1h is transfered when pressing the alt article button
-                ValueControlTv1.Type = UnitType.DeltaTemperature;
+                ValueControlTv1.Type = UnitType.TemperatureOffset;
                 ValueControlTv1.Value = ConvertHelper.ToDouble(predefinedValueCollection["dtv1h"]);
                 SelectionTv1.SelectedValue = "dtv1h";
             }
@@ -705,7 +706,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 // The range control keeps the exact limit and the input field gets the rounded
                 // one. A minimum tc of 12.4 gives 12.4 on the range and 12 on the field. 12.5 also
                 // gives 12, because Math.Round rounds halves to even.
-                ValueControlTc.MinValue = Math.Round(RangePerformanceDataTc.MinValue = Limits.GetMinTc(currentArticle, ValueControlTo.Value, selectedRefrigerantAshrae));
+                ValueControlTc.MinValue = Math.Round(RangePerformanceDataTc.MinValue = Limits.GetMinTc(currentArticle, selectedRefrigerantAshrae, ValueControlTo.Value));
                 ValueControlTc.MaxValue = Math.Round(RangePerformanceDataTc.MaxValue = Limits.GetMaxTc(currentArticle, selectedRefrigerantAshrae));
 
                 ValueControlPressure.MinValue = Limits.GetMinPc(currentArticle, selectedRefrigerantAshrae);
@@ -725,18 +726,18 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 ValueControlTc.MaxValue = 999;
                 // The tle limits are computed from a full parameter set, so they reflect every
                 // current input, not only the article.
-                ValueControlTle.MinValue = Limits.GetMinTle(getCalculationParameters());
-                ValueControlTle.MaxValue = Limits.GetMaxTle(getCalculationParameters());
+                ValueControlTle.MinValue = Limits.GetMinTle(currentArticle, getCalculationParameters());
+                ValueControlTle.MaxValue = Limits.GetMaxTle(currentArticle, getCalculationParameters());
             }
 
             ValueControlDtc2u.MinValue = Limits.GetMinDtc2u(currentArticle);
             ValueControlDtc2u.MaxValue = Limits.GetMaxDtc2u(currentArticle);
 
-            FrequencyControl.MinValue = Limits.GetMinFrequency(currentArticle);
-            FrequencyControl.MaxValue = Limits.GetMaxFrequency(currentArticle);
+            FrequencyControl.MinValue = Limits.GetMinFq(currentArticle);
+            FrequencyControl.MaxValue = Limits.GetMaxFq(currentArticle);
 
-            ValueControlRotationSpeed.MinValue = Limits.GetMinRotationSpeed(currentArticle);
-            ValueControlRotationSpeed.MaxValue = Limits.GetMaxRotationSpeed(currentArticle);
+            ValueControlRotationSpeed.MinValue = Limits.GetMinRs(currentArticle);
+            ValueControlRotationSpeed.MaxValue = Limits.GetMaxRs(currentArticle);
 
             ValueControlDto2h.MinValue = Limits.GetMinDto2h(currentArticle);
 
@@ -754,8 +755,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             else
             {
                 // dTv1h
-                ValueControlTv1.MinValue = Limits.GetMinDtV1h(currentArticle);
-                ValueControlTv1.MaxValue = Limits.GetMaxDtV1h(currentArticle);
+                ValueControlTv1.MinValue = Limits.GetMinDtv1(currentArticle);
+                ValueControlTv1.MaxValue = Limits.GetMaxDtv1(currentArticle, ValueControlTo.Value);
 
                 // In superheat mode the field already holds a temperature difference and is passed
                 // on as it is. With 100% checked, the dto2h maximum is left unchanged.
@@ -767,8 +768,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             if (enableMaxEfcFrequency)
             {
-                ValueControlMaxEfcFrequency.MinValue = Limits.GetMinFrequency(currentArticle);
-                ValueControlMaxEfcFrequency.MaxValue = Limits.GetMaxFrequency(currentArticle);
+                ValueControlMaxEfcFrequency.MinValue = Limits.GetMinFq(currentArticle);
+                ValueControlMaxEfcFrequency.MaxValue = Limits.GetMaxFq(currentArticle);
             }
         }
 
@@ -895,13 +896,13 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             }
 
             // validate leistungsaufname
-            if (currentArticle.MaximumDrivingPower > 0 && !AppHost.Host.Current.Settings.IsMobileVersion)
+            if (currentArticle.Pmax50 > 0 && !AppHost.Host.Current.Settings.IsMobileVersion)
             {
                 // A maximum of zero means no limit, and the railway version never checks it. The
                 // compared value is the displayed power of the first compressor read back from
                 // resultControl, so calculate must have loaded it. Reaching the maximum exactly
                 // already warns.
-                if (ConvertHelper.ToDouble(resultControl.Leistungsaufname1) >= currentArticle.MaximumDrivingPower)
+                if (ConvertHelper.ToDouble(resultControl.Leistungsaufname1) >= currentArticle.Pmax50)
                 {
                     errorMessages.Add(ResMan["Vap.Product.WarnMaxDrivingPower"]);
                 }
@@ -980,9 +981,9 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             return new CalculationParameters()
             {
-                Product = currentArticle,
+                Compressor = currentArticle,
                 CapacityData = currentCapacityData,
-                Refrigerant = selectedRefrigerantAshrae,
+                RefrigerantAshrae = selectedRefrigerantAshrae,
                 Frequency1 = selectedFrequency1,
                 Frequency2 = selectedFrequency2,
                 RotationSpeed = selectedRotationSpeed,
@@ -990,13 +991,13 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 To = po,
                 Tc = pc,
                 Tle = tle,
-                PHD = pHD,
+                Phd = pHD,
                 Tg2 = tga,
-                TV1 = tv1,
+                Tv1 = tv1,
                 Dtc2u = dtc2u,
                 Dto2h = dto2h,
-                Dto2h_100P = CheckEditDto2h.IsChecked ?? false,
-                SuctionGasTemp = IsSuctionGasTemp
+                IsDto2h100P = CheckEditDto2h.IsChecked ?? false,
+                IsSuctionGasTemp = IsSuctionGasTemp
             };
         }
         private void calculate()
@@ -1010,6 +1011,23 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
                 fillControlsFromResult(results);
             }
+        }
+
+        /// <summary>
+        /// The operating point of the results, in the axes of the operating-limits diagram.
+        /// </summary>
+        private static List<OperatingLimitsImage.PositionMarker> operatingPointMarkers(CalculationResults results)
+        {
+            return new List<OperatingLimitsImage.PositionMarker>
+            {
+                new OperatingLimitsImage.PositionMarker
+                {
+                    YAxisPos = results.OperatingLimitCurrentYAxisPosition,
+                    XAxisPos = results.OperatingLimitCurrentXAxisPosition,
+                    Type = OperatingLimitsImage.PositionMarkerType.Cross,
+                    Color = System.Drawing.Color.Red
+                }
+            };
         }
 
         /// <summary>
@@ -1059,25 +1077,27 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             // validateParameters. All others are drawn in temperatures.
             if (IsTranscriticalCompressor)
             {
-                OperatingLimits.Image = Caldedex.Vap.Calculation.Drawing.OperatingLimits.RenderApplicationLimitImage(
+                OperatingLimits.Image = Caldedex.Vap.Calculation.Drawing.OperatingLimitsImage.Render(
                     null,
                     results.CapacityData,
                     results.CapacityData.VapRefrigerant.Ashrae,
-                    Caldedex.Vap.Calculation.Drawing.OperatingLimits.AxisType.Phd,
-                    Caldedex.Vap.Calculation.Drawing.OperatingLimits.AxisType.Po,
-                    results.CurrentYAxisPosition,
-                    results.CurrentXAxisPosition);
+                    Caldedex.Vap.Calculation.Drawing.OperatingLimitsImage.AxisType.pV2,
+                    Caldedex.Vap.Calculation.Drawing.OperatingLimitsImage.AxisType.p0,
+                    operatingPointMarkers(results),
+                    UnitHelper.GetUnitByUnitType(UnitType.Temperature),
+                    UnitHelper.GetUnitByUnitType(UnitType.Pressure));
             }
             else
             {
-                OperatingLimits.Image = Caldedex.Vap.Calculation.Drawing.OperatingLimits.RenderApplicationLimitImage(
+                OperatingLimits.Image = Caldedex.Vap.Calculation.Drawing.OperatingLimitsImage.Render(
                     null,
                     results.CapacityData,
                     results.CapacityData.VapRefrigerant.Ashrae,
-                    Caldedex.Vap.Calculation.Drawing.OperatingLimits.AxisType.Tc,
-                    Caldedex.Vap.Calculation.Drawing.OperatingLimits.AxisType.T0,
-                    results.CurrentYAxisPosition,
-                    results.CurrentXAxisPosition);
+                    Caldedex.Vap.Calculation.Drawing.OperatingLimitsImage.AxisType.tc,
+                    Caldedex.Vap.Calculation.Drawing.OperatingLimitsImage.AxisType.t0,
+                    operatingPointMarkers(results),
+                    UnitHelper.GetUnitByUnitType(UnitType.Temperature),
+                    UnitHelper.GetUnitByUnitType(UnitType.Pressure));
             }
 
             if (currentCapacityData.LegendTextID1 > 0)
@@ -1227,7 +1247,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         }
                     }
 
-                    technicalValue.FootnoteIndex = fn;
+                    if (technicalValue.HasFootnote) technicalValue.Footnote.Index = fn;
                 }
             }
             
@@ -1288,7 +1308,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         }
                     }
 
-                    mysv.FootnoteIndex = fn;
+                    if (mysv.HasFootnote) mysv.Footnote.Index = fn;
                 }
             }
 
@@ -1336,7 +1356,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         }
                     }
 
-                    myac.FootnoteIndex = fn;
+                    if (myac.HasFootnote) myac.Footnote.Index = fn;
                 }
             }
             
@@ -1371,9 +1391,9 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 {
                     CalculationParameters p = new CalculationParameters()
                     {
-                        Product = currentArticle,
+                        Compressor = currentArticle,
                         CapacityData = currentCapacityData,
-                        Refrigerant = selectedRefrigerantAshrae,
+                        RefrigerantAshrae = selectedRefrigerantAshrae,
                         Frequency1 = selectedFrequency1,
                         Frequency2 = selectedFrequency2,
                         RotationSpeed = selectedRotationSpeed,
@@ -1381,11 +1401,11 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         To = po,
                         Tc = pc,
                         Tle = pc,
-                        TV1 = tv1,
+                        Tv1 = tv1,
                         Dtc2u = dtc2u,
                         Dto2h = dto2h,
-                        Dto2h_100P = CheckEditDto2h.IsChecked ?? false,
-                        SuctionGasTemp = IsSuctionGasTemp
+                        IsDto2h100P = CheckEditDto2h.IsChecked ?? false,
+                        IsSuctionGasTemp = IsSuctionGasTemp
                     };
 
                     parameters.Add(p);
@@ -1409,20 +1429,20 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         // The tga rows set Tg2 but not Tc or PHD.
                         CalculationParameters p = new CalculationParameters()
                         {
-                            Product = currentArticle,
+                            Compressor = currentArticle,
                             CapacityData = currentCapacityData,
-                            Refrigerant = selectedRefrigerantAshrae,
+                            RefrigerantAshrae = selectedRefrigerantAshrae,
                             Frequency1 = selectedFrequency1,
                             Frequency2 = selectedFrequency2,
                             RotationSpeed = selectedFrequency1,
                             Voltage1 = selectedVoltage1,
                             To = po,
                             Tg2 = tga,
-                            TV1 = tv1,
+                            Tv1 = tv1,
                             Dtc2u = dtc2u,
                             Dto2h = dto2h,
-                            Dto2h_100P = CheckEditDto2h.IsChecked ?? false,
-                            SuctionGasTemp = IsSuctionGasTemp
+                            IsDto2h100P = CheckEditDto2h.IsChecked ?? false,
+                            IsSuctionGasTemp = IsSuctionGasTemp
                         };
 
                         parameters.Add(p);
@@ -1501,7 +1521,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                             footnote_idx = footnote_idx + 1;
                         }
                     }
-                    myiv.FootnoteIndex = fn;
+                    if (myiv.HasFootnote) myiv.Footnote.Index = fn;
                 }
             }
 
@@ -2076,7 +2096,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             }
             else
             {
-                ValueControlTv1.Type = UnitLiteralTv1.Type = UnitType.DeltaTemperature;
+                ValueControlTv1.Type = UnitLiteralTv1.Type = UnitType.TemperatureOffset;
             }
         }
 
@@ -2120,14 +2140,14 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             p.Values.Add("TgaValues", RangePerformanceDataTga.Values);
 
             p.Values.Add("ValueRotationSpeed", selectedRotationSpeed);
-            p.Values.Add("UnitRotationSpeed", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Unit.Rpm));
+            p.Values.Add("UnitRotationSpeed", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Unit.rpm));
 
             p.Values.Add("ValueFrequency1", selectedFrequency1);
             p.Values.Add("ValueFrequency2", selectedFrequency2);
             p.Values.Add("UnitFrequency", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Unit.Hz));
 
             p.Values.Add("ValueVoltage1", selectedVoltage1);
-            p.Values.Add("UnitVoltage", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Unit.V));
+            p.Values.Add("UnitVoltage", Zeta.EnterpriseLibrary.Tools.StringHelper.GetEnumDescription(Unit.Volt));
 
             p.Values.Add("DisplayValueTo", ValueControlTo.DisplayValueRaw);
             p.Values.Add("UnitTo", (string)UnitLiteralTo.Value);
@@ -2416,13 +2436,13 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             get
             {
                 // Nicht für Freiläufer: HA, DHA, SHA, CO2, NH3, Hgz und fz.
-                if(AppHost.Host.Current.Settings.IsStandardVersion || AppHost.Host.Current.Settings.IsMobileVersion)
+                if(AppHost.Host.Current.Settings.IsStationaryVersion || AppHost.Host.Current.Settings.IsMobileVersion)
                 {
                     bool show = (
                         currentArticle.IsHAArticle || 
                         currentArticle.IsDhaArticle || 
                         currentArticle.IsShaArticle || 
-                        currentArticle.IsCo2Article || 
+                        currentArticle.IsCO2Article || 
                         currentArticle.IsNH3Article ||
                         currentArticle.IsHgzArticle || 
                         currentArticle.IsFZArticle);
@@ -2445,7 +2465,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
         private bool IsCo2Compressor
         {
-            get { return currentArticle.IsCo2Article; }
+            get { return currentArticle.IsCO2Article; }
         }
 
         private bool IsTranscriticalCompressor
@@ -2513,7 +2533,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
                 // compare actual pHd with pKrit, if greater, then we need to treat the compressor with transcritical data
 
-                return (currentPhd > CO2.pkrit(selectedRefrigerantAshrae));
+                return (currentPhd > CO2.pKrit(selectedRefrigerantAshrae));
             }
         }
 
@@ -2573,7 +2593,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                     return null;
                 }
 
-                VapCapacityData vapCapacityData = AppHost.Host.Current.DboManager.GetVapCapacityDataByArticleAndAshrae(this.currentArticle.EffectiveArticleForVap, this.selectedRefrigerantAshrae);
+                VapCapacityData vapCapacityData = AppHost.Host.Current.DboManager.GetVapCapacityDataByArticleAndAshrae(this.currentArticle.EffectiveVapArticle, this.selectedRefrigerantAshrae);
 
                 return vapCapacityData.EffectiveVapCapacityData;
             }

@@ -53,9 +53,9 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 return;
             }
 
-            var qo = UnitConverter.ConvertForDisplay(UnitType.PowerRefrigeration, results.Qo_Verdampfer1);
-            var qoV = UnitConverter.ConvertForDisplay(UnitType.PowerRefrigeration, results.Qo_Verdichter1);
-            var qc = UnitConverter.ConvertForDisplay(UnitType.PowerRefrigeration, results.Qc);
+            var qo = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdampfer1);
+            var qoV = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdichter1);
+            var qc = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qc);
 
             // Values above 999 drop their decimals, e.g. 1234.567 shows as "1,235" and 12.345 as
             // "12.35", with separators taken from the current culture.
@@ -64,14 +64,14 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             TextBoxVerflüssigungsleistung.Text = qc.ToString(qc > 999 ? "N0" : "N2");
 
             TextBoxKälteleistungszahl.Text = results.COP.ToString("N2");
-            TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.PowerElectric, results.Pel1).ToString("N2");
-            TextBoxMassenstrom.Text = results.mR.ToString("N3");
+            TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel1).ToString("N2");
+            TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
             TextBoxStromaufnahme.Text = results.I1.ToString("N2");
 
             // Above CO2's critical pressure the heat rejection runs transcritical, so the row is
             // labelled as gas cooler capacity instead of condenser capacity. The binding is
             // replaced on every Load, so the label follows the pressure of the latest results.
-            if (results.PHD > CO2.pkrit(results.CapacityData.VapRefrigerant.Ashrae))
+            if (results.PHD > CO2.pKrit(results.CapacityData.VapRefrigerant.Ashrae))
                 TextBlockVerflüssigungsleistung.SetBinding(TextBlock.TextProperty,
                     new Binding("Value") { Source = new TextLocalizationValue("Vap.General.Gaskühlerleistung") });
             else

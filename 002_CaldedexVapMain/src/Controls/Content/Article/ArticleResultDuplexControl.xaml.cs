@@ -56,17 +56,17 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 				return;
 			}
 
-			double valueVerdampfer1 = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qo_Verdampfer1);
-			double valueVerdampfer2 = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qo_Verdampfer2);
-			double valueVerdampferTotal = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qo_VerdampferTotal);
+			double valueVerdampfer1 = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdampfer1);
+			double valueVerdampfer2 = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdampfer2);
+			double valueVerdampferTotal = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_VerdampferTotal);
 
-			double valueVerdichter1 = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qo_Verdichter1);
-			double valueVerdichter2 = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qo_Verdichter2);
-			double valueVerdichterTotal = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qo_VerdichterTotal);
+			double valueVerdichter1 = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdichter1);
+			double valueVerdichter2 = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdichter2);
+			double valueVerdichterTotal = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_VerdichterTotal);
 
 			// Condenser capacity is converted with the Qo unit type, so it shares the display unit
 			// of the cooling capacities.
-			double valueVerfluessigungsleistung = UnitConverter.ConvertForDisplay(UnitType.Qo, results.Qc);
+			double valueVerfluessigungsleistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qc);
 
 			// Values above 999 drop their decimals. For example, 1234.567 shows as "1,235" in an
 			// English culture, while 999.5 shows as "999.50".
@@ -78,13 +78,13 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 			TextBoxVerdichterkälteleistung.Text = valueVerdichterTotal.ToString(valueVerdichterTotal > 999 ? "N0" : "N2");
 			TextBoxVerflüssigungsleistung.Text = valueVerfluessigungsleistung.ToString(valueVerfluessigungsleistung > 999 ? "N0" : "N2");
 			TextBoxKälteleistungszahl.Text = results.COP.ToString("N2");
-			TextBoxLeistungsaufname1.Text = UnitConverter.ConvertForDisplay(UnitType.Power, results.Pel1).ToString("N2");
-			TextBoxLeistungsaufname2.Text = UnitConverter.ConvertForDisplay(UnitType.Power, results.Pel2).ToString("N2");
+			TextBoxLeistungsaufname1.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel1).ToString("N2");
+			TextBoxLeistungsaufname2.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel2).ToString("N2");
 			// The total power is converted from the sum of the raw values, not summed from the two
 			// rounded strings.
-			TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.Power, results.Pel1 + results.Pel2).ToString("N2");
+			TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel1 + results.Pel2).ToString("N2");
 			// Mass flow and the currents are shown as calculated, with no unit conversion.
-			TextBoxMassenstrom.Text = results.mR.ToString("N3");
+			TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
 			TextBoxStromaufnahme1.Text = results.I1.ToString("N2");
 			TextBoxStromaufnahme2.Text = results.I2.ToString("N2");
 			TextBoxStromaufnahme.Text = (results.I1 + results.I2).ToString("N2");

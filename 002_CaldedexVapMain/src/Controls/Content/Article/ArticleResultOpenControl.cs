@@ -274,9 +274,9 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 // The 999 threshold is tested on the converted value, so the chosen display unit
                 // decides the decimals. For example, 1234.567 shows as "1,235" and 12.345 as
                 // "12.35" in en-US.
-                var verdampferkälteleistung = UnitConverter.ConvertForDisplay(UnitType.Power, results.Qo_Verdampfer1);
-                var verdichterkälteleistung = UnitConverter.ConvertForDisplay(UnitType.Power, results.Qo_Verdichter1);
-                var verflüssigungsleistung = UnitConverter.ConvertForDisplay(UnitType.Power, results.Qc);
+                var verdampferkälteleistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdampfer1);
+                var verdichterkälteleistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdichter1);
+                var verflüssigungsleistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qc);
 
                 this.TextBoxVerdampferkälteleistung.Text
                     = verdampferkälteleistung.ToString(verdampferkälteleistung > 999 ? "N0" : "N2");
@@ -286,10 +286,10 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                     = verflüssigungsleistung.ToString(verflüssigungsleistung > 999 ? "N0" : "N2");
 
                 this.TextBoxKälteleistungszahl.Text = results.COP.ToString("N2");
-                this.TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.PowerElectric, results.Pel1)
+                this.TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel1)
                     .ToString("N2");
                 // Mass flow and M are formatted as calculated, with no display-unit conversion.
-                this.TextBoxMassenstrom.Text = results.mR.ToString("N3");
+                this.TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
                 this.TextBoxTorque.Text = results.M.ToString("N2");
 
                 // The temperature is converted to the display unit before rounding to one decimal.

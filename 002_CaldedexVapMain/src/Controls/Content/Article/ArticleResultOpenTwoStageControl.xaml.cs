@@ -44,9 +44,9 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 return;
             }
 
-            double verdampferLeistung = UnitConverter.ConvertForDisplay(UnitType.Power, results.Qo_Verdampfer1);
-            double verdichteterLeistung = UnitConverter.ConvertForDisplay(UnitType.Power, results.Qo_Verdichter1);
-            double verflüssigungsLeistung = UnitConverter.ConvertForDisplay(UnitType.Power, results.Qc);
+            double verdampferLeistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdampfer1);
+            double verdichteterLeistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qo_Verdichter1);
+            double verflüssigungsLeistung = UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity, results.Qc);
 
             // Powers above 999 are shown without decimals, smaller ones with two. In en-US,
             // 1234.567 gives "1,235" and 12.345 gives "12.35".
@@ -57,8 +57,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             // COP, mass flow, torque and intercooler temperature are shown as delivered, without
             // unit conversion. Only mass flow gets three decimals.
             TextBoxKälteleistungszahl.Text = results.COP.ToString("N2");
-            TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.Electric, results.Pel1).ToString("N2");
-            TextBoxMassenstrom.Text = results.mR.ToString("N3");
+            TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel1).ToString("N2");
+            TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
             TextBoxTorque.Text = results.M.ToString("N2");
             TextBoxTemperaturZwischenkühleraustritt.Text = results.TFUA.ToString("N2");
         }

@@ -271,9 +271,9 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             {
                 // Only these capacities and the power input go through ConvertForDisplay, so they
                 // follow the chosen display unit.
-                var verdampferkälteleistung = (double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.Kaelteleistung, results.Qo_Verdampfer1);
-                var verdichterkälteleistung = (double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.Kaelteleistung, results.Qo_Verdichter1);
-                var verflüssigungsleistung = (double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.Kaelteleistung, results.Qc);
+                var verdampferkälteleistung = (double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.RefrigerantCapacity, results.Qo_Verdampfer1);
+                var verdichterkälteleistung = (double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.RefrigerantCapacity, results.Qo_Verdichter1);
+                var verflüssigungsleistung = (double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.RefrigerantCapacity, results.Qc);
 
                 // The threshold applies to the converted value: 1234.567 shows as "1,235" and
                 // 12.345 as "12.35" in an English culture, and exactly 999 still gets two
@@ -284,8 +284,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 // COP, mass flow, current and intercooler outlet temperature are formatted as
                 // stored, without unit conversion; mass flow keeps three decimals.
                 TextBoxKälteleistungszahl.Text = results.COP.ToString("N2");
-                TextBoxLeistungsaufname.Text = ((double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.Leistung, results.Pel1)).ToString("N2");
-                TextBoxMassenstrom.Text = results.mR.ToString("N3");
+                TextBoxLeistungsaufname.Text = ((double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.DrivePower, results.Pel1)).ToString("N2");
+                TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
                 TextBoxStromaufnahme.Text = results.I1.ToString("N2");
                 TextBoxTemperaturZwischenkühleraustritt.Text = results.TFUA.ToString("N2");
             }

@@ -36,21 +36,21 @@ namespace Caldedex.Vap.Main.Controls.Content.Article {
         TextBoxVerdichtungsendtemperatur.Text=TextBoxVerdampferkälteleistung.Text=TextBoxVerdichterkälteleistung.Text=TextBoxVerflüssigungsleistung.Text=TextBoxKälteleistungszahl.Text=TextBoxLeistungsaufname.Text=TextBoxMassenstrom.Text=TextBoxStromaufnahme.Text=null;
         return;
       }
-      var Q0=UnitConverter.ConvertForDisplay(UnitType.KälteLeistung,results.Qo_Verdampfer1);
-      var Q0DE=UnitConverter.ConvertForDisplay(UnitType.KälteLeistung,results.Qo_Verdichter1);
-      var QcDE=UnitConverter.ConvertForDisplay(UnitType.KälteLeistung,results.Qc);
+      var Q0=UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity,results.Qo_Verdampfer1);
+      var Q0DE=UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity,results.Qo_Verdichter1);
+      var QcDE=UnitConverter.ConvertForDisplay(UnitType.RefrigerantCapacity,results.Qc);
       // Values above 999 drop decimals to fit the box: 1234.567 shows as 1,235 and 998.5 as
       // 998.50, with culture-dependent separators.
       TextBoxVerdampferkälteleistung.Text=Q0.ToString(Q0 > 999 ? "N0" : "N2");
       TextBoxVerdichterkälteleistung.Text=Q0DE.ToString(Q0DE > 999 ? "N0" : "N2");
       TextBoxVerflüssigungsleistung.Text=QcDE.ToString(QcDE > 999 ? "N0" : "N2");
       TextBoxKälteleistungszahl.Text=results.COP.ToString("N2");
-      TextBoxLeistungsaufname.Text=UnitConverter.ConvertForDisplay(UnitType.ElektrischeLeistung,results.Pel1).ToString("N2");
+      TextBoxLeistungsaufname.Text=UnitConverter.ConvertForDisplay(UnitType.DrivePower,results.Pel1).ToString("N2");
       // Mass flow and current are shown as stored, without unit conversion, unlike the other
       // values.
-      TextBoxMassenstrom.Text=results.mR.ToString("N3");
+      TextBoxMassenstrom.Text=results.RawResults.m_comp.ToString("N3");
       TextBoxStromaufnahme.Text=results.I1.ToString("N2");
-      TextBoxVerdichtungsendtemperatur.Text=UnitConverter.ConvertForDisplay(UnitType.Temperatur,results.Tv2).ToString("N1");
+      TextBoxVerdichtungsendtemperatur.Text=UnitConverter.ConvertForDisplay(UnitType.Temperature,results.Tv2).ToString("N1");
     }
 
     public Visibility VisibilityCurrent {

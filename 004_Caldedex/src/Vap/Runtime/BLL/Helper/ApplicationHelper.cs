@@ -101,6 +101,21 @@ namespace Caldedex.Vap.Runtime.BLL.Helper
         }
 
         /// <summary>
+        /// Gibt <c>true</c> zurück, wenn die Oberfläche in einem Designer (Visual Studio, Blend)
+        /// statt in der Applikation geladen wird.
+        /// </summary>
+        public static bool IsDesignMode
+        {
+            // The designers host the controls in their own processes; the program never runs there.
+            get
+            {
+                string process = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
+                return System.ComponentModel.LicenseManager.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime
+                    || process == "devenv" || process == "XDesProc" || process == "Blend";
+            }
+        }
+
+        /// <summary>
         /// Gibt <c>true</c> zurück, wenn die Applikation in der Testumgebung ausgeführt wird, 
         /// und <c>false</c>, wenn das nicht der Fall.
         /// </summary>

@@ -322,6 +322,14 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
             }
         }
 
+        /// <summary>
+        /// The resource id of the title (resmanid of the title element); null when there is none.
+        /// </summary>
+        public string TitleResManId
+        {
+            get { return _titleResManId; }
+        }
+
         public string Url
         {
             get

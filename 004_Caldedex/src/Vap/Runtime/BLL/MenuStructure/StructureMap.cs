@@ -55,6 +55,23 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
 			}
 		}
 
+		/// <summary>
+		/// The top-level items; empty when the structure node is missing.
+		/// </summary>
+		public StructureItem[] RootMenuStructureItems
+		{
+			get { return RootStructureItem?.RootMenuStructureItems ?? new StructureItem[0]; }
+		}
+
+		/// <summary>
+		/// The top-level items in their order that are of the type themselves or have a child
+		/// of it.
+		/// </summary>
+		public StructureItem[] GetRootMenuStruktureItemsByArticleType(string selectedArticleType)
+		{
+			return RootMenuStructureItems.Where(item => item.IsType(selectedArticleType) || item.HasChildOfType(selectedArticleType)).ToArray();
+		}
+
 		public StructureMap(IVapHost appHost, string structure, string environment)
 		{
 			_appHost = appHost;

@@ -87,7 +87,11 @@ namespace Caldedex.Vap.Runtime.BLL.Base.AppHost
         {
             get { return _dataQuerier; }
         }
-        public IStringResources ResMan
+        public StringResources ResMan
+        {
+            get { return _resMan; }
+        }
+        IStringResources IVapHost.ResMan
         {
             get { return _resMan; }
         }

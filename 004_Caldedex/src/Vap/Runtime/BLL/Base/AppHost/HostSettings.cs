@@ -231,6 +231,14 @@ namespace Caldedex.Vap.Runtime.BLL.Base.AppHost
 				return _webArticleImagesPathVirtual;
 			}
 		}
+		/// <summary>
+		/// Folder of the program's own images (physical access); empty under the web host.
+		/// </summary>
+		public string ImagePath
+		{
+			get { return ApplicationHelper.IsWebEnvironment ? string.Empty : PathHelper.Combine(ApplicationBasePath, "resources", "Images"); }
+		}
+
 	    protected string DataBasePath
 	    {
 	        // This is null without an HTTP context, so the physical image paths above are only

@@ -118,6 +118,18 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.StringResources
 		#endregion
 
 
+		#region GetString(string name, bool returnErrorMessageIfNotFound)
+		/// <summary>
+		/// gets a string resource, without telling whether it still needs translation
+		/// </summary>
+		public string GetString(string name, bool returnErrorMessageIfNotFound)
+		{
+			bool toTranslate;
+			return GetString(name, returnErrorMessageIfNotFound, out toTranslate);
+		}
+		#endregion
+
+
 		#region GetString
 		/// <summary>
 		/// gets a string resource

@@ -1,0 +1,18 @@
+using MenuStructureItem = Caldedex.Vap.Runtime.BLL.MenuStructure.StructureItem;
+
+namespace Caldedex.Vap.Main.Code.ListItems
+{
+	/// <summary>
+	/// A top-level menu item offered on the start panel; selecting it opens its content page.
+	/// </summary>
+	public class QuickstartListItem : ListItemBase<QuickstartListItem, MenuStructureItem>
+	{
+		/// <summary>
+		/// Items with sub-items only group others and can't be opened themselves.
+		/// </summary>
+		public bool HasChildItems
+		{
+			get { return Item.HasChildItems; }
+		}
+	}
+}
