@@ -1,4 +1,4 @@
-// Stand-in for the missing Caldedex.Vap.Tools.Microsoft.HtmlXamlConverter, written from the callers in this tree; not the vendor's code.
+// Converts the HTML of the catalogue and the tender text into WPF flow-document XAML; written from its callers in this tree.
 using System;
 using System.Collections.Generic;
 using System.IO;
