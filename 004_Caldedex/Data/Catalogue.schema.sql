@@ -229,7 +229,7 @@ CREATE TABLE [Articles] (
     [StrokeVolume] DECIMAL,
     [StrokeVolumeCCM] DECIMAL,
     [LowerStrokeVolume] DECIMAL,
-    [PredecessorType] TEXT,
+    [PredecessorType] TEXT DEFAULT '',
     [SpeedOfRotationMin] REAL,
     [SpeedOfRotationMax] REAL,
     [maxInput] REAL,

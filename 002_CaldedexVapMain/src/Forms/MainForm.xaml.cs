@@ -60,7 +60,9 @@ namespace Caldedex.Vap.Main.Forms {
 			e.Handled = true;
 		}
 
-		private void mainFormClosing(object sender,System.ComponentModel.CancelEventArgs e) {}
+		private void mainFormClosing(object sender,System.ComponentModel.CancelEventArgs e) {
+			invokeCloseWindow(e);
+		}
 		#endregion
 
 		#region private methods
@@ -221,7 +223,13 @@ namespace Caldedex.Vap.Main.Forms {
 		/// <summary>
 		/// Registers all events
 		/// </summary>
-		private void registerEvents() {}
+		private void registerEvents() {
+			// The panels' events bubble up to the window, so they are handled here once for all.
+			AddHandler(PanelBase.SwitchContentViewEvent,new PanelBase.SwitchContentViewEventHandler(panelOnSwitchContentView));
+			AddHandler(ArticleBaseControl.FillCertificatesEvent,new ArticleBaseControl.FillCertificatesEventEventHandler(mainFormOnFillCertificates));
+			AddHandler(ContentPanel.ContentLoadedEvent,new ContentPanel.ContentLoadedEventHandler(onContentPanelContentLoaded));
+			QuickSwitchMainLeft.ApplicationSelected += quickSwitchMainLeftApplicationSelected;
+		}
 
 		/// <summary>
 		/// Fills the menu.
@@ -397,6 +405,10 @@ namespace Caldedex.Vap.Main.Forms {
 			}
 			// retrun instance
 			return wb as T;
+		}
+		private void invokeCloseWindow(EventArgs e) {
+			var handler = CloseWindow;
+			if(handler != null) handler(this,e);
 		}
 		private void invokeShowStartCenter(EventArgs e) {
 			// A local copy keeps an unsubscribe between the null check and the call from causing a
