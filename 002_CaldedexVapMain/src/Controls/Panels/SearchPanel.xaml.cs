@@ -526,11 +526,15 @@ namespace Caldedex.Vap.Main.Controls.Panels
                                 // Kalkulationsparameter
                                 var param = new CalculationParameters
                                 {
+                                    AppHost = AppHost.Host.Current,
                                     Compressor = article,
                                     CapacityData = data.EffectiveVapCapacityData,
+                                    Motor = article.DefaultVapMotor,
                                     RefrigerantAshrae = selectedRefrigerantAshrae,
                                     Frequency1 = selectedFrequency,
                                     Frequency2 = selectedFrequency,
+                                    FrequencyMotor = selectedFrequency,
+                                    VoltageMotor = Defaults.GetVoltage(article, selectedFrequency),
                                     RotationSpeed = selectedRotationSpeed,
                                     To = ValueControlTo.Value,
                                     Tc = tc,
@@ -546,6 +550,12 @@ namespace Caldedex.Vap.Main.Controls.Panels
                                 // Berechnungsvorschrift
                                 using (ICalculationProvider provider = CalculationManager.GetCalculationProvider(article, AppHost.Host.Current))
                                 {
+                                    // Ohne Berechnungsvorschrift kein Ergebnis für diesen Artikel
+                                    if (provider == null)
+                                    {
+                                        continue;
+                                    }
+
                                     // A ReflibCalculationException is logged and only drops this
                                     // article from the result. Any other exception leaves
                                     // doSearch, and the list is then not updated.
@@ -908,8 +918,10 @@ namespace Caldedex.Vap.Main.Controls.Panels
                 }
             }
 
-            // Auf min und max Frequenz des jeweiligen Artikels prüfen
-            if (param.Frequency1 < Limits.GetMinFq(article) || param.Frequency1 > Limits.GetMaxFq(article))
+            // Auf min und max Frequenz des jeweiligen Artikels prüfen (offene Verdichter: Drehzahl)
+            if (article.IsFArticle
+                    ? param.RotationSpeed < Limits.GetMinRs(article) || param.RotationSpeed > Limits.GetMaxRs(article)
+                    : param.Frequency1 < Limits.GetMinFq(article) || param.Frequency1 > Limits.GetMaxFq(article))
             {
                 return false;
             }
@@ -1055,6 +1067,12 @@ namespace Caldedex.Vap.Main.Controls.Panels
                 { (string)ComboBoxVarParam1.SelectedValue, ValueControlVarParam1.Value },
                 { (string)ComboBoxTv1.SelectedValue, ValueControlTv1.Value }
             };
+
+            // Mit "tga" rechnet doSearch den optimalen Hochdruck (CO2.pHD_opt), die Artikelseite ebenso mit isoptPhd
+            if ((string)ComboBoxVarParam1.SelectedValue == "tga")
+            {
+                predefinedValues.Add("isoptPhd", true);
+            }
 
             if (groupBoxRotationSpeed.IsVisible)
             {
