@@ -161,6 +161,9 @@ namespace Caldedex.Vap.Main.Code.ListItems {
 			// column, so all parameter sets in a row must name the same product.
 			Caldedex.Vap.Calculation.Provider.ICalculationProvider provider = Caldedex.Vap.Calculation.CalculationManager.GetCalculationProvider(this._cparams[0].Compressor, Caldedex.Vap.Runtime.BLL.Base.AppHost.Host.Current);
 			for (int i = 0; i < this._cparams.Length; i++) {
+				// A column past the end of the to range (To = double.MinValue) is not calculated;
+				// its cell stays empty.
+				if (this._cparams[i].To == double.MinValue) continue;
 				// Each result is stored at the index of its parameter set, and the value cells
 				// rely on that pairing. The value getters read these results, so Calculate must
 				// run before any cell is shown.

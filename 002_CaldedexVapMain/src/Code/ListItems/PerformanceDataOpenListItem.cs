@@ -338,8 +338,11 @@ namespace Caldedex.Vap.Main.Code.ListItems
 
             // Results are stored at the same index as their parameters, so ValueN shows point N-1.
             // _cresults must be at least as long as _cparams.
+            // A column past the end of the to range (To = double.MinValue) is not calculated; its
+            // cell stays empty.
             for (var i = 0; i < _cparams.Length; i++)
-                _cresults[i] = cp.Calculate(_cparams[i]);
+                if (_cparams[i].To != double.MinValue)
+                    _cresults[i] = cp.Calculate(_cparams[i]);
         }
     }
 }

@@ -313,6 +313,10 @@ namespace Caldedex.Vap.Main.Code.ListItems
 
             for (var i = 0; i < _cparams.Length; i++)
             {
+                // A column past the end of the to range (To = double.MinValue) is not calculated;
+                // its cell stays empty.
+                if (_cparams[i].To == double.MinValue) continue;
+
                 _cresults[i] = cp.Calculate(_cparams[i]);
             }
         }

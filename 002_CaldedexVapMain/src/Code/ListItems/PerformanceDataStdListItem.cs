@@ -248,6 +248,10 @@ namespace Caldedex.Vap.Main.Code.ListItems
             ICalculationProvider provider = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
             for (int i = 0; i < _cparams.Length; i++)
             {
+                // A column past the end of the to range (To = double.MinValue) is not calculated;
+                // its cell stays empty.
+                if (_cparams[i].To == double.MinValue) continue;
+
                 // An exception from the provider leaves this and any later results unset.
                 _cresults[i] = provider.Calculate(_cparams[i]);
             }

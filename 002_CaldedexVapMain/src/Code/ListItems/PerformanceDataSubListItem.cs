@@ -368,6 +368,10 @@ namespace Caldedex.Vap.Main.Code.ListItems
             // and fewer leave the trailing slots null.
             for (var i = 0; i < _cparams.Length; i++)
             {
+                // A column past the end of the to range (To = double.MinValue) is not calculated;
+                // its cell stays empty.
+                if (_cparams[i].To == double.MinValue) continue;
+
                 // Result i belongs to parameter i, so ValueN shows _cparams[N-1].
                 _cresults[i] = calculationProvider.Calculate(_cparams[i]);
             }

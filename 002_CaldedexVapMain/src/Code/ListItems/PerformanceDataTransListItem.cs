@@ -252,6 +252,10 @@ namespace Caldedex.Vap.Main.Code.ListItems
             ICalculationProvider calc = CalculationManager.GetCalculationProvider(_cparams[0].Compressor, AppHost.Host.Current);
             for (int i = 0; i < _cparams.Length; i++)
             {
+                // A column past the end of the to range (To = double.MinValue) is not calculated;
+                // its cell stays empty.
+                if (_cparams[i].To == double.MinValue) continue;
+
                 // PHD is looked up from the transcritical axis for this To and Tg2 and written
                 // into the params before they go to the provider.
                 _cparams[i].Phd = _cparams[i].CapacityData.CapacityDataTranscriticalAxisGroup.GetAxisPositionValue(_cparams[i].To, _cparams[i].Tg2);

@@ -883,12 +883,16 @@ namespace Caldedex.Vap.Main.Code.Print {
                     double tEva = to;
 
                     var calculationParam = new CalculationParameters() {
+                        AppHost = AppHost.Host.Current,
                         Compressor = args.Article,
                         CapacityData = args.CapactiyData,
+                        Motor = args.Article.DefaultVapMotor,
                         RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
+                        FrequencyMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
+                        VoltageMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         To = tEva,
                         Tc = tCond,
                         Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
@@ -956,17 +960,21 @@ namespace Caldedex.Vap.Main.Code.Print {
                     // Here the row temperature goes into Tg2; Tc is not set for these
                     // calculations.
                     var calculationParam = new CalculationParameters() {
+                        AppHost = AppHost.Host.Current,
                         Compressor = args.Article,
                         CapacityData = args.CapactiyData,
+                        Motor = args.Article.DefaultVapMotor,
                         RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
+                        FrequencyMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
+                        VoltageMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         To = tEva,
                         Tg2 = tCond,
-                        Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueTv1")),
-                        Dtc2u = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueDtc2u")),
-                        Dto2h = ConvertHelper.ToDouble(args.Values.GetValue("DisplayValueDto2h")),
+                        Tv1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueTv1")),
+                        Dtc2u = ConvertHelper.ToDouble(args.Values.GetValue("ValueDtc2u")),
+                        Dto2h = ConvertHelper.ToDouble(args.Values.GetValue("ValueDto2h")),
                         IsDto2h100P = args.Values.GetValue("IsDto2h100P", true),
                         IsSuctionGasTemp = args.Values.GetValue("IsSuctionGasTemp", true)
                     };
@@ -1100,12 +1108,16 @@ namespace Caldedex.Vap.Main.Code.Print {
                     // Both Tc and Tle receive the row temperature, so one grid serves standard and
                     // SHL articles alike.
                     var calculationParam = new CalculationParameters() {
+                        AppHost = AppHost.Host.Current,
                         Compressor = args.Article,
                         CapacityData = args.CapactiyData,
+                        Motor = args.Article.DefaultVapMotor,
                         RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
+                        FrequencyMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
+                        VoltageMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         To = tEva,
                         Tc = tCond,
                         Tle = tCond,
@@ -1240,8 +1252,10 @@ namespace Caldedex.Vap.Main.Code.Print {
                     // No frequency or voltage is set for these calculations; RotationSpeed is set
                     // instead.
                     var calculationParam = new CalculationParameters() {
+                        AppHost = AppHost.Host.Current,
                         Compressor = args.Article,
                         CapacityData = args.CapactiyData,
+                        Motor = args.Article.DefaultVapMotor,
                         RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         RotationSpeed = ConvertHelper.ToDouble(args.Values.GetValue("ValueRotationSpeed")),
                         To = tEva,

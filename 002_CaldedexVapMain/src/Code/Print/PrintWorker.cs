@@ -71,8 +71,17 @@ namespace Caldedex.Vap.Main.Code.Print
             System.Threading.Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberGroupSeparator = "";
             System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator = "";
 
-            PrintArgs args = (PrintArgs)e.Argument;
+            // Opens the PDF with the shell's associated viewer. This runs on the worker thread, so
+            // the viewer starts before the wait dialog closes.
+            Process.Start(PrintArticle((PrintArgs)e.Argument));
+        }
 
+        /// <summary>
+        /// Merges the chosen sections of the datasheet into the template of the article's kind and
+        /// saves the PDF in the temp folder; returns its path.
+        /// </summary>
+        public string PrintArticle(PrintArgs args)
+        {
             // Always built, but used only when args.CoverLetter is set.
             PrintTemplate printCoverTemplate = new PrintTemplate("Templates.Print.print-cover.doc", Host.Current.Settings);
             PrintTemplate printTemplate;
@@ -233,13 +242,16 @@ namespace Caldedex.Vap.Main.Code.Print
                     DataTable dtOperatingLimits = new DataTable("OperatingLimits");
                     dtOperatingLimits.Columns.Add("OperationLimits");
                     dtOperatingLimits.Columns.Add("OperatingLimitsInfoText");
+                    // No value: ArticlePrintCallback inserts the operating limits image it holds.
+                    dtOperatingLimits.Columns.Add("OperationLimitsImage");
 
                     // If there is no information text, an empty string is converted and the info
                     // field merges empty.
                     dtOperatingLimits.Rows.Add(new object[] { 
                                                                 args.ResMan["Vap.Product.OperatingLimits"],
                                                                 StringHelper.GetPlainText(args.CapactiyData.HasInformationText1TextResource ?
-                                                                    args.CapactiyData.InformationText1TextResource.Text : string.Empty)
+                                                                    args.CapactiyData.InformationText1TextResource.Text : string.Empty),
+                                                                null
                                                             });
 
                     pdPart.DataSources.Add(new PrintTemplateDatasource(dtOperatingLimits, PrintTemplateDatasourceType.Simple));
@@ -380,9 +392,7 @@ namespace Caldedex.Vap.Main.Code.Print
                 }
             }
 
-            // Opens the PDF with the shell's associated viewer. This runs on the worker thread, so
-            // the viewer starts before the wait dialog closes.
-            Process.Start(tempFile);
+            return tempFile;
         }
     }
 }

@@ -17,7 +17,9 @@ namespace Zeta.EnterpriseLibrary.Web.Base
 			{
 				return url;
 			}
-			string root = (HttpRuntime.AppDomainAppVirtualPath ?? string.Empty).TrimEnd('/');
+			// Outside a web request HttpRuntime is left alone: under Mono its first use swaps the
+			// program's configuration for the web one, and the appSettings are gone.
+			string root = HttpContext.Current == null ? string.Empty : (HttpRuntime.AppDomainAppVirtualPath ?? string.Empty).TrimEnd('/');
 			return root + url.Substring(1);
 		}
 	}

@@ -517,6 +517,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             ValueControlTc.Value = Defaults.GetTc(currentArticle);
             ValueControlPressure.Value = Defaults.GetPhd(currentArticle);
             ValueControlTga.Value = Defaults.GetTga(currentArticle);
+            ValueControlTle.Value = Defaults.GetTle(currentArticle);
             ValueControlDtc2u.Value = Defaults.GetDtc2u(currentArticle);
 
             FrequencyControl.Frequency1 = Defaults.GetFrequency(currentArticle);
@@ -981,13 +982,17 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             return new CalculationParameters()
             {
+                AppHost = AppHost.Host.Current,
                 Compressor = currentArticle,
                 CapacityData = currentCapacityData,
+                Motor = currentArticle.DefaultVapMotor,
                 RefrigerantAshrae = selectedRefrigerantAshrae,
                 Frequency1 = selectedFrequency1,
                 Frequency2 = selectedFrequency2,
+                FrequencyMotor = selectedFrequency1,
                 RotationSpeed = selectedRotationSpeed,
                 Voltage1 = selectedVoltage1,
+                VoltageMotor = selectedVoltage1,
                 To = po,
                 Tc = pc,
                 Tle = tle,
@@ -1005,6 +1010,15 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             // The provider is picked per article and disposed after this one calculation.
             using (var provider = CalculationManager.GetCalculationProvider(currentArticle, AppHost.Host.Current))
             {
+                // No provider for this compressor type: nothing is calculated, the result fields
+                // and the operating-limits image stay empty.
+                if (provider == null)
+                {
+                    resultControl.Load(null);
+                    OperatingLimits.Image = null;
+                    return;
+                }
+
                 var p = getCalculationParameters();
 
                 var results = provider.Calculate(p);
@@ -1391,13 +1405,17 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 {
                     CalculationParameters p = new CalculationParameters()
                     {
+                        AppHost = AppHost.Host.Current,
                         Compressor = currentArticle,
                         CapacityData = currentCapacityData,
+                        Motor = currentArticle.DefaultVapMotor,
                         RefrigerantAshrae = selectedRefrigerantAshrae,
                         Frequency1 = selectedFrequency1,
                         Frequency2 = selectedFrequency2,
+                        FrequencyMotor = selectedFrequency1,
                         RotationSpeed = selectedRotationSpeed,
                         Voltage1 = selectedVoltage1,
+                        VoltageMotor = selectedVoltage1,
                         To = po,
                         Tc = pc,
                         Tle = pc,
@@ -1429,13 +1447,17 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         // The tga rows set Tg2 but not Tc or PHD.
                         CalculationParameters p = new CalculationParameters()
                         {
+                            AppHost = AppHost.Host.Current,
                             Compressor = currentArticle,
                             CapacityData = currentCapacityData,
+                            Motor = currentArticle.DefaultVapMotor,
                             RefrigerantAshrae = selectedRefrigerantAshrae,
                             Frequency1 = selectedFrequency1,
                             Frequency2 = selectedFrequency2,
+                            FrequencyMotor = selectedFrequency1,
                             RotationSpeed = selectedFrequency1,
                             Voltage1 = selectedVoltage1,
+                            VoltageMotor = selectedVoltage1,
                             To = po,
                             Tg2 = tga,
                             Tv1 = tv1,
@@ -2111,7 +2133,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 Article = currentArticle,
                 CapactiyData = currentCapacityData,
                 ResMan = ResMan,
-                OperationLimitImage = OperatingLimits.Image,
+                // A copy per print: the print callback disposes the image it inserts.
+                OperationLimitImage = (System.Drawing.Bitmap)OperatingLimits.Image?.Clone(),
 
                 ReturnAddress = form.ReturnAddress,
                 ReceiverAddress = form.ReceiverAddress,

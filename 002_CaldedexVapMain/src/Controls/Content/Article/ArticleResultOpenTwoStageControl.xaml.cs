@@ -60,7 +60,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             TextBoxLeistungsaufname.Text = UnitConverter.ConvertForDisplay(UnitType.DrivePower, results.Pel1).ToString("N2");
             TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
             TextBoxTorque.Text = results.M.ToString("N2");
-            TextBoxTemperaturZwischenkühleraustritt.Text = results.TFUA.ToString("N2");
+            TextBoxTemperaturZwischenkühleraustritt.Text = UnitConverter.ConvertForDisplay(UnitType.Temperature, results.TFUA).ToString("N2");
         }
 
 

@@ -287,7 +287,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 TextBoxLeistungsaufname.Text = ((double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.DrivePower, results.Pel1)).ToString("N2");
                 TextBoxMassenstrom.Text = results.RawResults.m_comp.ToString("N3");
                 TextBoxStromaufnahme.Text = results.I1.ToString("N2");
-                TextBoxTemperaturZwischenkühleraustritt.Text = results.TFUA.ToString("N2");
+                TextBoxTemperaturZwischenkühleraustritt.Text = ((double)Calculation.Units.UnitConverter.ConvertForDisplay(Calculation.Units.UnitType.Temperature, results.TFUA)).ToString("N2");
             }
         }
 
