@@ -133,8 +133,8 @@ namespace Caldedex.Tests
         }
 
         /// <summary>
-        /// One article of each template family: its own performance-data part (the label only that
-        /// part has), the technical data, the performance table whose cells are calculated through the
+        /// One article of each template family: the performance-data part of its kind (a label of
+        /// that part), the technical data, the performance table whose cells are calculated through the
         /// provider, and the dimensions; the operating-limits image goes into the field that no data
         /// column fills.
         /// </summary>
