@@ -105,7 +105,7 @@ namespace Caldedex.Vap.Runtime.BLL.Builder
             // entry that AddFootnotes prints for this part.
             tData.Rows.Add(new object[] { _args.ResMan["Vap.Sepr.Print.TitelSonstiges"], _args.ResMan["Vap.Sepr.PowerRegulation"], _args.ResMan["Vap.Sepr.PowerRegulationFix"], string.Format("{0})", tFootnotes.AddFootnote("Vap.Sepr.Info.PowerRegulation")), 
                 _args.ResMan["Vap.General.SuctionGasTemperature"], _args.Values.GetValue("ValueSeprTv1"), _args.Values.GetValue("UnitSeprTv1"), _args.ResMan["Vap.General.Subcooling"], _args.Values.GetValue("ValueSeprtDtc2u"), _args.Values.GetValue("UnitSeprtDtc2u"),
-                _args.ResMan["Vap.Sepr.Print.TitelEcoLabel"], Resources.Sepr_EcoLabel_Image, _args.ResMan["Vap.Sepr.Print.DescriptionEcoLabel"] });
+                _args.ResMan["Vap.Sepr.Print.TitelEcoLabel"], Properties.Resources.Sepr_EcoLabel_Image, _args.ResMan["Vap.Sepr.Print.DescriptionEcoLabel"] });
 
             folderTemplate.DataSources.Add(new PrintTemplateDatasource(tData, PrintTemplateDatasourceType.Simple));
             AddFootnotes(folderTemplate, "Templates.Print.print-part-FN.doc", tFootnotes.ToArray());

@@ -76,11 +76,11 @@ namespace Caldedex.Vap.Runtime.BLL.Print
 				return TryGetValue(key, out var value) ? value : null;
 			}
 
-			public T GetValue<T>(string key, T fallback = default(T))
+			public T GetValue<T>(string key, T defaultValue = default(T))
 			{
-				// A missing key returns the fallback, but a present value of the wrong type throws
+				// A missing key returns the default value, but a present value of the wrong type throws
 				// on the cast.
-				return TryGetValue(key, out var value) ? (T)value : fallback;
+				return TryGetValue(key, out var value) ? (T)value : defaultValue;
 			}
 		}
 

@@ -1,4 +1,3 @@
-using Zeta.EnterpriseLibrary.Web.Controls;
 using Zeta.EnterpriseLibrary.Web.Base;
 
 namespace Caldedex.Vap.Runtime.Base.Web
