@@ -100,7 +100,7 @@ namespace Caldedex.Tests
             v.Add("IsShAggregat", shAggregat);
             v.Add("IsTranscriticalCompressor", article.IsCO2TArticle);
             v.Add("IsTranscriticalCalculation", article.IsCO2TArticle && p.Phd > CO2.pKrit(ashrae));
-            v.Add("IsTwoStageCompressor", article.IsHgzArticle || article.IsFZArticle);
+            v.Add("IsTwoStageCompressor", article.IsTwoStageCompressor);
             v.Add("TcValues", tcValues);
             v.Add("ToValues", range(capacityData.CapacityDataSubcriticalAxisGroup.T0AxisPositions, 10));
             v.Add("TgaValues", article.IsCO2TArticle ? range(capacityData.CapacityDataTranscriticalAxisGroup.TcAxisPositions, 0) : new double[0]);
@@ -175,6 +175,25 @@ namespace Caldedex.Tests
 
             Assert.DoesNotContain(resMan["Vap.General.ScopeOfSupply"], text);
             Assert.DoesNotContain(resMan["Vap.Product.Photo"], text);
+        }
+
+        /// <summary>
+        /// The product photo and the dimension drawing are printed from the folder that the article
+        /// page shows them from (the shipped placeholder, 1 x 1).
+        /// </summary>
+        [Fact]
+        public void Datasheet_HoldsThePhotoAndTheDrawingThePageShows()
+        {
+            Article article = Host.Current.DboManager.GetArticleByID(1).EffectiveGhostLinkedArticle;
+            Assert.True(File.Exists(Path.Combine(Host.Current.Settings.ArticleImagesPath, article.WebImageLargeFilename)));
+            PrintArgs args = printArgs(article, PrintOptions.ProductImage | PrintOptions.DimensionsAndConnections, out _);
+
+            string path = new PrintWorker().PrintArticle(args);
+            string raw = Encoding.GetEncoding(1252).GetString(File.ReadAllBytes(path));
+            File.Delete(path);
+
+            Assert.Contains(Host.Current.ResMan["Vap.Product.Photo"], pdfText(raw).Split('\n'));
+            Assert.Equal(2, Regex.Matches(raw, "/Subtype/Image[^>]*/Width 1/Height 1").Count);
         }
 
         /// <summary>

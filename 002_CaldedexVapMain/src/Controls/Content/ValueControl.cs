@@ -185,7 +185,24 @@ namespace Caldedex.Vap.Main.Controls.Content
                 SpinEditValue.ShowEditorButtons = SpinEditValue.IsTabStop = !value;
             }
         }
-        public UnitType Type { get; set; }
+        private UnitType _type;
+
+        /// <summary>
+        /// The number format follows the unit type (its decimal places); a Mask set afterwards
+        /// replaces it.
+        /// </summary>
+        public UnitType Type
+        {
+            get { return _type; }
+            set
+            {
+                _type = value;
+                if (!ApplicationHelper.IsDesignMode)
+                {
+                    Mask = UnitHelper.GetNumberFormat(value, Runtime.BLL.Base.AppHost.Host.Current.Settings);
+                }
+            }
+        }
 
         public double Value
         {

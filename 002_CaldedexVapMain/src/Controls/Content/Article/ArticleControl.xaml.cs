@@ -529,6 +529,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
             // The suction gas mode and value come from the capacity data. These strings must match
             // the Tag values set in fillControls.
             SelectionTv1.SelectedValue = currentCapacityData.SuctionGasFlag ? "tv1" : "dtv1h";
+            // The type comes first, so the value is taken in the unit of its mode.
+            ValueControlTv1.Type = currentCapacityData.SuctionGasFlag ? UnitType.Temperature : UnitType.TemperatureOffset;
             ValueControlTv1.Value = currentCapacityData.SuctionGasValue;
 
             // From here on, needToLoadDefaults keeps user inputs across later Loads.
@@ -674,9 +676,10 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
             if (predefinedValueCollection.ContainsKey("fq1"))
             {
-                // Both frequencies take the fq1 value.
+                // The second frequency takes fq2, or fq1 where fq2 is missing (the search panel
+                // sends fq1 only).
                 selectedFrequency1 = ConvertHelper.ToDouble(predefinedValueCollection["fq1"]);
-                selectedFrequency2 = ConvertHelper.ToDouble(predefinedValueCollection["fq1"]);
+                selectedFrequency2 = ConvertHelper.ToDouble(predefinedValueCollection[predefinedValueCollection.ContainsKey("fq2") ? "fq2" : "fq1"]);
             }
 
             if (predefinedValueCollection.ContainsKey("rs"))
@@ -2458,7 +2461,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         {
             get
             {
-                // Nicht für Freiläufer: HA, DHA, SHA, CO2, NH3, Hgz und fz.
+                // Nicht für Freiläufer: HA, DHA, SHA, CO2, NH3, Hgz, Shgz und fz.
                 if(AppHost.Host.Current.Settings.IsStationaryVersion || AppHost.Host.Current.Settings.IsMobileVersion)
                 {
                     bool show = (
@@ -2468,6 +2471,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                         currentArticle.IsCO2Article || 
                         currentArticle.IsNH3Article ||
                         currentArticle.IsHgzArticle || 
+                        currentArticle.IsSHGZArticle || 
                         currentArticle.IsFZArticle);
 
                     return !show;
@@ -2515,7 +2519,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         {
             get
             {
-                return currentArticle.IsHgzArticle || currentArticle.IsFZArticle;
+                return currentArticle.IsTwoStageCompressor;
             }
         }
         private bool IsTwoPoleCompressor

@@ -100,17 +100,17 @@ namespace Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback
                 var path = string.Empty;
                 if (e.FieldName.Equals("ProductPhotoFile"))
                 {
-                    // Each image field resolves its file name against its own virtual folder from
-                    // the host settings.
-                    path = _appHost.HttpContext.ServerMapPath(PathHelper.CombineVirtual(_appHost.Settings.WebArticleImagesPathVirtual, (string)e.FieldValue));
+                    // Each image field resolves its file name against its folder on disk from the
+                    // host settings, the one the article page reads.
+                    path = PathHelper.Combine(_appHost.Settings.ArticleImagesPath, (string)e.FieldValue);
                 }
                 if (e.FieldName.Equals("Maßzeichnung"))
                 {
-                    path = _appHost.HttpContext.ServerMapPath(PathHelper.CombineVirtual(_appHost.Settings.WebArticleConstructionImagesPathVirtual, (string)e.FieldValue));
+                    path = PathHelper.Combine(_appHost.Settings.ArticleConstructionImagesPath, (string)e.FieldValue);
                 }
                 if (e.FieldName.Equals("CertificateImage"))
                 {
-                    path = _appHost.HttpContext.ServerMapPath(PathHelper.CombineVirtual(_appHost.Settings.WebCertificationImagesPathVirtual, (string)e.FieldValue));
+                    path = PathHelper.Combine(_appHost.Settings.CertificationImagesPath, (string)e.FieldValue);
                 }
 
 
