@@ -144,6 +144,31 @@ namespace Caldedex.Tests
             }
         }
 
+        /// <summary>
+        /// The series page opened after a language change (from the left menu, filled again from
+        /// the host's menu) shows the product group's texts in the new language.
+        /// </summary>
+        [Fact]
+        public void Language_ReachesTheSeriesPageOpenedAfterIt()
+        {
+            var language = Settings.UserLanguage;
+            Func<Vap.Runtime.DAL.Objects.ProductGroup.ProductGroup> group = () =>
+                Settings.Menu.RootMenuStructureItems.SelectMany(i => i.ChildItemsRecursive).Single(i => i.ObjectId == "M_HG").GroupSizes.Single().Group;
+            try
+            {
+                Settings.UserLanguage = "en";
+                Assert.Equal("HG series", group().DisplayName);
+                Settings.UserLanguage = "de";
+                Assert.Equal("Baureihe HG", group().DisplayName);
+                Assert.Equal("Fördervolumen (m³/h)", group().ColumnCaption);
+                Assert.Equal("Halbhermetische Verdichter für Normalkühlung.", group().DescriptionShortMl.GetString(Settings.DefaultLanguage));
+            }
+            finally
+            {
+                Settings.UserLanguage = language;
+            }
+        }
+
         [Fact]
         public void UnitChoice_ChangesDisplayedValue()
         {

@@ -155,6 +155,11 @@ INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (148, 'V
 INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (149, 'Vap.Update.NewVersionAvailable', 'Version {0} is available.', 'Version {0} ist verfügbar.');
 INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (150, 'Vap.Update.NoNewVersion', 'You are using the latest version.', 'Sie verwenden die neueste Version.');
 INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (151, 'Vap.Update.CheckFailed', 'The check for updates failed.', 'Die Suche nach Aktualisierungen ist fehlgeschlagen.');
+INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (152, 'Vap.Print.ShortSign', 'Initials', 'Kurzzeichen');
+INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (153, 'Vap.Print.DirectDial', 'Direct dial', 'Durchwahl');
+INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (154, 'Vap.Print.Date', 'Date', 'Datum');
+INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (155, 'Vap.Print.CoverLetter', 'Cover letter', 'Anschreiben');
+INSERT INTO [StringResources] ([_ID], [ID], [Value], [Value_de]) VALUES (156, 'Vap.Print.Close', 'Close', 'Schließen');
 INSERT INTO [ArticleTypes] ([ID], [Type], [Name], [Name_de], [Description], [Description_de]) VALUES (1, 1, 'Compressor', 'Verdichter', 'Compressor', 'Verdichter');
 INSERT INTO [ArticleTypes] ([ID], [Type], [Name], [Name_de], [Description], [Description_de]) VALUES (2, 2, 'Condensing unit', 'Verflüssigungssatz', 'Condensing unit', 'Verflüssigungssatz');
 INSERT INTO [ArticleCategories] ([ID], [IsDefaultCategory], [OrderPosition], [Name], [Name_de], [DescriptionShort], [DescriptionShort_de], [DescriptionLong], [DescriptionLong_de]) VALUES (1, 1, 1, 'Standard', 'Standard', 'Standard version', 'Standardausführung', 'Standard version', 'Standardausführung');

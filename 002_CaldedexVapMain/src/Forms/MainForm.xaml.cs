@@ -229,6 +229,8 @@ namespace Caldedex.Vap.Main.Forms {
 			AddHandler(ArticleBaseControl.FillCertificatesEvent,new ArticleBaseControl.FillCertificatesEventEventHandler(mainFormOnFillCertificates));
 			AddHandler(ContentPanel.ContentLoadedEvent,new ContentPanel.ContentLoadedEventHandler(onContentPanelContentLoaded));
 			QuickSwitchMainLeft.ApplicationSelected += quickSwitchMainLeftApplicationSelected;
+			// A language change refills the left menu from the menu read again in that language.
+			Host.Current.Settings.CultureChanged += (s,args) => fillMenu();
 		}
 
 		/// <summary>

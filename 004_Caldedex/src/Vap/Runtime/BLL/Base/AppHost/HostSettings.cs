@@ -323,13 +323,14 @@ namespace Caldedex.Vap.Runtime.BLL.Base.AppHost
 		public string UserLanguage
 		{
 			get { return getCheckUserLanguage(); }
-			// Writes both session and cookie, then raises CultureChanged so listeners can reload
-			// translations.
+			// Writes both session and cookie, drops the built menu so that it is read again in the
+			// new language, then raises CultureChanged so listeners can reload translations.
 			set
 			{
 				_userLanguage = value;
 
 				SetValue("UserLanguage", _userLanguage);
+				_menu = null;
 
 				invokeCultureChanged(EventArgs.Empty);
 			}
