@@ -43,7 +43,7 @@ namespace Caldedex.Vap.Calculation.Formula
         {
             // Pel is first normalised back to standard frequency by dividing by Fp, then a cubic
             // in that normalised power is evaluated. The coefficients always come from the
-            // Schlumpft changer, whatever the actual one is.
+            // Foreign changer, whatever the actual one is.
             return coefficients[0] + (coefficients[1] * (Pel / Fp(frequency, a.GetFpCoefficient(FrequencyChanger.Foreign)))) + (coefficients[2] * Math.Pow((Pel / Fp(frequency, a.GetFpCoefficient(FrequencyChanger.Foreign))), 2)) + (coefficients[3] * Math.Pow((Pel / Fp(frequency, a.GetFpCoefficient(FrequencyChanger.Foreign))), 3));
         }
 

@@ -46,8 +46,8 @@ namespace Caldedex.Vap.Calculation.Provider
 			{
                 throw new ValidationException( $"{nameof( CalculationProviderCO2 )}: Missing parameter Tc" );
             }
-			// Only the To reference temperature is supported. M is rejected, so later steps take
-			// To and Tc as plain values.
+			// Only the DewPoint reference temperature is supported. MediumTemperature is rejected,
+			// so later steps take To and Tc as plain values.
 			if( parameter.ReferenceTemperature == ReferenceTemperature.MediumTemperature )
 			{
 			    throw new ValidationException( $"{nameof( CalculationProviderCO2 )}: Calculation of {nameof( ReferenceTemperature )}.{parameter.ReferenceTemperature} is not implemented" );

@@ -90,8 +90,8 @@ namespace Caldedex.Vap.Calculation.Provider
                 throw new ValidationException("CalculationProviderCO2T: Missing parameter To");
             }
 
-            // The IsoDup reference temperature is rejected here, so neither calculation path has
-            // to handle it.
+            // The MediumTemperature reference temperature is rejected here, so neither calculation
+            // path has to handle it.
             if (parameter.ReferenceTemperature == ReferenceTemperature.MediumTemperature)
             {
                 throw new ValidationException(string.Format("{0}: Calculation of {1}.{2} is not implemented", nameof(CalculationProviderCO2T), nameof(ReferenceTemperature), parameter.ReferenceTemperature));
@@ -114,8 +114,8 @@ namespace Caldedex.Vap.Calculation.Provider
             double          to2       = CO2.to2(cparams.To, dto2h);
             double          vc2u      = CO2.vc2u(cparams.RefrigerantAshrae, phd, tc, cparams.Dtc2u);
             double          hc2u      = CO2.hc2u(cparams.RefrigerantAshrae, tc, cparams.Dtc2u, vc2u);
-            // With ToDef the input To is used as it is. Otherwise To is converted from the liquid
-            // enthalpy, which is scaled by 1000 first.
+            // With DewPoint the input To is used as it is. Otherwise To is converted from the
+            // liquid enthalpy, which is scaled by 1000 first.
             double          toAshrae  = cparams.ReferenceTemperature == ReferenceTemperature.DewPoint ? cparams.To : Standard.toD(cparams.RefrigerantAshrae, cparams.To, hc2u * 1000 , 20);
             double          po        = CO2.po(cparams.RefrigerantAshrae, toAshrae);
             double          ho2       = CO2.ho2(cparams.RefrigerantAshrae, to2, po);

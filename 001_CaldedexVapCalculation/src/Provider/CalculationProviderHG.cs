@@ -58,8 +58,8 @@ namespace Caldedex.Vap.Calculation.Provider
 
             VapCapacityData cdata           = cparams.CapacityData;
             VapMotor        motor           = cparams.Motor;
-            // With ToDef the input Tc is used directly. Otherwise it is converted to the reference
-            // condensing temperature before the pressure is derived.
+            // With DewPoint the input Tc is used directly. Otherwise it is converted to the
+            // reference condensing temperature before the pressure is derived.
             double tcAshrae = cparams.ReferenceTemperature == ReferenceTemperature.DewPoint ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double phd                      = Standard.pHD(cparams.RefrigerantAshrae, tcAshrae);
             double tc                       =Standard.tc2_std(cparams.RefrigerantAshrae, phd);
@@ -105,7 +105,7 @@ namespace Caldedex.Vap.Calculation.Provider
                 tV2                     = HA.tv2(mR, tv2Isentrop, cparams.CapacityData.DeltaTv2Ha, cparams.CapacityData.DeltaTv2HaMin.GetValueOrDefault(), cparams.CapacityData.Tv2HaMin.GetValueOrDefault());
             }
 
-            // The 50 Hz power always uses the Efc coefficient, whatever converter is selected. The
+            // The 50 Hz power always uses the EFC coefficient, whatever converter is selected. The
             // frequency calculation on the next line uses the selected converter's coefficient.
             double pElc                     = HG.Pel(Pclc, HG.Fp(50, cparams.Compressor.GetFpCoefficient(FrequencyChanger.EFC)));
             double FEFC                     = Standard.MaxEfcFq(cparams.Compressor.PmaxEfc, pElc, cparams.FrequencyMotor, cparams.Compressor.GetFpCoefficient(cparams.FrequencyChanger));

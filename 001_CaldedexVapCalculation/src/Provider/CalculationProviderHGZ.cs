@@ -34,7 +34,7 @@ namespace Caldedex.Vap.Calculation.Provider {
             this.Validate(cparams);
             VapCapacityData capacityData = cparams.CapacityData;
             VapMotor vapMotor = cparams.Motor;
-            // When the reference is not Standard, Tc is converted to the standard basis, and every
+            // When the reference is not DewPoint, Tc is converted to the standard basis, and every
             // later condensing-side value is built on that converted temperature.
             double num = cparams.ReferenceTemperature == Enums.ReferenceTemperature.DewPoint ? cparams.Tc : Standard.tcD(cparams.RefrigerantAshrae, cparams.Tc);
             double pHd = Standard.pHD(cparams.RefrigerantAshrae, num);

@@ -106,9 +106,9 @@ namespace Caldedex.Vap.Calculation.Provider
 
             var hc2u = HG.hc2u(cparams.RefrigerantAshrae, tc2_std, cparams.Dtc2u); // [kJ/kg]
 
-            // For ET the evaporating temperature Xp is found by fixed-point iteration, because the
-            // condensing temperature and the enthalpy hc2u both depend on it and feed back into
-            // toD.
+            // For MediumTemperature the evaporating temperature Xp is found by fixed-point
+            // iteration, because the condensing temperature and the enthalpy hc2u both depend on it
+            // and feed back into toD.
             if (cparams.ReferenceTemperature == ReferenceTemperature.MediumTemperature)
             {
                 var Tef = Standard.toD(cparams.RefrigerantAshrae, cparams.To, hc2u * 1000, 20);
@@ -138,7 +138,7 @@ namespace Caldedex.Vap.Calculation.Provider
             var ho2 = HG.ho2(cparams.RefrigerantAshrae, to2, Po); // [kJ/kg]
 
             // Catalogue capacity and power are taken at the final Xp/Xc pair, so this must stay
-            // after the ET loop.
+            // after the MediumTemperature loop.
             var Qo_std = Standard.Qo_std(Xp, Xc, CapacityData.RefrigeratingSubcriticalCapacities); // [kW] at Xp, Xc
 
             var Pel_std = Standard.Pel_std(Xp, Xc, CapacityData.DrivePowers); // [kW] at Xp, Xc
@@ -192,7 +192,7 @@ namespace Caldedex.Vap.Calculation.Provider
 
             double Xh;
 
-            // For ST the reported condensing temperature is Xc unchanged; otherwise it is
+            // For DewPoint the reported condensing temperature is Xc unchanged; otherwise it is
             // converted through tcM.
             if (cparams.ReferenceTemperature == ReferenceTemperature.DewPoint)
                 Xh = Xc;

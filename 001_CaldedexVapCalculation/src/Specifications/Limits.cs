@@ -36,7 +36,8 @@ namespace Caldedex.Vap.Calculation.Specifications
 				}
 
 				// Rounded up to one decimal so the limit stays inside the range, e.g. -35.04 gives
-				// -35.0. In M reference tcD and dtc2u default to 0 when not given.
+				// -35.0. In MediumTemperature reference tcD and dtc2u default to 0 when not
+				// given.
 				return ( CalculationManager.RoundUp( reftemp == ReferenceTemperature.DewPoint ? minTo : Standard.toM( refrigerant, minTo, tcD ?? 0, dtc2u ?? 0 ), 1 ) );
 			}
 

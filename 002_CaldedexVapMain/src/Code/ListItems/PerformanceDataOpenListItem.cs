@@ -47,8 +47,8 @@ namespace Caldedex.Vap.Main.Code.ListItems
             {
                 var sb = new StringBuilder();
 
-                // W is written out directly, and any other capacity unit is named by its enum
-                // description. The two lines match the two lines of each value cell: capacity
+                // For kW "W" is written out directly, and any other capacity unit is named by its
+                // enum description. The two lines match the two lines of each value cell: capacity
                 // above, power below.
                 if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                     sb.AppendLine("Q [W]");

@@ -35,8 +35,8 @@ namespace Caldedex.Vap.Main.Code.ListItems
             {
                 var sb = new StringBuilder();
 
-                // For W the label is written literally. Other heat-output units use their enum
-                // description.
+                // For kW the label "Q [W]" is written literally. Other heat-output units use their
+                // enum description.
                 if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                     sb.AppendLine("Q [W]");
                 else

@@ -35,7 +35,7 @@ namespace Caldedex.Vap.Main.Code.ListItems
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 sb.AppendLine(string.Format("pV2 [{0}]", UnitHelper.GetUnitByUnitType(UnitType.Pressure).GetEnumDescription()));
-                // When the capacity unit is W, the label is written as a literal "Q [W]" instead
+                // When the capacity unit is kW, the label is written as a literal "Q [W]" instead
                 // of the enum description.
                 if (UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kWatt)
                     sb.AppendLine("Q [W]");

@@ -164,7 +164,7 @@ namespace Caldedex.Vap.Main.Code.Print
             }
 
             // The certification, operating-limit and legend tables are attached to pdPart, so they
-            // appear only when ArticleIdentification is selected.
+            // appear only when PerformanceData is selected.
             if ((args.SelectedOptions & PrintOptions.PerformanceData) == PrintOptions.PerformanceData)
             {
                 PrintTemplatePart pdPart;
@@ -335,7 +335,7 @@ namespace Caldedex.Vap.Main.Code.Print
                 PrintHelper.AddDimensionsAndConnectionsPart(printTemplate, "Templates.Print.print-part-DC.doc", args.Article, args.ResMan, args.OperationLimitImage);
             }
 
-            // ProductPhoto
+            // ProductImage
             if ((args.SelectedOptions & PrintOptions.ProductImage) == PrintOptions.ProductImage)
             {
                 PrintTemplatePart productPhotoPart = new PrintTemplatePart("Templates.Print.print-part-PP.doc", printTemplate.Parts.Count > 0)

@@ -972,7 +972,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
                 updateUi(article);
             }
 
-            // Btu/h and kJ/h are shown without decimals; other performance units are shown with
+            // Btu/h and kcal/h are shown without decimals; other performance units are shown with
             // one.
             ValueControlQo.Mask = UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.BTUh || UnitHelper.GetUnitByUnitType(UnitType.RefrigerantCapacity) == Unit.kcalh ? "N0" : "N1";
             // The unit types follow the current combo selections, so they are set after the
