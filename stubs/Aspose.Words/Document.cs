@@ -19,21 +19,16 @@ namespace Aspose.Words
             Styles = new StyleCollection();
         }
 
-        /// <summary>
-        /// Told about every node inserted into or removed from this document.
-        /// </summary>
-        public INodeChangingCallback NodeChangingCallback { get; set; }
-
         public StyleCollection Styles { get; }
 
         /// <summary>
-        /// Copies a node of another document into this one. With KeepSourceFormatting the text
-        /// keeps the source's default font where it had no font of its own.
+        /// Copies a node of another document into this one. The text keeps the source's default
+        /// font where it had no font of its own (KeepSourceFormatting, the one mode there is).
         /// </summary>
         public Node ImportNode(Node srcNode, bool isImportChildren, ImportFormatMode importFormatMode)
         {
             Node copy = srcNode.Clone(isImportChildren, this);
-            if (importFormatMode == ImportFormatMode.KeepSourceFormatting && srcNode.Doc != null && srcNode.Doc != this)
+            if (srcNode.Doc != null && srcNode.Doc != this)
             {
                 Font source = srcNode.Doc.Styles.Normal.Font;
                 IEnumerable<Node> nodes = copy is CompositeNode composite ? composite.Descendants() : new[] { copy };
@@ -143,7 +138,6 @@ namespace Aspose.Words
             string ext = Path.GetExtension(fileName).ToLowerInvariant();
             SaveFormat format = ext == ".pdf" ? SaveFormat.Pdf
                 : ext == ".txt" ? SaveFormat.Text
-                : ext == ".htm" || ext == ".html" ? SaveFormat.Html
                 : SaveFormat.Doc;
             Save(fileName, format);
         }

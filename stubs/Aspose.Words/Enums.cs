@@ -23,19 +23,17 @@ namespace Aspose.Words
 
     /// <summary>
     /// Doc is written as an HTML page that Word opens and this stand-in reads back; Text is the
-    /// plain body text; Html is the same page as Doc.
+    /// plain body text.
     /// </summary>
     public enum SaveFormat
     {
         Doc,
         Pdf,
-        Text,
-        Html
+        Text
     }
 
     public enum ImportFormatMode
     {
-        UseDestinationStyles,
         KeepSourceFormatting
     }
 
@@ -48,7 +46,6 @@ namespace Aspose.Words
     public enum VisitorAction
     {
         Continue,
-        SkipThisNode,
         Stop
     }
 

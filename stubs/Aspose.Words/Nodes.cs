@@ -29,7 +29,7 @@ namespace Aspose.Words
         }
 
         /// <summary>
-        /// Text gives the plain text (every paragraph ends with CR LF); Html and Doc the markup.
+        /// Text gives the plain text (every paragraph ends with CR LF); Doc the markup.
         /// </summary>
         public string ToString(SaveFormat saveFormat)
         {
@@ -131,36 +131,14 @@ namespace Aspose.Words
                 old.RemoveChild(node);
                 if (old == this && oldIndex < index) index--;
             }
-            INodeChangingCallback callback = Doc?.NodeChangingCallback != null && IsAttached ? Doc.NodeChangingCallback : null;
-            callback?.NodeInserting(new NodeChangingArgs(node));
             Children.Insert(index, node);
             node.Parent = this;
-            if (callback != null)
-            {
-                callback.NodeInserted(new NodeChangingArgs(node));
-                if (node is CompositeNode composite)
-                {
-                    foreach (Node inner in composite.Descendants())
-                    {
-                        callback.NodeInserted(new NodeChangingArgs(inner));
-                    }
-                }
-            }
         }
-
-        /// <summary>
-        /// True for nodes in their document's tree; the node-changing callback hears of these only.
-        /// </summary>
-        internal bool IsAttached => this == Doc || Ancestors().Contains(Doc);
 
         internal void RemoveChild(Node node)
         {
-            INodeChangingCallback callback = Doc?.NodeChangingCallback != null && IsAttached ? Doc.NodeChangingCallback : null;
-            var args = new NodeChangingArgs(node);
-            callback?.NodeRemoving(args);
             Children.Remove(node);
             node.Parent = null;
-            callback?.NodeRemoved(args);
         }
 
         internal void CloneChildrenInto(CompositeNode target, DocumentBase owner)
@@ -440,6 +418,10 @@ namespace Aspose.Words
         }
     }
 
+    /// <summary>
+    /// The print code's node-changing callbacks implement this; no document is handed one, so
+    /// nothing calls them.
+    /// </summary>
     public interface INodeChangingCallback
     {
         void NodeInserting(NodeChangingArgs args);

@@ -13,14 +13,10 @@ namespace Aspose.Words.Internal
     /// </summary>
     internal static class Pictures
     {
-        internal static Shape ToShape(DocumentBase doc, Image image, string fileName, object value)
+        internal static Shape ToShape(DocumentBase doc, string fileName, object value)
         {
             byte[] bytes = null;
-            if (image != null)
-            {
-                bytes = Encode(image);
-            }
-            else if (!string.IsNullOrEmpty(fileName))
+            if (!string.IsNullOrEmpty(fileName))
             {
                 bytes = Read(fileName);
             }

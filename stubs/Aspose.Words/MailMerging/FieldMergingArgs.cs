@@ -1,6 +1,5 @@
 // Stand-in for Aspose.Words, written from the callers in this tree; not the vendor's code.
 using System;
-using System.Drawing;
 using Aspose.Words.Fields;
 
 namespace Aspose.Words.MailMerging
@@ -19,7 +18,6 @@ namespace Aspose.Words.MailMerging
     [Flags]
     public enum MailMergeCleanupOptions
     {
-        None = 0,
         RemoveEmptyParagraphs = 1,
         RemoveUnusedRegions = 2,
         RemoveUnusedFields = 4
@@ -90,11 +88,9 @@ namespace Aspose.Words.MailMerging
         }
 
         /// <summary>
-        /// A picture file to put in place of the field. When neither this nor Image is set, the
-        /// value is used: a file name, the bytes of a picture or a picture.
+        /// A picture file to put in place of the field. When it is not set, the value is used: a
+        /// file name, the bytes of a picture or a picture.
         /// </summary>
         public string ImageFileName { get; set; }
-
-        public Image Image { get; set; }
     }
 }

@@ -144,7 +144,7 @@ namespace Aspose.Words.MailMerging
                 var e = new ImageFieldMergingArgs(_doc, field, key, documentName, value, tableName, recordIndex);
                 FieldMergingCallback?.ImageFieldMerging(e);
                 if (fieldStart.Parent == null) return;
-                Shape shape = Pictures.ToShape(_doc, e.Image, e.ImageFileName, value);
+                Shape shape = Pictures.ToShape(_doc, e.ImageFileName, value);
                 if (shape != null)
                 {
                     fieldStart.Parent.InsertBefore(shape, fieldStart);
