@@ -7,19 +7,16 @@ namespace DevExpress.Xpf.Editors
     public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
 
     /// <summary>
-    /// Data of the EditValueChanged routed event: the edit value before and after the change.
+    /// Data of the EditValueChanged routed event: the edit value after the change.
     /// OriginalSource is the editor whose value changed.
     /// </summary>
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
-        public EditValueChangedEventArgs(RoutedEvent routedEvent, object oldValue, object newValue)
+        public EditValueChangedEventArgs(RoutedEvent routedEvent, object newValue)
             : base(routedEvent)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
-
-        public object OldValue { get; private set; }
 
         public object NewValue { get; private set; }
 

@@ -12,7 +12,7 @@ namespace DevExpress.Xpf.Editors
     /// EditValue is the edited value, Value its decimal form (0 while EditValue is null). Every
     /// change of EditValue, from code or from the user, raises EditValueChanged at once, after
     /// Value has been updated. Typed text is taken over on Enter or when the focus leaves;
-    /// the spin buttons and the Up / Down keys step by Increment within MinValue and MaxValue.
+    /// the spin buttons and the Up / Down keys step by 1 within MinValue and MaxValue.
     /// Values set from code are not clamped: the caller checks them against MinValue / MaxValue.
     /// The text shows Value formatted with Mask (a .NET number format such as "N1") in MaskCulture.
     /// </summary>
@@ -33,9 +33,6 @@ namespace DevExpress.Xpf.Editors
 
         public static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register(
             "MaxValue", typeof(decimal?), typeof(SpinEdit), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty IncrementProperty = DependencyProperty.Register(
-            "Increment", typeof(decimal), typeof(SpinEdit), new PropertyMetadata(1m));
 
         public static readonly DependencyProperty MaskProperty = DependencyProperty.Register(
             "Mask", typeof(string), typeof(SpinEdit), new PropertyMetadata(string.Empty, onFormatChanged));
@@ -63,6 +60,11 @@ namespace DevExpress.Xpf.Editors
         /// The text last written by the editor; typed text is only taken over when it differs.
         /// </summary>
         private string _shownText = string.Empty;
+
+        /// <summary>
+        /// The step of the spin buttons and the Up / Down keys.
+        /// </summary>
+        private const decimal Step = 1m;
 
         private ButtonBase _spinUpButton;
         private ButtonBase _spinDownButton;
@@ -96,12 +98,6 @@ namespace DevExpress.Xpf.Editors
         {
             get { return (decimal?)GetValue(MaxValueProperty); }
             set { SetValue(MaxValueProperty, value); }
-        }
-
-        public decimal Increment
-        {
-            get { return (decimal)GetValue(IncrementProperty); }
-            set { SetValue(IncrementProperty, value); }
         }
 
         public string Mask
@@ -163,7 +159,7 @@ namespace DevExpress.Xpf.Editors
             }
 
             edit.showValue();
-            edit.RaiseEvent(new EditValueChangedEventArgs(EditValueChangedEvent, e.OldValue, e.NewValue));
+            edit.RaiseEvent(new EditValueChangedEventArgs(EditValueChangedEvent, e.NewValue));
         }
 
         private static void onValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -218,11 +214,11 @@ namespace DevExpress.Xpf.Editors
                     e.Handled = true;
                     break;
                 case Key.Up:
-                    spin(Increment);
+                    spin(Step);
                     e.Handled = true;
                     break;
                 case Key.Down:
-                    spin(-Increment);
+                    spin(-Step);
                     e.Handled = true;
                     break;
             }
@@ -240,12 +236,12 @@ namespace DevExpress.Xpf.Editors
 
         private void spinUpButtonClick(object sender, RoutedEventArgs e)
         {
-            spin(Increment);
+            spin(Step);
         }
 
         private void spinDownButtonClick(object sender, RoutedEventArgs e)
         {
-            spin(-Increment);
+            spin(-Step);
         }
 
         /// <summary>
