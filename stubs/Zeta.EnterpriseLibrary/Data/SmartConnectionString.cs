@@ -12,11 +12,6 @@ namespace Zeta.EnterpriseLibrary.Data
 		}
 
 		public string ConnectionString { get; set; }
-
-		public override string ToString()
-		{
-			return ConnectionString;
-		}
 	}
 
 	public enum IdentityControl
@@ -27,26 +22,19 @@ namespace Zeta.EnterpriseLibrary.Data
 
 	public enum ErrorContinueMode
 	{
-		Fail,
-		Continue
+		Fail
 	}
 
 	public delegate void QueryErrorOccurredEvent(object sender, QueryErrorOccurredEventArgs args);
 
 	/// <summary>
-	/// Raised when a query fails; a handler may set ContinueMode to go on instead of throwing.
+	/// Raised when a query fails. ContinueMode stays Fail, so the error is thrown on.
 	/// </summary>
 	public class QueryErrorOccurredEventArgs : System.EventArgs
 	{
 		public QueryErrorOccurredEventArgs(System.Exception exception, int retryCount)
 		{
-			Exception = exception;
-			RetryCount = retryCount;
 		}
-
-		public System.Exception Exception { get; }
-
-		public int RetryCount { get; }
 
 		public ErrorContinueMode ContinueMode { get; set; } = ErrorContinueMode.Fail;
 	}

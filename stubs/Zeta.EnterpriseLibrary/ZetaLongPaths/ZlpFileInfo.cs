@@ -14,14 +14,5 @@ namespace ZetaLongPaths
 		}
 
 		public string FullName { get; }
-
-		public string Name => Path.GetFileName(FullName);
-
-		public bool Exists => File.Exists(FullName);
-
-		public override string ToString()
-		{
-			return FullName;
-		}
 	}
 }

@@ -45,10 +45,6 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 		{
 		}
 
-		public event EventHandler<ReplaceSpecificSqlEventArgs> ReplaceSpecificSql;
-
-		public event QueryErrorOccurredEvent QueryErrorOccurred;
-
 		public SmartConnectionString ConnectionString { get; set; }
 
 		public DataCacheManager CacheManager { get; private set; }
@@ -68,9 +64,11 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 			CacheManager = cacheManager;
 		}
 
+		/// <summary>
+		/// Nothing in the program rewrites SQL, so the SQL runs as it is.
+		/// </summary>
 		public void NotifyReplaceSpecificSql(ReplaceSpecificSqlEventArgs eventArgs)
 		{
-			ReplaceSpecificSql?.Invoke(this, eventArgs);
 		}
 
 		public DbConnection CreateConnection()
@@ -183,9 +181,6 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 		private object run(string spName, IAdoNetParameterCollection parameters, Func<DbCommand, object> action)
 		{
 			string sql = CSManager.CheckGet(ConnectionString).ReplaceQueryBoolean(spName);
-			var args = new ReplaceSpecificSqlEventArgs(sql);
-			NotifyReplaceSpecificSql(args);
-			sql = args.Sql;
 			using (DbConnection connection = CreateConnection())
 			using (var command = new TCommand { CommandText = sql, Connection = connection, CommandType = DetectCommandType(sql) })
 			{
@@ -209,13 +204,7 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 				{
 					command.Parameters.Clear();
 					TraceSqlError(command, x);
-					var errorArgs = new QueryErrorOccurredEventArgs(x, 0);
-					QueryErrorOccurred?.Invoke(this, errorArgs);
-					if (errorArgs.ContinueMode == ErrorContinueMode.Fail)
-					{
-						throw;
-					}
-					return null;
+					throw;
 				}
 			}
 		}
@@ -361,11 +350,6 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 
 		public int Count => _parameters.Count;
 
-		public void Add(DbParameter parameter)
-		{
-			_parameters.Add(parameter);
-		}
-
 		public IEnumerator<DbParameter> GetEnumerator()
 		{
 			return _parameters.GetEnumerator();
@@ -378,8 +362,8 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 	}
 
 	/// <summary>
-	/// One open connection with a transaction, shared by the updaters opened in it; rolled back on
-	/// Dispose unless committed.
+	/// One open connection with a transaction, shared by the updaters opened in it. The program
+	/// opens none, so there is no commit or rollback.
 	/// </summary>
 	public abstract class AdoNetBaseTransactionScope<TConnection> : IAdoNetTransactionScope
 		where TConnection : DbConnection
@@ -406,20 +390,6 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 				_transaction = _connection.BeginTransaction();
 			}
 			return _connection;
-		}
-
-		public void Commit()
-		{
-			_transaction?.Commit();
-			_transaction = null;
-		}
-
-		public void Dispose()
-		{
-			_transaction?.Rollback();
-			_transaction = null;
-			_connection?.Dispose();
-			_connection = null;
 		}
 	}
 }

@@ -11,8 +11,6 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 	public interface IAdoNetParameterCollection : IEnumerable<DbParameter>
 	{
 		int Count { get; }
-
-		void Add(DbParameter parameter);
 	}
 
 	public interface IAdoNetQuerier
@@ -28,22 +26,20 @@ namespace Zeta.EnterpriseLibrary.Data.Base
 		int NumberOfQueriesFromDatabase { get; set; }
 
 		/// <summary>
-		/// Lets subscribers rewrite SQL into the database's own dialect before it runs.
+		/// Told of SQL before it runs, to rewrite it into the database's own dialect.
 		/// </summary>
 		void NotifyReplaceSpecificSql(ReplaceSpecificSqlEventArgs eventArgs);
 
 		DbConnection CreateConnection();
 	}
 
-	public interface IAdoNetTransactionScope : IDisposable
+	public interface IAdoNetTransactionScope
 	{
 		bool HasTransaction { get; }
 
 		DbTransaction Transaction { get; }
 
 		DbConnection GetConnection();
-
-		void Commit();
 	}
 
 	/// <summary>

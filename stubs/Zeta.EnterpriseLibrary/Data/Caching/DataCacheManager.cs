@@ -11,7 +11,6 @@ namespace Zeta.EnterpriseLibrary.Data.Caching
 	/// </summary>
 	public enum DataCacheUsage
 	{
-		ByRelatedObjectNames,
 		ByType
 	}
 
@@ -27,11 +26,8 @@ namespace Zeta.EnterpriseLibrary.Data.Caching
 
 		public DataCacheInformation(DataCacheUsage usage)
 		{
-			Usage = usage;
 			RelatedObjectNames = new List<string>();
 		}
-
-		public DataCacheUsage Usage { get; }
 
 		public IList<string> RelatedObjectNames { get; }
 	}

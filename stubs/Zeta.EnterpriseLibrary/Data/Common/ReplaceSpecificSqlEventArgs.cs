@@ -16,9 +16,11 @@ namespace Zeta.EnterpriseLibrary.Data.Common
 		public string Sql { get; set; }
 	}
 
+	/// <summary>
+	/// The callers only ask for OleDb (Access); every other connection string counts as SQLite.
+	/// </summary>
 	public enum DatabaseType
 	{
-		SqlServer,
 		SQLite,
 		OleDb
 	}
@@ -31,10 +33,7 @@ namespace Zeta.EnterpriseLibrary.Data.Common
 		internal ConnectionStringInfo(SmartConnectionString connectionString)
 		{
 			string cs = connectionString?.ConnectionString ?? string.Empty;
-			DatabaseType =
-				cs.IndexOf("Provider=", StringComparison.OrdinalIgnoreCase) >= 0 ? DatabaseType.OleDb :
-				cs.IndexOf("Initial Catalog", StringComparison.OrdinalIgnoreCase) >= 0 || cs.IndexOf("Database=", StringComparison.OrdinalIgnoreCase) >= 0 ? DatabaseType.SqlServer :
-				DatabaseType.SQLite;
+			DatabaseType = cs.IndexOf("Provider=", StringComparison.OrdinalIgnoreCase) >= 0 ? DatabaseType.OleDb : DatabaseType.SQLite;
 		}
 
 		public DatabaseType DatabaseType { get; }
@@ -65,7 +64,7 @@ namespace Zeta.EnterpriseLibrary.Data.Common
 	}
 
 	/// <summary>
-	/// Settings for an updater, and where it reports row errors.
+	/// Settings for an updater.
 	/// </summary>
 	public class AdoNetUpdaterInformation
 	{
@@ -83,42 +82,36 @@ namespace Zeta.EnterpriseLibrary.Data.Common
 
 		public ConflictOption ConflictOption { get; set; } = ConflictOption.OverwriteChanges;
 
-		public event EventHandler<RowUpdatingErrorOccursEventArgs> RowUpdatingErrorOccurs;
-
+		/// <summary>
+		/// Nothing in the program listens for row errors, so there is no one to tell.
+		/// </summary>
 		public void NotifyRowUpdatingErrorOccurs(object sender, RowUpdatingErrorOccursEventArgs args)
 		{
-			RowUpdatingErrorOccurs?.Invoke(sender, args);
 		}
 	}
 
+	/// <summary>
+	/// The error event data below are made by the updaters, but nothing reads them back.
+	/// </summary>
 	public class RowUpdatingErrorOccursEventArgs : EventArgs
 	{
 		public RowUpdatingErrorOccursEventArgs(RowUpdatingEventArgs args)
 		{
-			Args = args;
 		}
-
-		public RowUpdatingEventArgs Args { get; }
 	}
 
 	public class RowUpdatedErrorOccurredEventArgs : EventArgs
 	{
 		public RowUpdatedErrorOccurredEventArgs(RowUpdatedEventArgs args)
 		{
-			Args = args;
 		}
-
-		public RowUpdatedEventArgs Args { get; }
 	}
 
 	public class UpdateErrorOccurredEventArgs : EventArgs
 	{
 		public UpdateErrorOccurredEventArgs(string[] errors)
 		{
-			Errors = errors;
 		}
-
-		public string[] Errors { get; }
 	}
 
 	/// <summary>
