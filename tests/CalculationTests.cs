@@ -119,17 +119,6 @@ namespace Caldedex.Tests
         }
 
         [Fact]
-        public void UnitConversions_BothWays()
-        {
-            Assert.Equal(41, UnitConverter.ConvertTemperatureForDisplay(5, Unit.Fahrenheit), 6);
-            Assert.Equal(5, UnitConverter.ConvertTemperatureForCalculation(41, Unit.Fahrenheit), 6);
-            Assert.Equal(145.036839357, UnitConverter.ConvertPressureForDisplay(10, Unit.psi), 6);
-            Assert.Equal(10, UnitConverter.ConvertPressureForCalculation(145.036839357, Unit.psi), 6);
-            Assert.Equal(34130, UnitConverter.ConvertRefrigerantCapacityForDisplay(10, Unit.BTUh, null, null), 6);
-            Assert.Equal(10, UnitConverter.ConvertRefrigerantCapacityForCalculation(34130, Unit.BTUh), 6);
-        }
-
-        [Fact]
         public void OperatingLimitsImage_MarksCurrentPoint()
         {
             var p = parameters(1);

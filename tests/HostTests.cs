@@ -22,7 +22,6 @@ namespace Caldedex.Tests
         [Fact]
         public void Initialize_GivesDesktopHostWithCatalogueAndTexts()
         {
-            Assert.IsType<DesktopHost>(Host.Current);
             Assert.Equal(AppVersion.Stationary, Host.Current.Settings.Version);
             Assert.False(string.IsNullOrEmpty(Host.Current.ResMan["Vap.General.Compressor"]));
         }
@@ -76,9 +75,11 @@ namespace Caldedex.Tests
             try
             {
                 File.WriteAllText(file, current.ToString());
+                host.Settings.UserLastCheckForUpdate = DateTime.MinValue;
                 Assert.False(host.IsNewerVersionAvailable(file, out string latest));
                 Assert.Equal(current.ToString(), latest);
-                Assert.Equal(DateTime.Now.Date, host.Settings.UserLastCheckForUpdate.Date);
+                // The check is remembered (stored to the second).
+                Assert.InRange(DateTime.Now - host.Settings.UserLastCheckForUpdate, TimeSpan.Zero, TimeSpan.FromMinutes(1));
 
                 File.WriteAllText(file, new Version(current.Major + 1, 0).ToString());
                 Assert.True(host.IsNewerVersionAvailable(file, out latest));

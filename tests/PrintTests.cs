@@ -165,6 +165,8 @@ namespace Caldedex.Tests
 
             Assert.Contains(resMan["Vap.Product.TechnicalData"], text);
             Assert.Contains(article.TechnicalDataValues[0].TechnicalDataDescription.Title, text);
+            // The notes under the technical data hold the texts of the footnotes that its values refer to.
+            Assert.All(article.TechnicalDataValues.Where(v => v.FootnoteID > 0), v => Assert.Contains(v.Footnote.Text, text));
 
             Assert.Contains(resMan["Vap.Product.TablePerformanceData"], text);
             double qo = article.IsDuplexArticle ? r.Qo_VerdichterTotal : r.Qo_Verdichter1;

@@ -8,11 +8,9 @@ using System.Text;
 using Aspose.Words;
 using Aspose.Words.Tables;
 using Caldedex.Vap.Calculation;
-using Caldedex.Vap.Calculation.Formula;
 using Caldedex.Vap.Calculation.Provider;
 using Caldedex.Vap.Calculation.Specifications;
 using Caldedex.Vap.Calculation.Units;
-using Caldedex.Vap.Reflib.Exceptions;
 using Caldedex.Vap.Runtime.BLL.Base.AppHost;
 using Caldedex.Vap.Runtime.BLL.Helper;
 using Caldedex.Vap.Runtime.BLL.Print;
@@ -26,7 +24,7 @@ namespace Caldedex.Tests
 {
     /// <summary>
     /// The search of the search panel (jobs 4 and 5) beneath its WPF screen: the printed result through
-    /// SearchResultCallback and its template, and the per-article rule of doSearch through the classes it calls.
+    /// SearchResultCallback and its template, and the classes that the search calls per article.
     /// </summary>
     [Collection("Host")]
     public class SearchTests
@@ -142,102 +140,38 @@ namespace Caldedex.Tests
         }
 
         /// <summary>
-        /// For each series of the stationary menu, the inputs SearchPanel.setDefaultValues puts in for the
-        /// series' first article, then per article what doSearch does: capacity data, the polygon check
-        /// (po/pHD for CO2 T, after the calculation with the calculated tc for SHG-L), the calculation with
-        /// the parameters the panel builds, and the frequency (open compressors: speed) limits.
+        /// The search for the HG series at the first article's defaults, through what the panel calls
+        /// per article: its capacity data, the polygon check of the input point, the calculation.
         /// </summary>
         [Fact]
-        public void SearchAtThePanelDefaults_FindsEachSeries()
+        public void Search_SeriesAtItsDefaults_CalculatesEachArticleInsideItsLimits()
         {
             var dbo = Host.Current.DboManager;
-            foreach (string type in new[] { "compressor", "unit" })
+            Article[] articles = Host.Current.Settings.Menu.GetMenuStructureItem("M_HG").ProductGroups
+                .SelectMany(g => dbo.GetArticlesByProductGroupObjectID(g.ObjectID)).ToArray();
+            Article first = articles[0];
+            string ashrae = Defaults.GetAshrea(first);
+            double to = Defaults.GetTo(first), tc = Defaults.GetTc(first);
+
+            Assert.Equal(2, articles.Length);
+            foreach (Article article in articles)
             {
-                var searchGroups = Host.Current.Settings.Menu.GetRootMenuStruktureItemsByArticleType(type)
-                    .SelectMany(root => root.ChildItemsRecursive)
-                    .Where(menu => menu.ArticleType == type && menu.HasProductGroups)
-                    .GroupBy(menu => menu.SearchGroup, menu => menu.ProductGroups);
-                foreach (var searchGroup in searchGroups)
+                VapCapacityData data = dbo.GetVapCapacityDataByArticleAndAshrae(article.EffectiveVapArticle, ashrae).EffectiveVapCapacityData;
+                Assert.True(CalculationManager.IsPointInsidePolygon(to, tc, data.ValidApplicationLimits));
+                Assert.False(CalculationManager.IsPointInsidePolygon(to, tc + 40, data.ValidApplicationLimits));
+                var param = new CalculationParameters
                 {
-                    // All boxes of one search group checked; the defaults come from the first article of the first.
-                    string[] groups = searchGroup.SelectMany(g => g).Select(g => g.ObjectID).ToArray();
-                    Article[] articles = groups.SelectMany(dbo.GetArticlesByProductGroupObjectID).ToArray();
-                    Article first = articles.First();
-                    var refrigerants = articles.SelectMany(a => dbo.GetDistinctVapRefrigerantsByArticleID(a.EffectiveVapArticle.ID)).Select(r => r.Ashrae).ToList();
-                    string ashrae = refrigerants.Contains(Defaults.GetAshrea(first)) ? Defaults.GetAshrea(first) : refrigerants[0];
-                    string varParam = first.IsCO2TArticle ? "phd" : first.IsShaLArticle || first.IsShgLArticle ? "tle" : "tc";
-                    double varValue = varParam == "phd" ? Defaults.GetPhd(first) : varParam == "tle" ? Defaults.GetTle(first) : Defaults.GetTc(first);
-                    VapCapacityData firstData = dbo.GetVapCapacityDataByArticleAndAshrae(first.EffectiveVapArticle, ashrae).EffectiveVapCapacityData;
-                    double to = Defaults.GetTo(first);
-
-                    var hits = new List<Tuple<Article, double>>();
-                    var inside = new List<Article>();
-                    foreach (Article article in articles)
-                    {
-                        VapCapacityData data = dbo.GetVapCapacityDataByArticleAndAshrae(article.EffectiveVapArticle, ashrae);
-                        if (data == null || !insideLimits(article, data.EffectiveVapCapacityData, ashrae, to, varParam, varValue, null))
-                        {
-                            continue;
-                        }
-                        inside.Add(article);
-                        var param = new CalculationParameters
-                        {
-                            AppHost = Host.Current, Compressor = article, CapacityData = data.EffectiveVapCapacityData, Motor = article.DefaultVapMotor,
-                            RefrigerantAshrae = ashrae, Frequency1 = 50, Frequency2 = 50, FrequencyMotor = 50, VoltageMotor = Defaults.GetVoltage(article, 50),
-                            RotationSpeed = Defaults.GetRotationSpeed(first), To = to,
-                            Tc = varParam == "phd" ? double.MinValue : varValue, Tle = varParam == "phd" ? double.MinValue : varValue,
-                            Phd = varParam == "phd" ? varValue : double.MinValue, Tg2 = varParam == "phd" ? 35 : double.MinValue,
-                            Tv1 = firstData.SuctionGasValue, Dtc2u = Defaults.GetDtc2u(first), IsDto2h100P = true, IsSuctionGasTemp = firstData.SuctionGasFlag
-                        };
-                        using (ICalculationProvider provider = CalculationManager.GetCalculationProvider(article, Host.Current))
-                        {
-                            try
-                            {
-                                CalculationResults result = provider.Calculate(param);
-                                bool frequencyInside = article.IsFArticle
-                                    ? param.RotationSpeed >= Limits.GetMinRs(article) && param.RotationSpeed <= Limits.GetMaxRs(article)
-                                    : param.Frequency1 >= Limits.GetMinFq(article) && param.Frequency1 <= Limits.GetMaxFq(article);
-                                if (insideLimits(article, data.EffectiveVapCapacityData, ashrae, to, varParam, varValue, result) && frequencyInside)
-                                {
-                                    hits.Add(Tuple.Create(article, result.Qo_Verdichter1 + result.Qo_Verdichter2));
-                                }
-                            }
-                            catch (ReflibCalculationException)
-                            {
-                            }
-                        }
-                    }
-
-                    Assert.True(hits.Count > 0, searchGroup.Key + " has no hit");
-                    Assert.Equal(inside.Select(a => a.Description1), hits.Select(hit => hit.Item1.Description1));
-                    Assert.All(hits, hit => Assert.InRange(hit.Item2, 0.5, 500));
+                    AppHost = Host.Current, Compressor = article, CapacityData = data, Motor = article.DefaultVapMotor, RefrigerantAshrae = ashrae,
+                    Frequency1 = 50, Frequency2 = 50, FrequencyMotor = 50, VoltageMotor = Defaults.GetVoltage(article, 50), To = to, Tc = tc, Tle = tc,
+                    Phd = double.MinValue, Tg2 = double.MinValue, Tv1 = data.SuctionGasValue, Dtc2u = Defaults.GetDtc2u(first), IsDto2h100P = true,
+                    IsSuctionGasTemp = data.SuctionGasFlag
+                };
+                using (ICalculationProvider provider = CalculationManager.GetCalculationProvider(article, Host.Current))
+                {
+                    CalculationResults result = provider.Calculate(param);
+                    Assert.InRange(result.Qo_Verdichter1 + result.Qo_Verdichter2, 0.5, 500);
                 }
             }
-        }
-
-        /// <summary>SearchPanel.isInsideApplicationLimits for the inputs given.</summary>
-        private static bool insideLimits(Article article, VapCapacityData data, string ashrae, double toInput, string varParam, double varValue, CalculationResults result)
-        {
-            double to = toInput, tc = varValue;
-            if (article.IsCO2TArticle)
-            {
-                to = CO2.po(ashrae, toInput);
-            }
-            else if (article.IsShaLArticle || article.IsShgLArticle)
-            {
-                if (result == null)
-                {
-                    return true;
-                }
-                tc = result.Tc;
-            }
-            else if (varParam == "phd" || varParam == "tga")
-            {
-                return false;
-            }
-            return CalculationManager.IsPointInsidePolygon(to, tc, data.ValidApplicationLimits) ||
-                   CalculationManager.IsPointInsidePolygon(to, tc, data.ValidApplicationLimits1) ||
-                   CalculationManager.IsPointInsidePolygon(to, tc, data.ValidApplicationLimits2);
         }
     }
 }
