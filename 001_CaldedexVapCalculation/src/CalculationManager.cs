@@ -249,7 +249,7 @@ public static class CalculationManager
         var m = (int)v % n;
         v = q * n;
 
-        if (m >= (int)Math.Round(n / 2.0))
+        if (m >= (int)Math.Round(n / 2.0, MidpointRounding.AwayFromZero))
         {
             v += n;
         }
@@ -413,8 +413,8 @@ public static class CalculationManager
                 int y = (int)((pos.TC + deltaTcSmallest) * 20);
                 bool colorFound = false;
 
-                if (x >= 0 && x < width &&
-                    y >= 0 && y < height)
+                if (x >= 0 && x < bmp.Width &&
+                    y >= 0 && y < bmp.Height)
                 {
                     // Tests the 3x3 neighbourhood, so a point up to one pixel outside the filled
                     // area, for example on an edge, still counts as inside.
@@ -424,8 +424,8 @@ public static class CalculationManager
 
                         for (int ix = x - 1; ix <= x + 1; ix++)
                         {
-                            if (ix >= 0 && ix < width &&
-                                iy >= 0 && iy < height)
+                            if (ix >= 0 && ix < bmp.Width &&
+                                iy >= 0 && iy < bmp.Height)
                             {
                                 Color colorPix =
                                     bmp.GetPixel(ix, iy);
