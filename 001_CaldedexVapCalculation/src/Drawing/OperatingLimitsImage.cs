@@ -143,26 +143,38 @@ namespace Caldedex.Vap.Calculation.Drawing
         {
             // The axis starts one step of 10 below the rounded smallest T0, so the lowest limit
             // point sits inside the frame rather than on its edge.
+            var minX = args.VapCapacityData.Min(d => CalculationManager.GetSmallestT0(d));
             var xAxis = new List<double>
             {
-                CalculationManager.RoundInt(args.VapCapacityData.Min(d => CalculationManager.GetSmallestT0(d)), 10) - 10
+                CalculationManager.RoundInt(minX < double.MaxValue && minX > double.MinValue ? minX : 0, 10) - 10
             };
             var mx = args.VapCapacityData.Max(d => CalculationManager.GetLargestT0(d));
             // Steps are added until the last tick exceeds the largest T0, so the grid always
-            // closes above the data. xAxis[1] below relies on this loop adding at least one tick.
+            // closes above the data. xAxis[1] below relies on at least one tick being added.
             while (xAxis[xAxis.Count - 1] <= mx)
             {
                 xAxis.Add(xAxis[xAxis.Count - 1] + 10);
             }
 
+            if (xAxis.Count == 1)
+            {
+                xAxis.Add(xAxis[0] + 10);
+            }
+
+            var minY = args.VapCapacityData.Min(d => CalculationManager.GetSmallestTc(d));
             var yAxis = new List<double>
             {
-                CalculationManager.RoundInt(args.VapCapacityData.Min(d => CalculationManager.GetSmallestTc(d)), 10) - 10
+                CalculationManager.RoundInt(minY < double.MaxValue && minY > double.MinValue ? minY : 0, 10) - 10
             };
             mx = args.VapCapacityData.Max(d => CalculationManager.GetLargestTc(d));
             while (yAxis[yAxis.Count - 1] <= mx)
             {
                 yAxis.Add(yAxis[yAxis.Count - 1] + 10);
+            }
+
+            if (yAxis.Count == 1)
+            {
+                yAxis.Add(yAxis[0] + 10);
             }
 
             // After the reverse, yAxis[0] is the top tick and yAxis[Count - 1] is the lowest
