@@ -90,7 +90,7 @@ namespace Caldedex.Vap.Calculation.Extensions
                     {
                         // pHD_opt is used only when no explicit Phd was given. An explicit Phd, or
                         // one derived from Tc, wins.
-                        if (param.Phd == CalculationParameters.EmptyDoubleValue)
+                        if (param.Phd == CalculationParameters.EmptyDoubleValue && !(param.Tc > CalculationParameters.EmptyDoubleValue))
                         {
                             Phd = CO2.pHD_opt(param.Tg2, param.To); //pHDopt
                         }
