@@ -205,9 +205,8 @@ namespace Caldedex.Vap.Calculation.Formula
         /// <returns>Real-Sollmodus in (°C)</returns>
         public static double tv2(string refrigerant, double pc, double hv2)
         {
-            // Unlike HG.tv2, the pressure is passed without the bar-to-Pa conversion, so pc must
-            // already be in Pa.
-            return ReflibAny.ILK_F_Entha(refrigerant, pc, hv2) - CalculationManager.TemperatureOffset;
+            // The library works in pascal and J/kg, so pc is converted from bar and hv2 from kJ/kg.
+            return ReflibAny.ILK_F_Entha(refrigerant, pc * Math.Pow(10, 5), hv2 * 1000.0) - CalculationManager.TemperatureOffset;
         }
         #endregion
         #endregion T
