@@ -141,8 +141,8 @@ namespace Caldedex.Vap.Calculation.Formula
         /// <returns>Evaporation temperatur</returns>
         public static double t(String refrigerant, double p)
         {
-            // Same 5.2 bar cutoff and double.MinValue sentinel as CO2.t.
-            if (p <= 5.2)
+            // Same double.MinValue sentinel as CO2.t, returned for a non-positive pressure.
+            if (p <= 0)
             {
                 return Double.MinValue;
             }
