@@ -181,15 +181,15 @@ namespace Caldedex.Vap.Calculation.Helper
         public static double RoundInt(double v, int n)
         {
             // The integer casts truncate toward zero before the step is applied. Example: v = 17,
-            // n = 5 gives iv = 3 and rest = 2. Math.Round(2.5) is 2 (round to even), so the result
-            // is 20. n = 0 throws DivideByZeroException.
+            // n = 5 gives iv = 3 and rest = 2. Math.Round(2.5) away from zero is 3, so the result
+            // is 15. n = 0 throws DivideByZeroException.
             int iv = (int)v / n;
             int rest = (int)v % n;
             v = (double)(iv * n);
 
             // For negative v, rest is never positive, so the value is only truncated toward zero:
             // -7 with step 5 gives -5.
-            if (rest >= (int)Math.Round((double)n / 2.0)) v += n;
+            if (rest >= (int)Math.Round((double)n / 2.0, MidpointRounding.AwayFromZero)) v += n;
             
             return v;
         }
@@ -399,7 +399,7 @@ namespace Caldedex.Vap.Calculation.Helper
                     bool insideRegion = false;
                     // A point outside the bitmap is never inside; without this check, GetPixel
                     // would throw.
-                    if (x >= 0 && x < width && y >= 0 && y < heght)
+                    if (x >= 0 && x < bitmap.Width && y >= 0 && y < bitmap.Height)
                     {
                         // Checks the 3x3 pixel block around the point. A point on or within one
                         // pixel of an edge counts as inside, which absorbs anti-aliasing and
@@ -409,7 +409,7 @@ namespace Caldedex.Vap.Calculation.Helper
                             bool foundPixel = false;
                             for (int x2 = x - 1; x2 <= x + 1; x2++)
                             {
-                                if (x2 >= 0 && x2 < width && y2 >= 0 && y2 < heght)
+                                if (x2 >= 0 && x2 < bitmap.Width && y2 >= 0 && y2 < bitmap.Height)
                                 {
                                     Color c = bitmap.GetPixel(x2, y2);
                                     insideRegion = (c.R == Color.Black.R && c.G == Color.Black.G && c.B == Color.Black.B);
