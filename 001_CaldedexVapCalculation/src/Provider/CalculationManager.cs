@@ -187,20 +187,21 @@ namespace Caldedex.Vap.Calculation.Provider
                 else
                 {
                     //get session object
-                    _manager = HttpContext.Current.Session["CalculationManager.Current"] as CalculationManager;
-                    if (_manager == null)
+                    CalculationManager manager = HttpContext.Current.Session["CalculationManager.Current"] as CalculationManager;
+                    if (manager == null)
                     {
                         lock (HttpContext.Current)
                         {
-                            if (_manager == null)
+                            if (manager == null)
                             {
-                                _manager = new CalculationManager();
+                                manager = new CalculationManager();
 
                                 //save session object
-                                HttpContext.Current.Session["CalculationManager.Current"] = _manager;
+                                HttpContext.Current.Session["CalculationManager.Current"] = manager;
                             }
                         }
                     }
+                    return manager;
                 }
 
                 return _manager;
