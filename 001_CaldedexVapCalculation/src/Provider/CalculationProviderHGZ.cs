@@ -53,8 +53,8 @@ namespace Caldedex.Vap.Calculation.Provider {
             } else {
                 dto2h = cparams.Dto2h;
             }
-            // This uses the raw cparams.To, not the converted num4, unlike the other providers.
-            double num7 = HG.to2(cparams.To, dto2h);
+            // This uses the converted num4, like the other providers.
+            double num7 = HG.to2(num4, dto2h);
             double ho = HG.ho2(cparams.RefrigerantAshrae, num7, num5);
             // With SuctionGasFlag set, SuctionGasValue is an absolute temperature; otherwise it is
             // a superheat added to To. For example, To -10 and a value of 20 give a standard
