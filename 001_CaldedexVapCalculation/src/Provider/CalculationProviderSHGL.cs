@@ -244,9 +244,9 @@ namespace Caldedex.Vap.Calculation.Provider
 				double mComp = HG.mR(mStd, vV1_std, vv1, HG.Fq(frequency, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
 				double qoCompressor = HG.Qo_Verdichter(mComp, hV1, hc2u);
 				double qoCompressor0K = HG.Qo_Verdichter_0K(qoCompressor, hV1, hc2Std, hc2u);
-				// The power factor here is built with Fq and the Fq coefficient, whereas
-				// DoCalculate uses Fp for pel.
-				double pel = HG.Pel(pelStd, HG.Fq(frequency, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
+				// The power factor here is built with Fp and the Fp coefficient, as
+				// DoCalculate uses for pel.
+				double pel = HG.Pel(pelStd, HG.Fp(frequency, cparams.Compressor.GetFpCoefficient(cparams.FrequencyChanger)));
 				double qc = Standard.Qc(qoCompressor0K, pel, cparams.Compressor.IsHAArticle || cparams.Compressor.IsShaArticle);
 				double qcCondenser = SHGL.Qc_Verfluessiger(SHGL.Fc(motorFrequency), tcCurrent, cparams.Tle.GetValueOrDefault(), vapAirCooledCondensersRefrigerant.CondenserCapacities);
 				double deviation = qc - qcCondenser;
@@ -260,7 +260,7 @@ namespace Caldedex.Vap.Calculation.Provider
 				mComp = HG.mR(mStd, vV1_std, vv1, HG.Fq(frequency, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
 				qoCompressor = HG.Qo_Verdichter(mComp, hV1, hc2u);
 				qoCompressor0K = HG.Qo_Verdichter_0K(qoCompressor, hV1, hc2Std, hc2u);
-				pel = HG.Pel(pelStd, HG.Fq(frequency, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
+				pel = HG.Pel(pelStd, HG.Fp(frequency, cparams.Compressor.GetFpCoefficient(cparams.FrequencyChanger)));
 				qc = Standard.Qc(qoCompressor0K, pel, cparams.Compressor.IsHAArticle || cparams.Compressor.IsShaArticle);
 				qcCondenser = SHGL.Qc_Verfluessiger(SHGL.Fc(motorFrequency), tcCurrent + 0.001, cparams.Tle.GetValueOrDefault(), vapAirCooledCondensersRefrigerant.CondenserCapacities);
 				double shiftedDeviation = qc - qcCondenser;
