@@ -122,6 +122,7 @@ namespace Caldedex.Vap.Calculation.Provider
                     Po = HG.po(cparams.RefrigerantAshrae, Xp);
                     hV1_std = Standard.hV1_std(cparams.RefrigerantAshrae, !cparams.CapacityData.SuctionGasFlag ? Xp + cparams.CapacityData.SuctionGasValue : cparams.CapacityData.SuctionGasValue, Po);
                     Tv1 = cparams.IsSuctionGasTemp ? cparams.Tv1 : HG.tv1(Xp, cparams.Tv1);
+                    dto2h100P = cparams.IsDto2h100P ? HG.dto2h100P(Xp, Tv1) : cparams.Dto2h;
                     hV1 = HG.hV1(cparams.RefrigerantAshrae, Po, Tv1);
                     vV1_std = Standard.vV1_std(cparams.RefrigerantAshrae, Po, !cparams.CapacityData.SuctionGasFlag ? Xp + cparams.CapacityData.SuctionGasValue : cparams.CapacityData.SuctionGasValue);
                     vV1 = HG.vV1(cparams.RefrigerantAshrae, Po, Tv1);
@@ -267,32 +268,30 @@ namespace Caldedex.Vap.Calculation.Provider
             {
                 temperature = startTemperature;
 
-                // These calculations use the raw cparams.To rather than the evaporating
-                // temperature the caller passed in as `to`.
-                var Qo_std = Standard.Qo_std(cparams.To, temperature, CapacityData.RefrigeratingSubcriticalCapacities);
-                var Pel_std = Standard.Pel_std(cparams.To, temperature, CapacityData.DrivePowers);
-                var TFUA = HGZ.tFUA(cparams.RefrigerantAshrae, cparams.To, temperature);
+                // These calculations use the evaporating temperature the caller passed in as `to`.
+                var Qo_std = Standard.Qo_std(to, temperature, CapacityData.RefrigeratingSubcriticalCapacities);
+                var Pel_std = Standard.Pel_std(to, temperature, CapacityData.DrivePowers);
+                var TFUA = HGZ.tFUA(cparams.RefrigerantAshrae, to, temperature);
                 var h8_std = Standard.h8_std(cparams.RefrigerantAshrae, TFUA);
                 var mR_std = Standard.mR_std(Qo_std, hV1Std, h8_std);
                 var mR_comp = HGZ.mND(mR_std, vV1Std, vv1, HG.Fq(cparams.Frequency1, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
                 var Qo_Verdichter = HGZ.Qo_Verdichter(mR_comp, hV1, h8_std);
-                // Power is scaled here with the Fq capacity coefficients, while DoCalculate uses
-                // the Fp coefficients.
-                var Pel = HG.Pel(Pel_std, HG.Fq(cparams.Frequency1, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
+                // Power is scaled here with the Fp power coefficients, as in DoCalculate.
+                var Pel = HG.Pel(Pel_std, HG.Fp(cparams.Frequency1, cparams.Compressor.GetFpCoefficient(cparams.FrequencyChanger)));
                 var Qc = Standard.Qc(Qo_Verdichter, Pel, false);
                 var heatReclaim = SHGL.Qc_Verfluessiger(SHGL.Fc(cparams.FrequencyMotor), temperature, cparams.Tle.GetValueOrDefault(), avavc.CondenserCapacities);
                 var step1 = Qc - heatReclaim;
 
                 // The same balance is evaluated again 0.001 K higher; the difference divided by
                 // 0.001 gives the slope for the Newton step.
-                Qo_std = Standard.Qo_std(cparams.To, temperature + 0.001, CapacityData.RefrigeratingSubcriticalCapacities);
-                Pel_std = Standard.Pel_std(cparams.To, temperature + 0.001, CapacityData.DrivePowers);
-                TFUA = HGZ.tFUA(cparams.RefrigerantAshrae, cparams.To, temperature + 0.001);
+                Qo_std = Standard.Qo_std(to, temperature + 0.001, CapacityData.RefrigeratingSubcriticalCapacities);
+                Pel_std = Standard.Pel_std(to, temperature + 0.001, CapacityData.DrivePowers);
+                TFUA = HGZ.tFUA(cparams.RefrigerantAshrae, to, temperature + 0.001);
                 h8_std = Standard.h8_std(cparams.RefrigerantAshrae, TFUA);
                 mR_std = Standard.mR_std(Qo_std, hV1Std, h8_std);
                 mR_comp = HGZ.mND(mR_std, vV1Std, vv1, HG.Fq(cparams.Frequency1, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
                 Qo_Verdichter = HGZ.Qo_Verdichter(mR_comp, hV1, h8_std);
-                Pel = HG.Pel(Pel_std, HG.Fq(cparams.Frequency1, cparams.Compressor.GetFqCoefficient(cparams.FrequencyChanger)));
+                Pel = HG.Pel(Pel_std, HG.Fp(cparams.Frequency1, cparams.Compressor.GetFpCoefficient(cparams.FrequencyChanger)));
                 Qc = Standard.Qc(Qo_Verdichter, Pel, false);
                 heatReclaim = SHGL.Qc_Verfluessiger(SHGL.Fc(cparams.FrequencyMotor), temperature + 0.001, cparams.Tle.GetValueOrDefault(), avavc.CondenserCapacities);
                 var step2 = Qc - heatReclaim;
