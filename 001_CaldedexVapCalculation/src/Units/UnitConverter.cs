@@ -62,7 +62,7 @@ namespace Caldedex.Vap.Calculation.Units
 
 		/// <summary>
 		/// If the user unit equals overrideTargetUnit, overrideUnit replaces it; both must be set.
-		/// Watt is handled only in this direction.
+		/// Watt is handled in both directions.
 		/// </summary>
 		public static double ConvertRefrigerantCapacityForDisplay(double value, Unit unit, Unit? overrideTargetUnit, Unit? overrideUnit)
 		{
@@ -81,7 +81,7 @@ namespace Caldedex.Vap.Calculation.Units
 		}
 
 		/// <summary>
-		/// Watt has no case here, so a value entered in Watt passes through unchanged.
+		/// A value entered in Watt is divided by 1000 to give kW.
 		/// </summary>
 		public static double ConvertRefrigerantCapacityForCalculation(double value, Unit unit)
 		{
@@ -90,6 +90,7 @@ namespace Caldedex.Vap.Calculation.Units
 				case Unit.BTUh: value = value / 3413; break;
 				case Unit.ton: value = value / 0.284345136; break;
 				case Unit.kcalh: value = value / 859.8452279; break;
+				case Unit.Watt: value = value / 1000; break;
 			}
 
 			return value;
