@@ -33,6 +33,7 @@ namespace Caldedex.Vap.Main.Code.Base
             get
             {
                 DependencyObject parent = Parent;
+                if (parent == null) return null;
 
                 do
                 {
@@ -57,6 +58,7 @@ namespace Caldedex.Vap.Main.Code.Base
             get
             {
                 DependencyObject parent = Parent;
+                if (parent == null) return null;
 
                 do
                 {
