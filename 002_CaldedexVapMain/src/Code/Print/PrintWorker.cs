@@ -37,7 +37,7 @@ namespace Caldedex.Vap.Main.Code.Print
                 // Subscribed before RunWorkerAsync so completion cannot be missed. It is raised on
                 // the thread that started the worker, and also when doPrinting throws, so the
                 // dialog always closes.
-                worker.RunWorkerCompleted += (a, d) => pd.Close();
+                worker.RunWorkerCompleted += (a, d) => { pd.Close(); if (d.Error != null) MessageBox.Show(d.Error.Message, pd.Title, MessageBoxButton.OK, MessageBoxImage.Error); };
                 worker.RunWorkerAsync(args);
                 // ShowDialog blocks until the handler above closes it, so the worker must already
                 // be running here.
