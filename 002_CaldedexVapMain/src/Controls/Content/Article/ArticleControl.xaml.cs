@@ -52,6 +52,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
         void ArticleControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            TabControlDetails.SelectionChanged -= tabControlDetails_SelectionChanged;
+            AppHost.Host.Current.Settings.CultureChanged -= hostSettings_CultureChanged;
         }
 
 
@@ -219,8 +221,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// Steps run in dependency order. The content controls must exist before anything reads
         /// resultControl. The refrigerant list must be filled before defaults select from it.
         /// Predefined values override defaults. The voltage is set before fillCalculatedFields
-        /// reads it into the calculation parameters. setDefaultValues reads capacity data at its
-        /// start, so a refrigerant must already be selected by then.
+        /// reads it into the calculation parameters. setDefaultValues selects the default
+        /// refrigerant when needed before it reads capacity data.
         /// </summary>
         public void Load(Caldedex.Vap.Runtime.DAL.Objects.Article.Article article, PredefinedValueCollection param)
         {
@@ -258,6 +260,8 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         }
         private void registerEvents()
         {
+            TabControlDetails.SelectionChanged -= tabControlDetails_SelectionChanged;
+            AppHost.Host.Current.Settings.CultureChanged -= hostSettings_CultureChanged;
             TabControlDetails.SelectionChanged += tabControlDetails_SelectionChanged;
             AppHost.Host.Current.Settings.CultureChanged += hostSettings_CultureChanged;
         }
@@ -490,6 +494,11 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         /// </summary>
         private void setDefaultValues()
         {
+            if (needToLoadDefaults)
+            {
+                selectedRefrigerantAshrae = Defaults.GetAshrea(currentArticle);
+            }
+
             RangePerformanceDataTo.ValueFrom = (double)CalculationHelper.GetSmallestAxisValue(currentCapacityData.CapacityDataSubcriticalAxisGroup.T0AxisPositions);
             RangePerformanceDataTo.ValueTo = (double)CalculationHelper.GetLargestAxisValue(currentCapacityData.CapacityDataSubcriticalAxisGroup.T0AxisPositions);
             RangePerformanceDataTo.ValueStep = 5;
@@ -512,7 +521,6 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
                 return;
             }
 
-            selectedRefrigerantAshrae = Defaults.GetAshrea(currentArticle);
             ValueControlTo.Value = Defaults.GetTo(currentArticle);
             ValueControlTc.Value = Defaults.GetTc(currentArticle);
             ValueControlPressure.Value = Defaults.GetPhd(currentArticle);
