@@ -75,7 +75,7 @@ namespace Caldedex.Vap.Main.Controls.Content
 			    {
                     // ValueTo is included only when the added steps reach it: 0 to 10 in steps of
                     // 2.5 gives 0, 2.5, 5, 7.5, 10.
-                    for (double d = ValueFrom; d <= ValueTo; d += ValueStep)
+                    for (double d = ValueFrom; ValueStep > 0 && d <= ValueTo; d += ValueStep)
 			        {
                         newVals.Add(d);
 			        }
