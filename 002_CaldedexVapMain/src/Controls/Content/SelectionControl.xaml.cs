@@ -186,7 +186,7 @@ namespace Caldedex.Vap.Main.Controls.Content
 
         public string Text
         {
-            get { return SelectedItem.ToString(); }
+            get { return SelectedItem == null ? string.Empty : SelectedItem.ToString(); }
         }
 
         public string ValueMember
