@@ -67,9 +67,7 @@ namespace Caldedex.Vap.Main.Controls.Panels
       InitializeComponent();
       // With handledEventsToo set, wheel events already handled by inner controls still scroll
       // this panel.
-      EventManager.RegisterClassHandler(typeof(ContentPanel),
-                                        MouseWheelEvent,
-                                        new MouseWheelEventHandler(contentPanelMouseWheel), true);
+      AddHandler(MouseWheelEvent, new MouseWheelEventHandler(contentPanelMouseWheel), true);
     }
 
     public void Load(object data)
