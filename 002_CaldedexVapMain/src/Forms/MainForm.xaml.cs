@@ -311,7 +311,6 @@ namespace Caldedex.Vap.Main.Forms {
 				// Sizes are shown only when both EnableSizes and HasSizes are true.
 				foreach(var size in strItem.Sizes) {
 					var mi2 = new LeftMenuItem {
-						Name = size.Size,
 						Header = size.Size,
 						Style = (Style)FindResource("LeftMenuItemStyle"),
 						Tag = new ArticleSizeListItem {
@@ -319,6 +318,10 @@ namespace Caldedex.Vap.Main.Forms {
 							StructureItem = strItem
 						}
 					};
+					// Name accepts only identifier-style values; other sizes keep the default empty name.
+					try {
+						mi2.Name = size.Size;
+					} catch(ArgumentException) {}
 					mi1.Items.Add(mi2);
 				}
 			}
