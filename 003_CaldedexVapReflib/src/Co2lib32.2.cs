@@ -108,8 +108,10 @@ namespace Caldedex.Vap.Reflib
 				// enthalpy h (kJ)
 				
 				VPTCO2(ref po, ref to, ref ISTOFF_EXACT, ref vo);  // v(p,T)
-				// The v written by VPTCO2 is passed straight on here. A -999 from the first call
-				// is never checked on its own and only shows up if HTVCO2 then also returns -999.
+				// A -999 from the first call is checked on its own, since HTVCO2 would read a
+				// negative v as a saturation request.
+				if (vo==-999)
+					throw new ReflibCalculationException("Error during calculation. Result was -999");
 				HTVCO2(ref to, ref vo, ref ISTOFF_EXACT, ref hOld); // h(T,v)
 
 				// The library reports failure as the result value -999 rather than by an exception
