@@ -78,11 +78,13 @@ namespace Caldedex.Vap.Reflib.Pinvoke
         /// <returns></returns>
         public static double ILK_h_V(double to, double po)
         {
-            // Both outputs start at 0; if VPTCO2 fails, vo holds -999 and is fed into HTVCO2
-            // unchecked, so only the enthalpy result is tested.
+            // Both outputs start at 0; if VPTCO2 fails, vo holds -999 and the error is thrown
+            // before HTVCO2 is called.
             double vo = 0;
             double ho = 0;
             VPTCO2(ref po, ref to, ref ISTOFF_EXACT, ref vo);
+            if (vo == RESULT_ERROR)
+                throw new ReflibCalculationException(string.Format("Fehler bei der Berechnung von {0}. Parameter: Kältemittel=R744, To={1}, Po={2}", "ILK_h_V", to, po));
             HTVCO2(ref to, ref vo, ref ISTOFF_EXACT, ref ho);
             // Exact equality with -999 works only because the library writes that exact sentinel;
             // a genuine result of -999 would also be reported as an error.
