@@ -81,6 +81,7 @@ namespace Caldedex.Vap.Reflib
             // meaning the worker was still running when the wait ran out.
             if (threadException == null && result == null)
                 WindowsSystemServices.TerminateThread(thread, 0);
+            GC.KeepAlive(taskAction);
             WindowsSystemServices.CloseHandle(thread);
 
             // The exception from the worker is rethrown here, so the caller sees the original
