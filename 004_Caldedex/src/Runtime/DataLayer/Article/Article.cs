@@ -534,14 +534,15 @@ namespace Caldedex.Runtime.DataLayer.Article
 		/// </summary>
 		/// <value>A ProductGroup object.</value>
 		public Caldedex.Runtime.DataLayer.ProductGroup.ProductGroup ProductGroup {
-			// The cached group is not cleared when ProductGroupID changes through the setter or
-			// the field, so later reads can return the previous group.
+			// The cached group is cleared by the setter but not when the ProductGroupID field
+			// changes directly, so later reads can then return the previous group.
 			get {
 				if (_productGroup == null)
 					_productGroup = AppHost.Host.Current.DboManager.GetProductGroupByID (ProductGroupID);
 				return _productGroup;
 			}
 			set {
+				_productGroup = null;
 				if (value == null)
 					ProductGroupID = 0;
 				else
@@ -1107,7 +1108,7 @@ namespace Caldedex.Runtime.DataLayer.Article
 
 				// Holds one entry; a null or empty file name is skipped, so a missing image name
 				// counts as nothing missing.
-				fileCollection [_imageFilename] = AppHost.Host.Current.Settings.ArticleImagesPath + _imageFilename;
+				fileCollection [_imageFilename ?? string.Empty] = AppHost.Host.Current.Settings.ArticleImagesPath + _imageFilename;
 
 				foreach (string fileNameToCheck in fileCollection.Keys) {
 					if (string.IsNullOrEmpty (fileNameToCheck)) continue;
@@ -1128,32 +1129,32 @@ namespace Caldedex.Runtime.DataLayer.Article
 				var fileCollection = new Hashtable ();
 
 				// Keys are file names, so repeated names across the nine slots are checked only
-				// once; a null name as a Hashtable key throws ArgumentNullException.
-				fileCollection[ConstructionMeasurementImageFilenames[0]]
+				// once; a null name is stored under an empty key, which is skipped.
+				fileCollection[ConstructionMeasurementImageFilenames[0] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionMeasurementImageFilenames[0]);
 
-				fileCollection[ConstructionMeasurementImageFilenames[1]]
+				fileCollection[ConstructionMeasurementImageFilenames[1] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionMeasurementImageFilenames[1]);
 
-				fileCollection[ConstructionMeasurementImageFilenames[2]]
+				fileCollection[ConstructionMeasurementImageFilenames[2] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionMeasurementImageFilenames[2]);
 				
-				fileCollection[ConstructionProductImageFilenames[0]]
+				fileCollection[ConstructionProductImageFilenames[0] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionProductImageFilenames[0]);
 
-				fileCollection[ConstructionProductImageFilenames[1]]
+				fileCollection[ConstructionProductImageFilenames[1] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionProductImageFilenames[1]);
 
-				fileCollection[ConstructionProductImageFilenames[2]]
+				fileCollection[ConstructionProductImageFilenames[2] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionProductImageFilenames[2]);
 				
-				fileCollection[ConstructionExplosionImageFilenames[0]]
+				fileCollection[ConstructionExplosionImageFilenames[0] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionExplosionImageFilenames[0]);
 
-				fileCollection[ConstructionExplosionImageFilenames[1]]
+				fileCollection[ConstructionExplosionImageFilenames[1] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionExplosionImageFilenames[1]);
 
-				fileCollection[ConstructionExplosionImageFilenames[2]]
+				fileCollection[ConstructionExplosionImageFilenames[2] ?? string.Empty]
 					= FileHelper.MakeFullArticleConstructionImagePath(ConstructionExplosionImageFilenames[2]);
 
 				foreach (string fileNameToCheck in fileCollection.Keys)
@@ -2031,20 +2032,19 @@ namespace Caldedex.Runtime.DataLayer.Article
 				}
 			}
 
-			// Footnote rows are keyed by refrigerantForStoringCertificates, not
-			// refrigerantForStoringFootnotes, so footnotes are written only when the certificate
-			// refrigerant is set and under that refrigerant's ID.
-			if (ToAddLinkedVapFootnotes != null && refrigerantForStoringCertificates != null) {
+			// Footnote rows are keyed by refrigerantForStoringFootnotes, so footnotes are written
+			// only when the footnote refrigerant is set and under that refrigerant's ID.
+			if (ToAddLinkedVapFootnotes != null && refrigerantForStoringFootnotes != null) {
 
 				foreach (int footnoteId in ToAddLinkedVapFootnotes) {
 
 					AppHost.Host.Current.DataQuerier.ExecuteNonQuery (
 						$@"DELETE FROM [Footnotes] 
-						WHERE [ArticleID]={ID} AND [RefrigerantID]={refrigerantForStoringCertificates.ID} AND [FootnoteID]={footnoteId}");
+						WHERE [ArticleID]={ID} AND [RefrigerantID]={refrigerantForStoringFootnotes.ID} AND [FootnoteID]={footnoteId}");
 
 					AppHost.Host.Current.DataQuerier.ExecuteNonQuery (
 						$@"INSERT INTO [Footnotes] 
-						([ArticleID], [RefrigerantID], [FootnoteID]) VALUES ({ID},{refrigerantForStoringCertificates.ID},{footnoteId})");
+						([ArticleID], [RefrigerantID], [FootnoteID]) VALUES ({ID},{refrigerantForStoringFootnotes.ID},{footnoteId})");
 				}
 			}
 
@@ -2083,15 +2083,15 @@ namespace Caldedex.Runtime.DataLayer.Article
 				}
 			}
 
-			// Footnote removals also depend on refrigerantForStoringCertificates being set, in the
+			// Footnote removals also depend on refrigerantForStoringFootnotes being set, in the
 			// same way as the insert block above.
-			if (ToRemoveLinkedVapFootnotes != null && refrigerantForStoringCertificates != null) {
+			if (ToRemoveLinkedVapFootnotes != null && refrigerantForStoringFootnotes != null) {
 
 				foreach (int footnoteId in ToRemoveLinkedVapFootnotes) {
 
 					AppHost.Host.Current.DataQuerier.ExecuteNonQuery (
 						$@"DELETE FROM [Footnotes] 
-						WHERE [ArticleID]={ID} AND [FootNoteID]={footnoteId} AND [RefrigerantID]={refrigerantForStoringCertificates.ID}");
+						WHERE [ArticleID]={ID} AND [FootNoteID]={footnoteId} AND [RefrigerantID]={refrigerantForStoringFootnotes.ID}");
 				}
 			}
 
@@ -2251,9 +2251,9 @@ namespace Caldedex.Runtime.DataLayer.Article
 			}
 			set
 			{
-				// Only the ID is stored; the cached _proposalText keeps the old text until it is
-				// reloaded, and passing null throws.
-				_proposalTextTextResourceID = value.ID;
+				// The cached text and its ID are both replaced; passing null clears them.
+				_proposalText = value;
+				_proposalTextTextResourceID = value == null ? 0 : value.ID;
 			}		}
 
 

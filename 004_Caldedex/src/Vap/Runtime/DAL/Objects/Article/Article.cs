@@ -856,11 +856,12 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 
         public ProductGroup.ProductGroup ProductGroup
         {
-            // The group is loaded once on the first read and cached. The setter only changes
-            // ProductGroupID.
+            // The group is loaded once on the first read and cached. The setter changes
+            // ProductGroupID and drops the cached group.
             get { return _productGroup ?? (_productGroup = AppHost.DboManager.GetProductGroupByID(ProductGroupID)); }
             set
             {
+                _productGroup = null;
                 if (value == null)
                     ProductGroupID = 0;
                 else
@@ -3081,9 +3082,9 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 			get { return _proposalText ?? (_proposalText = AppHost.DboManager.GetTextResourceByID(_proposalTextTextResourceID)); }
 			set
 			{
-				// Only the ID changes. A proposal text already cached keeps being returned by the
-				// getter.
-				_proposalTextTextResourceID = value.ID;
+				// The cached text and its ID are both replaced; passing null clears them.
+				_proposalText = value;
+				_proposalTextTextResourceID = value == null ? 0 : value.ID;
 			}
 		}
 
