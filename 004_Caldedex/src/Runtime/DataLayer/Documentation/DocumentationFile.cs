@@ -127,6 +127,7 @@ namespace Caldedex.Runtime.DataLayer.Documentation
                 ToAddLinkedProductGroups = new ArrayList();
             }
             ToAddLinkedProductGroups.Add(l.ID);
+            while (ToRemoveLinkedProductGroups != null && ToRemoveLinkedProductGroups.Contains(l.ID)) ToRemoveLinkedProductGroups.Remove(l.ID);
         }
 
         public void AddLinkedArticle(Article.Article l)
@@ -136,6 +137,7 @@ namespace Caldedex.Runtime.DataLayer.Documentation
                 ToAddLinkedArticles = new ArrayList();
             }
             ToAddLinkedArticles.Add(l.ID);
+            while (ToRemoveLinkedArticles != null && ToRemoveLinkedArticles.Contains(l.ID)) ToRemoveLinkedArticles.Remove(l.ID);
         }
 
         /// <summary>
@@ -708,6 +710,7 @@ namespace Caldedex.Runtime.DataLayer.Documentation
             {
                 _id = file.ID;
                 _documentNumber = file._documentNumber;
+                _orderPosition = file._orderPosition;
                 DocumentationTypeID = file.DocumentationTypeID;
                 // The names are cloned so the copy can change its names without changing the
                 // source.
