@@ -106,9 +106,10 @@ namespace Caldedex.Runtime.DataLayer.Misc
 					return result;
 
 				// Trimming happens before the cut, so leading whitespace does not use up the 150
-				// characters. The result is 153 characters, including "...", before whitespace is
+				// characters. The result is at most 153 characters, including "...", before whitespace is
 				// collapsed.
-				result = result.Trim().Substring(0, excerptLength) + "...";
+				result = result.Trim();
+				result = result.Substring(0, Math.Min(excerptLength, result.Length)) + "...";
 				result = result.Replace("\r", " ");
 				result = result.Replace("\n", " ");
 				result = result.Replace("\t", " ");
