@@ -619,6 +619,7 @@ namespace Caldedex.Runtime.DataLayer.ProductGroup
 				this.Title = pos.Title;
 				this._objectId = pos._objectId;
 				this.ParentID = pos.ParentID;
+				this.OrderPosition = pos.OrderPosition;
 				this.ArticleTypeNumber = pos.ArticleTypeNumber;
 				this.LastImportedAt = pos.LastImportedAt;
 				this.DescriptionShortMl = pos.DescriptionShortMl.Clone() as LanguageStringCollection;
