@@ -228,8 +228,9 @@ namespace Caldedex.Runtime.DataLayer.TechnicalData
 		private TechnicalDataDescription _technicalDataDescription;
 		public TechnicalDataDescription TechnicalDataDescription {
 			set {
-				// The setter only records the ID and leaves the cached description alone, so the
-				// getter can keep returning the old object.
+				// The setter records the ID and replaces the cached description, so the getter
+				// returns the newly assigned object.
+				_technicalDataDescription = value;
 				if(value == null)
 					_technicalDataDescriptionId = 0;
 				else 
