@@ -17,18 +17,18 @@ namespace Caldedex.Vap.Runtime.BLL.Helper
 			text = text.Replace("\n", " ");
 			text = text.Replace("\t", string.Empty);
 			// Whitespace is collapsed first so the single-line .* patterns below can match whole
-			// blocks; being greedy, they remove everything from the first opening tag to the last
-			// closing one.
+			// blocks; the head pattern is greedy and removes everything from the first opening tag
+			// to the last closing one, while script and style blocks are matched one at a time.
 			text = Regex.Replace(text, "(\\s)+", " ", RegexOptions.Singleline);
 			text = Regex.Replace(text, "<( )*head([^>])*>", "<head>", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(<( )*(/)( )*head( )*>)", "</head>", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(<head>).*(</head>)", string.Empty, RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<( )*script([^>])*>", "<script>", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(<( )*(/)( )*script( )*>)", "</script>", RegexOptions.IgnoreCase);
-			text = Regex.Replace(text, "(<script>).*(</script>)", string.Empty, RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<script>).*?(</script>)", string.Empty, RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<( )*style([^>])*>", "<style>", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(<( )*(/)( )*style( )*>)", "</style>", RegexOptions.IgnoreCase);
-			text = Regex.Replace(text, "(<style>).*(</style>)", string.Empty, RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<style>).*?(</style>)", string.Empty, RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<( )*td([^>])*>", "\t", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<( )*br( )*>", "\r", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<( )*li( )*>", "\r- ", RegexOptions.IgnoreCase);
