@@ -39,11 +39,11 @@ namespace Caldedex.Vap.Runtime.BLL.Helper
             //Remove scripts
             text = Regex.Replace(text, @"<( )*script([^>])*>", @"<script>", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, @"(<( )*(/)( )*script( )*>)", "</script>", RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, "(<script>).*(</script>)", string.Empty, RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, "(<script>).*?(</script>)", string.Empty, RegexOptions.IgnoreCase);
             //Remove stylesheets
             text = Regex.Replace(text, @"<( )*style([^>])*>", @"<style>", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, @"(<( )*(/)( )*style( )*>)", "</style>", RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, "(<style>).*(</style>)", string.Empty, RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, "(<style>).*?(</style>)", string.Empty, RegexOptions.IgnoreCase);
             //Insert tabs in spaces of <td> tags
             text = Regex.Replace(text, @"<( )*td([^>])*>", "\t", RegexOptions.IgnoreCase);
             //Insert line breaks in places of <BR> and <LI> tags
