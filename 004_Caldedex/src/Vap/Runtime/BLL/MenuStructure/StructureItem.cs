@@ -77,9 +77,9 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
                     if (childNode.Attributes != null)
                     {
                         _title = childNode.InnerText;
-                        // A title element that has attributes but no resmanid attribute throws
-                        // here.
-                        _titleResManId = childNode.Attributes["resmanid"].Value;
+                        // A title element without a resmanid attribute leaves the resource id
+                        // null.
+                        _titleResManId = childNode.Attributes["resmanid"]?.Value;
                     }
                 }
                 else if (childNode.Name == "productgroups")
@@ -184,7 +184,7 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
             {
                 foreach (var childItem in ChildItems)
                 {
-                    if (childItem.ArticleType.ToLower() == articleType.ToLower())
+                    if (childItem.ArticleType?.ToLower() == articleType.ToLower())
                     {
                         return true;
                     }
@@ -207,9 +207,8 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
             {
                 foreach (var childItem in ChildItems)
                 {
-                    // SearchGroup is lowercased without a null check, so a matching child without
-                    // a searchgroup attribute throws.
-                    if (childItem.ArticleType.ToLower() == articleType.ToLower() && childItem.HasProductGroups && childItem.SearchGroup.ToLower() == group.ToLower())
+                    // A matching child without a searchgroup attribute is skipped.
+                    if (childItem.ArticleType?.ToLower() == articleType.ToLower() && childItem.HasProductGroups && childItem.SearchGroup?.ToLower() == group.ToLower())
                     {
                         ret.AddRange(childItem.ProductGroups);
                     }
@@ -231,7 +230,7 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
             {
                 foreach (var childItem in ChildItems)
                 {
-                    if (childItem.ArticleType.ToLower() == articleType.ToLower() && childItem.HasProductGroups)
+                    if (childItem.ArticleType?.ToLower() == articleType.ToLower() && childItem.HasProductGroups)
                     {
                         ret.AddRange(childItem.ProductGroups);
                     }
@@ -253,7 +252,7 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
                 foreach (var childItem in this.ChildItemsRecursive)
                 {
                     if (childItem.HasProductGroups &&
-                        childItem.SearchGroup.ToLower() == group.ToLower() &&
+                        childItem.SearchGroup?.ToLower() == group.ToLower() &&
                         childItem.SearchGroupExcludedAshreas.None(ashrea))
                     {
                         // An empty visible list means the item is visible for every ashrea.
@@ -398,8 +397,8 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
             get
             {
                 var products = new List<Article>();
-                // Throws when the item has no product groups, because ProductGroups is then null.
-                foreach (var productGroup in ProductGroups)
+                // An item without product groups gives an empty list.
+                foreach (var productGroup in ProductGroups ?? Array.Empty<ProductGroup>())
                 {
                     var temp = _map.AppHost.DboManager.GetArticlesByProductGroupID(productGroup.ID);
                     if (temp != null)
