@@ -33,7 +33,8 @@ namespace Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback
             if (args.FieldName.StartsWith("Html:"))
             {
                 builder.MoveToMergeField(args.DocumentFieldName);
-                builder.InsertHtml((string)args.FieldValue, true);
+                if (args.FieldValue != null && args.FieldValue != DBNull.Value)
+                    builder.InsertHtml((string)args.FieldValue, true);
                 args.Text = String.Empty;
             }
             
