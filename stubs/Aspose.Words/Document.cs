@@ -67,14 +67,10 @@ namespace Aspose.Words
 
         /// <summary>
         /// Reads a document in the stand-in's HTML form (see README.md), as the templates and the
-        /// Doc files it writes are. A seekable stream read to its end is read again from the start.
+        /// Doc files it writes are, from the stream's current position.
         /// </summary>
         public Document(Stream stream)
         {
-            if (stream.CanSeek && stream.Position >= stream.Length)
-            {
-                stream.Position = 0;
-            }
             string html;
             using (var reader = new StreamReader(stream, Encoding.UTF8, true, 4096, true))
             {

@@ -112,6 +112,7 @@ namespace Caldedex.Vap.Runtime.BLL.Print
                 // Round-tripping through an in-memory Doc gives a fresh document whose table
                 // layout can be recomputed before the PDF is written.
                 WordDoc.Save(docStream, SaveFormat.Doc);
+                docStream.Position = 0;
 
                 // Read stream back as aspose document
                 var content = new Document(docStream);
@@ -151,6 +152,7 @@ namespace Caldedex.Vap.Runtime.BLL.Print
             using (MemoryStream docStream = new MemoryStream())
             {
                 WordDoc.Save(docStream, SaveFormat.Doc);
+                docStream.Position = 0;
 
                 // Read stream back as aspose document
                 var content = new Document(docStream);
