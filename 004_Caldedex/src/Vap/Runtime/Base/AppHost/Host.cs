@@ -53,13 +53,14 @@ namespace Caldedex.Vap.Runtime.Base.AppHost
 		{
             get
             {
+                Host host = _host;
                 if (System.Web.HttpContext.Current != null)
-                    _host = System.Web.HttpContext.Current.Session["Caldedex.Vap.AppHost.Host.Current"] as Host;
+                    _host = host = System.Web.HttpContext.Current.Session["Caldedex.Vap.AppHost.Host.Current"] as Host;
                 // Also thrown inside a web request when the session holds no host, even if the
                 // static field had been set before.
-                if (_host == null)
+                if (host == null)
                     throw new System.Exception("Host not initialized. Please call Host.Initialize() at the start of your application.");
-                return _host;
+                return host;
             }
 		}
 
