@@ -67,7 +67,7 @@ namespace Caldedex.Vap.Runtime.Base.Architecture
 
                                 if (value != null)
                                 {
-                                    var convertedValue = Convert.ChangeType(value, viewProperty.PropertyType);
+                                    var convertedValue = Convert.ChangeType(value, Nullable.GetUnderlyingType(viewProperty.PropertyType) ?? viewProperty.PropertyType);
 
                                     if (convertedValue != null)
                                     {
@@ -87,8 +87,8 @@ namespace Caldedex.Vap.Runtime.Base.Architecture
 
 
         /// <summary>
-        /// Mirror of FillViewFromModel, from view to model, but null values are also passed to
-        /// ChangeType before the null check.
+        /// Mirror of FillViewFromModel, from view to model. Null view values are skipped, so they
+        /// never clear a model value.
         /// </summary>
         public virtual void FillModelFromView(bool tryJoinViaReflection)
         {
@@ -107,7 +107,8 @@ namespace Caldedex.Vap.Runtime.Base.Architecture
                         {
                             if (modelProperty.CanWrite)
                             {
-                                var value = Convert.ChangeType(viewProperty.GetValue(_view, null), modelProperty.PropertyType);
+                                var rawValue = viewProperty.GetValue(_view, null);
+                                var value = rawValue == null ? null : Convert.ChangeType(rawValue, Nullable.GetUnderlyingType(modelProperty.PropertyType) ?? modelProperty.PropertyType);
 
                                 if (value != null)
                                 {
