@@ -541,7 +541,7 @@ namespace Caldedex.Vap.Runtime.BusinessLogic
 		                (			
 		                IsVisibleInternet=1 OR
 		                IsVisiblePrintedCatalogue=1 OR
-		                IsVisiblePrintedCatalogue=1 
+		                IsVisibleVap=1 
 		                )
 
 		                AND 
@@ -564,7 +564,7 @@ namespace Caldedex.Vap.Runtime.BusinessLogic
 		                (			
 		                IsVisibleInternet=1 OR
 		                IsVisiblePrintedCatalogue=1 OR
-		                IsVisiblePrintedCatalogue=1 
+		                IsVisibleVap=1 
 		                )
 
 		                AND 
@@ -588,7 +588,7 @@ namespace Caldedex.Vap.Runtime.BusinessLogic
 		                (			
 		                IsVisibleInternet=0 AND
 		                IsVisiblePrintedCatalogue=0 AND
-		                IsVisiblePrintedCatalogue=0
+		                IsVisibleVap=0
 		                )
 
 		                AND
@@ -1538,15 +1538,30 @@ namespace Caldedex.Vap.Runtime.BusinessLogic
 
 		public Caldedex.Runtime.DataLayer.ProductGroup.ProductGroup[] GetProductGroupsRoot(VisibleType type)
 		{
+			string sqlStatement;
+
+			switch (type)
+			{
+				case VisibleType.Internet:
+					sqlStatement = "SELECT * FROM ProductGroups WHERE (ParentID=0 OR ParentID IS NULL) AND IsVisibleInternet=1 ORDER BY OrderPosition, Title";
+					break;
+
+				case VisibleType.Vap:
+					sqlStatement = "SELECT * FROM ProductGroups WHERE (ParentID=0 OR ParentID IS NULL) AND IsVisibleVap=1 ORDER BY OrderPosition, Title";
+					break;
+
+				case VisibleType.Print:
+					sqlStatement = "SELECT * FROM ProductGroups WHERE (ParentID=0 OR ParentID IS NULL) AND IsVisiblePrintedCatalogue=1 ORDER BY OrderPosition, Title";
+					break;
+
+				case VisibleType.All:
+				default:
+					sqlStatement = "SELECT * FROM ProductGroups WHERE (ParentID=0 OR ParentID IS NULL) ORDER BY OrderPosition, Title";
+					break;
+			}
+
 			return LoadArrayFromTable<Caldedex.Runtime.DataLayer.ProductGroup.ProductGroup>(AppHost.Host.Current.DataQuerier.ExecuteTable(
-				@"SELECT * 
-                    FROM ProductGroups 
-                    WHERE 
-		                (ParentID=0 OR ParentID IS NULL) AND
-		                IsVisibleInternet=1
-	                ORDER BY 
-		                OrderPosition,
-		                Title"));
+				sqlStatement));
 		}
 
 		public Caldedex.Runtime.DataLayer.ProductGroup.ProductGroup[] GetProductGroupsRootByArticleType(VisibleType type, int articleType)
@@ -2192,7 +2207,7 @@ namespace Caldedex.Vap.Runtime.BusinessLogic
 			IAdoNetQuerier querier = AppHost.Host.Current.DataQuerier;
 
 			string sqlStatement = @"SELECT * FROM VapRefrigerants 
-                    WHERE ID IN (SELECT DISTINCT VapRefrigerantID FROM VapCapacityData WHERE ArticleID IN (SELECT DISTINCT ArticleID FROM Article WHERE ProductGroupID = @ProductGroupID))";
+                    WHERE ID IN (SELECT DISTINCT VapRefrigerantID FROM VapCapacityData WHERE ArticleID IN (SELECT DISTINCT ID FROM Articles WHERE ProductGroupID = @ProductGroupID))";
 
 			IAdoNetParameterCollection parameters = AppHost.Host.Current.DataQuerier.CreateParameterCollection(
 				querier.CreateParameter("@ProductGroupID", productGroupID));

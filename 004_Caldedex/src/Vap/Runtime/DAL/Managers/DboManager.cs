@@ -1329,16 +1329,21 @@ namespace Caldedex.Vap.Runtime.DAL.Managers
 		}
 
 		/// <summary>
-		/// Returns root groups, with ParentID 0 or NULL, that are visible on the internet.
+		/// Returns root groups, with ParentID 0 or NULL, that are visible for the given type; All
+		/// filters on no visibility.
 		/// </summary>
 		public ProductGroup[] GetProductGroupsRoot(VisibleType type)
 		{
+			string visibility = type == VisibleType.Vap ? "IsVisibleVap=1"
+				: type == VisibleType.Print ? "IsVisiblePrintedCatalogue=1"
+				: type == VisibleType.Internet ? "IsVisibleInternet=1"
+				: "1=1";
 			string query = 
 				@"SELECT * 
                     FROM ProductGroups 
                     WHERE 
 		                (ParentID=0 OR ParentID IS NULL) AND
-		                IsVisibleInternet=1
+		                " + visibility + @"
 	                ORDER BY 
 		                OrderPosition,
 		                Title";
