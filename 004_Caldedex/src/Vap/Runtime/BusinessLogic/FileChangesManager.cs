@@ -107,8 +107,8 @@ namespace Caldedex.Vap.Runtime.BusinessLogic
 				long currentFileSize = GetFileSize(fullPath);
 
 				DateTime oldModifyDate = Convert.ToDateTime(row["ModifyDate"]);
-				// Converted through Int32, so a stored size above int.MaxValue throws.
-				long oldFilesize = Convert.ToInt32(row["Filesize"]);
+				// Converted through Int64, so stored sizes above int.MaxValue are read as they are.
+				long oldFilesize = Convert.ToInt64(row["Filesize"]);
 
 				info.DateCurrent = currentModifyDate;
 				info.SizeCurrent = currentFileSize;
