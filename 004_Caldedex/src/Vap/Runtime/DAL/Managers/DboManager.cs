@@ -520,7 +520,7 @@ namespace Caldedex.Vap.Runtime.DAL.Managers
 		                (			
 		                IsVisibleInternet=1 OR
 		                IsVisiblePrintedCatalogue=1 OR
-		                IsVisiblePrintedCatalogue=1 
+		                IsVisibleVap=1 
 		                )
 
 		                AND 
@@ -543,7 +543,7 @@ namespace Caldedex.Vap.Runtime.DAL.Managers
 		                (			
 		                IsVisibleInternet=1 OR
 		                IsVisiblePrintedCatalogue=1 OR
-		                IsVisiblePrintedCatalogue=1 
+		                IsVisibleVap=1 
 		                )
 
 		                AND 
@@ -567,7 +567,7 @@ namespace Caldedex.Vap.Runtime.DAL.Managers
 		                (			
 		                IsVisibleInternet=0 AND
 		                IsVisiblePrintedCatalogue=0 AND
-		                IsVisiblePrintedCatalogue=0
+		                IsVisibleVap=0
 		                )
 
 		                AND
