@@ -970,7 +970,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 				// Every occurrence of "SERVICE" is removed and the result trimmed. For example,
 				// "HGX34 SERVICE" becomes "HGX34". The store uses this cleaned value, so the
 				// marker is lost once the article is saved.
-				return _description1.Replace("SERVICE", string.Empty).Trim();
+				return _description1?.Replace("SERVICE", string.Empty).Trim();
 			}
 			set { _description1 = value; }
 
@@ -1450,7 +1450,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 				// file name appended.
 				Hashtable sizes = new Hashtable
 				{
-					[_imageFilename] =AppHost.Settings.ArticleImagesPath +_imageFilename
+					[_imageFilename ?? string.Empty] =AppHost.Settings.ArticleImagesPath +_imageFilename
 
 				};
 				foreach (string key in sizes.Keys)
@@ -2626,6 +2626,9 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 			WebConstructionExplosionImageFilenames = DeepClone(source.WebConstructionExplosionImageFilenames)
 				as string[];
 			_pmax50 = source._pmax50;
+			_pmax60 = source._pmax60;
+			_pmaxEfc = source._pmaxEfc;
+			IsVisibleVapTest = source.IsVisibleVapTest;
 			Size = source.Size;
 			NominalMotorPowerPS = source.NominalMotorPowerPS;
 			NominalMotorPowerKW = source.NominalMotorPowerKW;
@@ -2923,10 +2926,11 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 						ID, refrigerantForStoringCertificates.ID, c));
 				}
 			}
-			// Footnote rows are keyed with the refrigerant in refrigerantForStoringCertificates,
-			// and the block only runs when that refrigerant is set. The value set through
-			// RefrigerantForStoringFootnotes is not used here.
-			if (ToAddLinkedVapFootnotes != null && refrigerantForStoringCertificates != null)
+			// Footnote rows are keyed with the refrigerant set through RefrigerantForStoringFootnotes,
+			// or with refrigerantForStoringCertificates when none was set, and the block only runs
+			// when one of them is set.
+			VapRefrigerant footnoteRefrigerant = refrigerantForStoringFootnotes ?? refrigerantForStoringCertificates;
+			if (ToAddLinkedVapFootnotes != null && footnoteRefrigerant != null)
 			{
 				foreach (int c in ToAddLinkedVapFootnotes)
 				{
@@ -2934,11 +2938,11 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 					AppHost.DataQuerier.ExecuteNonQuery(string.Format(
 						@"DELETE FROM [Footnotes] 
 						WHERE [ArticleID]={0} AND [RefrigerantID]={1} AND [FootnoteID]={2}",
-						ID, refrigerantForStoringCertificates.ID, c));
+						ID, footnoteRefrigerant.ID, c));
 					AppHost.DataQuerier.ExecuteNonQuery(string.Format(
 						@"INSERT INTO [Footnotes] 
 						([ArticleID], [RefrigerantID], [FootnoteID]) VALUES ({0},{1},{2})",
-						ID, refrigerantForStoringCertificates.ID, c));
+						ID, footnoteRefrigerant.ID, c));
 				}
 			}
 
@@ -2982,14 +2986,14 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 			}
 
 			// Remove footnotes
-			if (ToRemoveLinkedVapFootnotes != null && refrigerantForStoringCertificates != null)
+			if (ToRemoveLinkedVapFootnotes != null && footnoteRefrigerant != null)
 			{
 				foreach (int c in ToRemoveLinkedVapFootnotes)
 				{
 					AppHost.DataQuerier.ExecuteNonQuery(string.Format(
 						@"DELETE FROM [Footnotes] 
 						WHERE [ArticleID]={0} AND [FootNoteID]={1} AND [RefrigerantID]={2}",
-						ID, c, refrigerantForStoringCertificates.ID));
+						ID, c, footnoteRefrigerant.ID));
 				}
 			}
 
