@@ -163,12 +163,11 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Documentation
 						if (!item.IsEmpty)
 							{
 							bool doAdd = true;
-							// A stored article is hidden only when it is queued for removal and
-							// not queued again for adding.
+							// A stored article is hidden when it is queued for removal, since Store
+							// writes removals after additions.
 							if (ToRemoveLinkedArticles != null)
 								if (ToRemoveLinkedArticles.IndexOf (item.ID) >= 0)
-									if (ToAddLinkedArticles == null || ToAddLinkedArticles.IndexOf (item.ID) < 0)
-										doAdd = false;
+									doAdd = false;
 							if (doAdd)
 								resList.Add (item);
 							}
@@ -186,7 +185,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Documentation
 									isAlreadyInLinkedList = true;
 									break;
 									}
-						if (!isAlreadyInLinkedList)
+						if (!isAlreadyInLinkedList && (ToRemoveLinkedArticles == null || ToRemoveLinkedArticles.IndexOf (linkedArticleID) < 0))
 							{
 							Article.Article linkedArticles = AppHost.DboManager.GetArticleByID (linkedArticleID);
 							if (linkedArticles != null)
@@ -217,8 +216,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Documentation
 							bool doAdd = true;
 							if (ToRemoveLinkedProductGroups != null)
 								if (ToRemoveLinkedProductGroups.IndexOf (item.ID) >= 0)
-									if (ToAddLinkedProductGroups == null || ToAddLinkedProductGroups.IndexOf (item.ID) < 0)
-										doAdd = false;
+									doAdd = false;
 							if (doAdd)
 								resList.Add (item);
 							}
@@ -234,7 +232,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Documentation
 									isAlreadyInLinkedList = true;
 									break;
 									}
-						if (!isAlreadyInLinkedList)
+						if (!isAlreadyInLinkedList && (ToRemoveLinkedProductGroups == null || ToRemoveLinkedProductGroups.IndexOf (linkedProductGroupID) < 0))
 							{
 							ProductGroup.ProductGroup linkedProductGroup = AppHost.DboManager.GetProductGroupByID (linkedProductGroupID);
 							if (linkedProductGroup != null)
@@ -474,6 +472,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Documentation
 				{
 				_id = source.ID;
 				_documentNumber = source._documentNumber;
+				_orderPosition = source._orderPosition;
 				DocumentationTypeID = source.DocumentationTypeID;
 				// The name collection is cloned so that editing the copy's names leaves the source
 				// unchanged.
