@@ -67,7 +67,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Misc
 		{
 			if (!IsEmpty)
 			{
-				AppHost.DataQuerier.ExecuteNonQuery("DELETE FROM [SparePartsList] WHERE [ID]=@ID",
+				AppHost.DataQuerier.ExecuteNonQuery(string.Format("DELETE FROM [{0}] WHERE [ID]=@ID", TableNameIntelli),
 					AppHost.DataQuerier.CreateParameterCollection(
 					AppHost.DataQuerier.CreateParameter("@ID", ID)));
 			}
@@ -77,7 +77,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Misc
 		{
 			using (var updater=AppHost.DataQuerier.CreateUpdater())
 			{
-				updater.Open("SELECT * FROM [SparePartsList] WHERE ID=@ID", 
+				updater.Open(string.Format("SELECT * FROM [{0}] WHERE ID=@ID", TableNameIntelli), 
 					AppHost.DataQuerier.CreateParameterCollection(
 					AppHost.DataQuerier.CreateParameter("@ID", ID)));
 				
