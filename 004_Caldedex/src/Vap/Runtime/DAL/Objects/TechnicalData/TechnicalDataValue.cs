@@ -152,9 +152,10 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.TechnicalData
                (_technicalDataDescription =
                 AppHost.DboManager.GetTechnicalDataDescriptionByID(_technicalDataDescriptionId));
       }
-      // The setter only changes the ID; the cached description stays until the object is reloaded.
+      // The setter changes the ID and the cached description together.
       set
       {
+        _technicalDataDescription = value;
         if (value == null)
           _technicalDataDescriptionId = 0;
         else
