@@ -495,12 +495,22 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
                 }
                 for (int i = 0; i < RefrigeratingSubcriticalCapacities.Length; i++)
                 {
-                    row["RefrigeratingCapacity_" + $"{i + 1:00}"] = DBHelper.WriteField(RefrigeratingSubcriticalCapacities[i]);                    
+                    row["RefrigeratingSubcriticalCapacity_" + $"{i + 1:00}"] = DBHelper.WriteField(RefrigeratingSubcriticalCapacities[i]);
                 }
                 for (int i = 0; i < DrivePowers.Length; i++)
                 {
                     row["DrivePower_" + $"{i + 1:00}"] = DBHelper.WriteField(DrivePowers[i]);
                 }
+                for (int i = 0; i < RefrigeratingTranscriticalCapacities.Length; i++)
+                {
+                    row["RefrigeratingTranscriticalCapacity_" + $"{i + 1:00}"] = DBHelper.WriteField(RefrigeratingTranscriticalCapacities[i]);
+                }
+                for (int i = 0; i < DeltaTv2Ha.Length; i++)
+                {
+                    row["DeltaTv2Ha_C" + $"{i + 1:00}"] = (object)DeltaTv2Ha[i] ?? DBNull.Value;
+                }
+                row["DeltaTv2HaMin"] = (object)DeltaTv2HaMin ?? DBNull.Value;
+                row["Tv2HaMin"] = (object)Tv2HaMin ?? DBNull.Value;
             }
         }
 
@@ -608,8 +618,11 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
             this.ApplicationLimits = DeepClone(src.ApplicationLimits) as PointAL[];
             this.ApplicationLimits1 = DeepClone(src.ApplicationLimits1) as PointAL[];
             this.ApplicationLimits2 = DeepClone(src.ApplicationLimits2) as PointAL[];
-            this.RefrigeratingSubcriticalCapacities = DeepClone(src.RefrigeratingSubcriticalCapacities) as double[];
-            this.DrivePowers = DeepClone(src.DrivePowers) as double[];
+            this.RefrigeratingSubcriticalCapacities = src.RefrigeratingSubcriticalCapacities?.Clone() as double[];
+            this.RefrigeratingTranscriticalCapacities = src.RefrigeratingTranscriticalCapacities?.Clone() as double[];
+            this.DrivePowers = src.DrivePowers?.Clone() as double[];
+            this.RangeID = src.RangeID;
+            this.linkedFromID = src.linkedFromID;
             this.SuctionGasValue = src.SuctionGasValue;
             this.SuctionGasFlag = src.SuctionGasFlag;
             this.Norm = src.Norm;
@@ -627,7 +640,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
             this.SeprCalculationTypeNK = src.SeprCalculationTypeNK;
             this.SeprCalculationTypeTK = src.SeprCalculationTypeTK;
 
-            DeltaTv2Ha = DeepClone(src.DeltaTv2Ha) as double?[];
+            DeltaTv2Ha = src.DeltaTv2Ha?.Clone() as double?[];
             this.Tv2HaMin = src.Tv2HaMin;
             this.DeltaTv2HaMin = src.DeltaTv2HaMin;
         }
