@@ -106,6 +106,10 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
 			Debug.Assert(newObj != null);
 			_id = newObj.ID;
 			_name = newObj._name;
+			_pressureTolerance = newObj._pressureTolerance;
+			_indicationInformationTextID = newObj._indicationInformationTextID;
+			_showIndication = newObj._showIndication;
+			_optimalHighPressureFormulaID = newObj._optimalHighPressureFormulaID;
 			T0AxisPositions = newObj.T0AxisPositions;
 			TcAxisPositions = newObj.TcAxisPositions;
 		}
@@ -178,7 +182,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
 		private void StoreDetails()
 		{
 			// #1 delete all axis values of this group
-			AppHost.DataQuerier.ExecuteNonQuery("DELETE FROM [VapCapacityDataAxisValues] WHERE [VapCapacityDataAxisGroupID]=@ID", AppHost.DataQuerier.CreateParameterCollection(AppHost.DataQuerier.CreateParameter("@ID", ID)));
+			AppHost.DataQuerier.ExecuteNonQuery("DELETE FROM [VapCapacityDataAxisPositions] WHERE [VapCapacityDataAxisGroupID]=@ID", AppHost.DataQuerier.CreateParameterCollection(AppHost.DataQuerier.CreateParameter("@ID", ID)));
 			// #2 T0 insert
 			if(T0AxisPositions != null)
 				foreach (var d in T0AxisPositions)
@@ -186,7 +190,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
 					double val = (double)d;
 					using (var conn = AppHost.DataQuerier.CreateUpdater())
 					{
-						conn.Open("SELECT TOP 1 * FROM [VapCapacityDataAxisValues]", AppHost.DataQuerier.CreateParameterCollection());
+						conn.Open("SELECT TOP 1 * FROM [VapCapacityDataAxisPositions]", AppHost.DataQuerier.CreateParameterCollection());
 						var row = conn.AddNewRow();
 						row["VapCapacityDataAxisGroupID"] = DBHelper.WriteField(ID);
 						row["AxisType"] = DBHelper.WriteField(AxisType.T0Axis.ToString());
@@ -201,7 +205,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
 					double val = (double)d;
 					using (var conn = AppHost.DataQuerier.CreateUpdater())
 					{
-						conn.Open("SELECT TOP 1 * FROM [VapCapacityDataAxisValues]", AppHost.DataQuerier.CreateParameterCollection());
+						conn.Open("SELECT TOP 1 * FROM [VapCapacityDataAxisPositions]", AppHost.DataQuerier.CreateParameterCollection());
 						var row = conn.AddNewRow();
 						row["VapCapacityDataAxisGroupID"] = DBHelper.WriteField(ID);
 						row["AxisType"] = DBHelper.WriteField(AxisType.TcAxis.ToString());
