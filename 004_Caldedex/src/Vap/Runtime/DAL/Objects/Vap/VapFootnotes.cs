@@ -106,7 +106,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
             base.Store(row); //Vererbung
             if (row != null)
             {
-				row["ID"] = DBHelper.WriteField("ID");
+				row["ID"] = DBHelper.WriteField(ID);
 				row["Type"] = DBHelper.WriteField("Type");
 				foreach (BLL.Collections.LanguageString ls in TextMl)
 				{
