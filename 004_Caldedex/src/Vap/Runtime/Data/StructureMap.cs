@@ -35,6 +35,7 @@ namespace Caldedex.Vap.Runtime.Data
         /// </summary>
         private XmlNode GetStructureNodeRecursive(string objectID, XmlNode parent)
         {
+            if (parent == null) return null;
             // Text and comment nodes have null Attributes, so that check keeps the recursion from
             // failing on them.
             if (parent.Attributes != null && parent.Attributes["objectid"] != null && parent.Attributes["objectid"].Value == objectID)
