@@ -600,11 +600,14 @@ namespace Caldedex.Vap.Runtime.DataLayer.Vap
             VapRefrigerantID = src.VapRefrigerantID;
             _vapCapacityDataTranscriticalAxisGroupId = src._vapCapacityDataTranscriticalAxisGroupId;
             _vapCapacityDataSubcriticalAxisGroupId = src._vapCapacityDataSubcriticalAxisGroupId;
+            RangeID = src.RangeID;
+            linkedFromID = src.linkedFromID;
 
             ApplicationLimits = DeepClone(src.ApplicationLimits) as PointAL[];
             ApplicationLimits1 = DeepClone(src.ApplicationLimits1) as PointAL[];
             ApplicationLimits2 = DeepClone(src.ApplicationLimits2) as PointAL[];
             RefrigeratingSubcriticalCapacities = DeepClone(src.RefrigeratingSubcriticalCapacities) as double[];
+            RefrigeratingTranscriticalCapacities = DeepClone(src.RefrigeratingTranscriticalCapacities) as double[];
             DrivePowers = DeepClone(src.DrivePowers) as double[];
             SuctionGasValue = src.SuctionGasValue;
             SuctionGasFlag = src.SuctionGasFlag;
