@@ -127,6 +127,7 @@ namespace Caldedex.Vap.Runtime.Print
             {
                 // ReSharper disable once RedundantArgumentName
                 WordDoc.Save(xps, SaveFormat.Doc);
+                xps.Position = 0;
                 var xpsdoc = new Document(xps);
                 xpsdoc.UpdateTableLayout();
 
@@ -152,6 +153,7 @@ namespace Caldedex.Vap.Runtime.Print
             {
                 // ReSharper disable once RedundantArgumentName
                 WordDoc.Save(xps, SaveFormat.Doc);
+                xps.Position = 0;
                 var xpsdoc = new Document(xps);
                 xpsdoc.UpdateTableLayout();
 
