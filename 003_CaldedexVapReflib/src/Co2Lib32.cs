@@ -151,9 +151,12 @@ namespace Caldedex.Vap.Reflib
         {
             double ilk = 0;
             double hgas = 0;
-            // Only the final enthalpy is checked for -999; a failed volume lookup is passed on as
-            // V=-999 and is expected to surface as an error from the enthalpy call.
+            // A failed volume lookup (-999) is reported before the enthalpy call, which would read
+            // a negative volume as a saturation request.
             VPTCO2(ref po, ref to, ref ISTOFF_EXACT, ref ilk);
+            if (Math.Abs(ilk - RESULT_ERROR) < double.Epsilon)
+                throw new ReflibCalculationException($"Fehler bei der Berechnung von {nameof(ILK_h_V)}. " +
+                        $"Parameter: Kältemittel=R744, To={to}, Po={po}");
             // The trailing comment states the assumption that the liquid is always subcooled.
             HTVCO2(ref to, ref ilk, ref ISTOFF_EXACT, ref hgas);   // Unter der Bedingung der stets unterkuehlten Fluessigkeit
 
