@@ -134,7 +134,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
         public object VerdampferkälteleistungTotal
         {
-            get { return null; }
+            get { return TextBoxVerdampferkälteleistung.Text; }
         }
 
         public object VerdampferkälteleistungUnit
