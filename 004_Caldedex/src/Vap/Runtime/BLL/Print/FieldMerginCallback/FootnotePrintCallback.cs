@@ -15,7 +15,8 @@ namespace Caldedex.Vap.Runtime.BLL.Print.FieldMerginCallback
             if (args.FieldName.StartsWith("Html:"))
             {
                 builder.MoveToMergeField(args.DocumentFieldName);
-                builder.InsertHtml((string)args.FieldValue, true);
+                if (args.FieldValue != null && args.FieldValue != System.DBNull.Value)
+                    builder.InsertHtml((string)args.FieldValue, true);
                 args.Text = string.Empty;
             }
         }
