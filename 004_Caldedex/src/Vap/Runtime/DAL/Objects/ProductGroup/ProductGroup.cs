@@ -508,6 +508,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.ProductGroup
 					this.Title = op.Title;
 					this._objectId = op._objectId;
 					this.ParentID = op.ParentID;
+					this.OrderPosition = op.OrderPosition;
 					this.ArticleTypeNumber = op.ArticleTypeNumber;
 					this.LastImportedAt = op.LastImportedAt;
 					this.DescriptionShortMl = op.DescriptionShortMl.Clone() as LanguageStringCollection;
