@@ -8,6 +8,7 @@ using Caldedex.Vap.Calculation.Drawing;
 using Caldedex.Vap.Calculation.Specifications;
 using Caldedex.Vap.Calculation.Units;
 using Caldedex.Vap.Runtime.BLL.Base.AppHost;
+using Caldedex.Vap.Runtime.DAL.Objects.Vap;
 using Xunit;
 
 namespace Caldedex.Tests
@@ -116,6 +117,34 @@ namespace Caldedex.Tests
             p.To = -45;
             p.Tc = 70;
             Assert.Equal(LimitsState.Outside, p.OperatingLimitsState);
+        }
+
+        [Fact]
+        public void PointJustPastAFractionalLimit_IsOutside()
+        {
+            // The search panel and the article page call this directly: a limit at -40.03 °C makes
+            // the drawn polygon's width fractional, and a point at its right edge was read past the
+            // bitmap.
+            var polygon = new[]
+            {
+                new PointAL { T0 = -40.03, TC = 20 }, new PointAL { T0 = 10, TC = 20 },
+                new PointAL { T0 = 10, TC = 50 }, new PointAL { T0 = -40.03, TC = 50 }
+            };
+            Assert.True(CalculationManager.IsPointInsidePolygon(0, 30, polygon));
+            Assert.False(CalculationManager.IsPointInsidePolygon(10.99, 30, polygon));
+        }
+
+        [Fact]
+        public void OperatingLimitsImage_WithoutLimitPoints_RendersAnEmptyFrame()
+        {
+            var data = (VapCapacityData)parameters(1).CapacityData.Clone();
+            data.ApplicationLimits = data.ApplicationLimits1 = data.ApplicationLimits2 = new PointAL[0];
+            using (var output = new MemoryStream())
+            using (Bitmap bmp = OperatingLimitsImage.Render(output, data, "R134a", OperatingLimitsImage.AxisType.tc,
+                OperatingLimitsImage.AxisType.t0, new List<OperatingLimitsImage.PositionMarker>(), Unit.Celsius, Unit.bar))
+            {
+                Assert.True(bmp.Width > 0);
+            }
         }
 
         [Fact]
