@@ -856,11 +856,12 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 
         public ProductGroup.ProductGroup ProductGroup
         {
-            // The group is loaded once on the first read and cached. The setter only changes
-            // ProductGroupID.
+            // The group is loaded once on the first read and cached. The setter changes
+            // ProductGroupID and drops the cached group.
             get { return _productGroup ?? (_productGroup = AppHost.DboManager.GetProductGroupByID(ProductGroupID)); }
             set
             {
+                _productGroup = null;
                 if (value == null)
                     ProductGroupID = 0;
                 else
@@ -969,7 +970,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 				// Every occurrence of "SERVICE" is removed and the result trimmed. For example,
 				// "HGX34 SERVICE" becomes "HGX34". The store uses this cleaned value, so the
 				// marker is lost once the article is saved.
-				return _description1.Replace("SERVICE", string.Empty).Trim();
+				return _description1?.Replace("SERVICE", string.Empty).Trim();
 			}
 			set { _description1 = value; }
 
@@ -1449,7 +1450,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 				// file name appended.
 				Hashtable sizes = new Hashtable
 				{
-					[_imageFilename] =AppHost.Settings.ArticleImagesPath +_imageFilename
+					[_imageFilename ?? string.Empty] =AppHost.Settings.ArticleImagesPath +_imageFilename
 
 				};
 				foreach (string key in sizes.Keys)
@@ -2625,6 +2626,9 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 			WebConstructionExplosionImageFilenames = DeepClone(source.WebConstructionExplosionImageFilenames)
 				as string[];
 			_pmax50 = source._pmax50;
+			_pmax60 = source._pmax60;
+			_pmaxEfc = source._pmaxEfc;
+			IsVisibleVapTest = source.IsVisibleVapTest;
 			Size = source.Size;
 			NominalMotorPowerPS = source.NominalMotorPowerPS;
 			NominalMotorPowerKW = source.NominalMotorPowerKW;
@@ -2922,10 +2926,11 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 						ID, refrigerantForStoringCertificates.ID, c));
 				}
 			}
-			// Footnote rows are keyed with the refrigerant in refrigerantForStoringCertificates,
-			// and the block only runs when that refrigerant is set. The value set through
-			// RefrigerantForStoringFootnotes is not used here.
-			if (ToAddLinkedVapFootnotes != null && refrigerantForStoringCertificates != null)
+			// Footnote rows are keyed with the refrigerant set through RefrigerantForStoringFootnotes,
+			// or with refrigerantForStoringCertificates when none was set, and the block only runs
+			// when one of them is set.
+			VapRefrigerant footnoteRefrigerant = refrigerantForStoringFootnotes ?? refrigerantForStoringCertificates;
+			if (ToAddLinkedVapFootnotes != null && footnoteRefrigerant != null)
 			{
 				foreach (int c in ToAddLinkedVapFootnotes)
 				{
@@ -2933,11 +2938,11 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 					AppHost.DataQuerier.ExecuteNonQuery(string.Format(
 						@"DELETE FROM [Footnotes] 
 						WHERE [ArticleID]={0} AND [RefrigerantID]={1} AND [FootnoteID]={2}",
-						ID, refrigerantForStoringCertificates.ID, c));
+						ID, footnoteRefrigerant.ID, c));
 					AppHost.DataQuerier.ExecuteNonQuery(string.Format(
 						@"INSERT INTO [Footnotes] 
 						([ArticleID], [RefrigerantID], [FootnoteID]) VALUES ({0},{1},{2})",
-						ID, refrigerantForStoringCertificates.ID, c));
+						ID, footnoteRefrigerant.ID, c));
 				}
 			}
 
@@ -2981,14 +2986,14 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 			}
 
 			// Remove footnotes
-			if (ToRemoveLinkedVapFootnotes != null && refrigerantForStoringCertificates != null)
+			if (ToRemoveLinkedVapFootnotes != null && footnoteRefrigerant != null)
 			{
 				foreach (int c in ToRemoveLinkedVapFootnotes)
 				{
 					AppHost.DataQuerier.ExecuteNonQuery(string.Format(
 						@"DELETE FROM [Footnotes] 
 						WHERE [ArticleID]={0} AND [FootNoteID]={1} AND [RefrigerantID]={2}",
-						ID, c, refrigerantForStoringCertificates.ID));
+						ID, c, footnoteRefrigerant.ID));
 				}
 			}
 
@@ -3081,9 +3086,9 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
 			get { return _proposalText ?? (_proposalText = AppHost.DboManager.GetTextResourceByID(_proposalTextTextResourceID)); }
 			set
 			{
-				// Only the ID changes. A proposal text already cached keeps being returned by the
-				// getter.
-				_proposalTextTextResourceID = value.ID;
+				// The cached text and its ID are both replaced; passing null clears them.
+				_proposalText = value;
+				_proposalTextTextResourceID = value == null ? 0 : value.ID;
 			}
 		}
 
