@@ -449,7 +449,7 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
 
                 if (selectedRefrigerantAshrae != currentRefrigerant)
                 {
-                    // no current refrigerant found, aks-229
+                    // no current refrigerant found
                     selectedRefrigerantAshrae = Defaults.GetAshrea(currentArticle);
                 }
             }
@@ -593,7 +593,6 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         {
             //
             // these properties are constricted, sometimes the deendencies are not resolved (i.e. tga vs. tc vs. pHd vs. isoptPhd)
-            // for a solution, see AKS-363
             //
 
             bool optimalPhdIsChecked = false;
@@ -2332,7 +2331,6 @@ namespace Caldedex.Vap.Main.Controls.Content.Article
         {
             //
             // these properties are constricted, sometimes the deendencies are not resolved (i.e. tga vs. tc vs. pHd vs. isoptPhd)
-            // for a solution, see AKS-363
             //
 
             PredefinedValueCollection pvc = new PredefinedValueCollection();
