@@ -59,16 +59,16 @@ namespace Caldedex.Vap.Runtime.BLL.Helper
 			text = Regex.Replace(text, "(\r)( )+(\t)", "\r\t", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(\r)(\t)+(\r)", "\r\r", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(\r)(\t)+", "\r\t", RegexOptions.IgnoreCase);
-			string text2 = "\r\r\r";
-			string text3 = "\t\t\t\t\t";
+			string breakRun = "\r\r\r";
+			string tabRun = "\t\t\t\t\t";
 			// Each pass shortens runs of breaks to two and tabs to four while the search pattern
 			// grows, so text length bounds how long a run can be and still get collapsed.
 			for (int i = 0; i < text.Length; i++)
 			{
-				text = text.Replace(text2, "\r\r");
-				text = text.Replace(text3, "\t\t\t\t");
-				text2 += "\r";
-				text3 += "\t";
+				text = text.Replace(breakRun, "\r\r");
+				text = text.Replace(tabRun, "\t\t\t\t");
+				breakRun += "\r";
+				tabRun += "\t";
 			}
 			text = text.Replace("\r ", "\r");
 			// Internal breaks are carriage returns only until here, which keeps the regexes above

@@ -100,13 +100,12 @@ namespace Caldedex.Vap.Runtime.BLL.MenuStructure
 						DAL.Objects.Article.Article[] articlesByProductGroupID = _appHost.DboManager.GetArticlesByProductGroupID(productGroup.ID);
 						if (articlesByProductGroupID != null)
 						{
-							List<DAL.Objects.Article.Article> list2 = list;
 							// An item with no visible sizes configured returns all articles of its
 							// product groups; otherwise only those whose Size is listed.
 							IEnumerable<DAL.Objects.Article.Article> collection = (structureItem.VisibleSizes.Any() ? (from articleSize in articlesByProductGroupID
 								where structureItem.VisibleSizes.Contains(articleSize.Size)
 								select articleSize) : ((IEnumerable<DAL.Objects.Article.Article>)articlesByProductGroupID));
-							list2.AddRange(collection);
+							list.AddRange(collection);
 						}
 					}
 				}
