@@ -1,7 +1,7 @@
 /* Plain native stand-in for the refrigerant-property libraries (ASEREP32/64, ASEREPn32/64, CO2LIB32/64), written from the callers in this tree; not the vendor's code. */
 
 /*
- * Only the entry points that 003_CaldedexVapReflib's wrappers call are exported, with the
+ * Only the entry points that Caldedex.Vap.Reflib's wrappers call are exported, with the
  * signatures of their DllImports. Units as the callers use them: K, Pa, J/kg, J/(kg K), m3/kg.
  *
  * Error convention (read from the wrappers): the ILK_* functions return a VARIANT_BOOL that is
