@@ -352,22 +352,22 @@ namespace Caldedex.Vap.Calculation.Helper
             //The width and height of the bitmap the polygon is converted to. 
             //The +1 is very important because of the math under this!
             double width = largestT - smallestT + 1;
-            double heght = largestTc - smallestTc + 1;
+            double height = largestTc - smallestTc + 1;
 
             //Because of the offsetstuff we have to enlarge the region a bit
             if (width < largestT + offsetT)
             {
                 width = largestT + offsetT + 1;
             }
-            if (heght < largestTc + offsetTc)
+            if (height < largestTc + offsetTc)
             {
-                heght = largestTc + offsetTc + 1;
+                height = largestTc + offsetTc + 1;
             }
 
             //We would run into full numbers when we just scale the dimensions. Because of this we have to scale
             //it by 10.
             width = width * 10;
-            heght = heght * 10;
+            height = height * 10;
 
             //Scale some variables
             PointF[] pointArray = new PointF[polygon.Length];
@@ -381,12 +381,12 @@ namespace Caldedex.Vap.Calculation.Helper
             }
 
             //Create a canvas for the polygon
-            using (Bitmap bitmap = new Bitmap((int)width, (int)heght))
+            using (Bitmap bitmap = new Bitmap((int)width, (int)height))
             {
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
                     //Draw a white background and draw the polygon in black onto it.
-                    g.FillRectangle(Brushes.White, 0,0, (float)width, (float)heght);
+                    g.FillRectangle(Brushes.White, 0,0, (float)width, (float)height);
                     // A tension of 0 draws straight edges between the points. The Winding fill
                     // mode fills self-intersecting outlines fully rather than leaving holes.
                     g.FillClosedCurve(Brushes.Black, pointArray, System.Drawing.Drawing2D.FillMode.Winding, 0.0f);
