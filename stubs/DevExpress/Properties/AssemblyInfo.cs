@@ -2,7 +2,7 @@
 using System.Windows;
 using System.Windows.Markup;
 
-// The XAML of 002 names the editors and the layout controls by these two schema URIs.
+// The XAML of Caldedex.Vap.Main names the editors and the layout controls by these two schema URIs.
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/editors", "DevExpress.Xpf.Editors")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/layoutcontrol", "DevExpress.Xpf.LayoutControl")]
 
