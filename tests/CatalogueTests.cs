@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Caldedex.Vap.Runtime.DAL.Managers;
 using Xunit;
@@ -37,6 +38,28 @@ namespace Caldedex.Tests
             Assert.Equal(refrigerants.Length, refrigerants.Distinct().Count());
             Assert.Equal(article.ID, Dbo.GetVapCapacityDataByArticleAndAshrae(article, "R134a").ArticleID);
             Assert.Null(Dbo.GetVapCapacityDataByArticleAndAshrae(article, "R999"));
+        }
+
+        [Fact]
+        public void ArticleCategory_CountsTheArticlesOfIt()
+        {
+            int count = Convert.ToInt32(_fixture.Host.DataQuerier.ExecuteValue("SELECT COUNT(*) FROM Articles WHERE ArticleCategoryID = 1"));
+
+            Assert.True(count > 0);
+            Assert.Equal(count, Dbo.GetArticleCategoryByID(1).AssociatedArticlesCount);
+        }
+
+        /// <summary>
+        /// A footnote stored back keeps the type it was read with.
+        /// </summary>
+        [Fact]
+        public void Footnote_StoredBack_KeepsItsType()
+        {
+            object type = _fixture.Host.DataQuerier.ExecuteValue("SELECT Type FROM FootnoteTextBlocks WHERE ID = 1");
+
+            Dbo.GetFootnotesByID(1).Store();
+
+            Assert.Equal(type, _fixture.Host.DataQuerier.ExecuteValue("SELECT Type FROM FootnoteTextBlocks WHERE ID = 1"));
         }
     }
 }

@@ -49,7 +49,8 @@ namespace Caldedex.Tests
 
         /// <summary>
         /// The article page's inputs on a point of its performance table (the defaults, or the table
-        /// row next to them), calculated, and handed to the print as the page does.
+        /// row next to them), calculated, and handed to the print as the page does; a duplex article's
+        /// second compressor runs at another frequency than its first.
         /// </summary>
         private static PrintArgs printArgs(Article article, PrintOptions options, out CalculationResults r)
         {
@@ -62,7 +63,7 @@ namespace Caldedex.Tests
             var p = new CalculationParameters
             {
                 AppHost = Host.Current, Compressor = article, CapacityData = capacityData, Motor = article.DefaultVapMotor, RefrigerantAshrae = ashrae,
-                Frequency1 = 50, Frequency2 = 50, FrequencyMotor = 50, RotationSpeed = Defaults.GetRotationSpeed(article),
+                Frequency1 = 50, Frequency2 = article.IsDuplexArticle ? 60 : 50, FrequencyMotor = 50, RotationSpeed = Defaults.GetRotationSpeed(article),
                 To = Defaults.GetTo(article), Tc = Defaults.GetTc(article), Tv1 = capacityData.SuctionGasValue, IsSuctionGasTemp = capacityData.SuctionGasFlag,
                 Dtc2u = Defaults.GetDtc2u(article), Dto2h = Defaults.GetDto2h(article), Tle = null
             };

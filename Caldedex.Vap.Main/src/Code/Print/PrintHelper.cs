@@ -1114,7 +1114,7 @@ namespace Caldedex.Vap.Main.Code.Print {
                         Motor = args.Article.DefaultVapMotor,
                         RefrigerantAshrae = args.Values.GetValue("Ashrae", string.Empty),
                         Frequency1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
-                        Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
+                        Frequency2 = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency2")),
                         FrequencyMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueFrequency1")),
                         Voltage1 = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),
                         VoltageMotor = ConvertHelper.ToDouble(args.Values.GetValue("ValueVoltage1")),

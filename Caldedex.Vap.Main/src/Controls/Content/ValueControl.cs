@@ -228,7 +228,7 @@ namespace Caldedex.Vap.Main.Controls.Content
 
         public bool HasValue
         {
-            get { return ValueRaw > decimal.MinValue || ValueRaw < decimal.MaxValue; }
+            get { return ValueRaw > decimal.MinValue && ValueRaw < decimal.MaxValue; }
         }
 
         public new bool IsEnabled

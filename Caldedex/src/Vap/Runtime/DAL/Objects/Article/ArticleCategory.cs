@@ -100,7 +100,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Article
         /// gibt die Anzahl der Artikel mit dieser Kategorie zurück
         /// </summary>
         public int AssociatedArticlesCount => ConvertHelper.ToInt32(AppHost.DataQuerier.ExecuteValue(
-                "SELECT COUNT(*) FROM [" + TableName + "] WHERE [ArticleCategoryID]= @ArticleCategoryID",
+                "SELECT COUNT(*) FROM [" + Article.TableName + "] WHERE [ArticleCategoryID]= @ArticleCategoryID",
                 AppHost.DataQuerier.CreateParameterCollection(
                     AppHost.DataQuerier.CreateParameter("@ArticleCategoryID", ID))),
                 0);

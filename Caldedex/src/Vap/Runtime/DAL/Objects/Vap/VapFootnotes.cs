@@ -10,9 +10,10 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
 {
     public class VapFootnotes : DboBase, ICloneable, IComparable
     {
-        #region Fields (3) 
+        #region Fields (4) 
 
         public string Name;
+        public int Type;
         public double[] Currents = new double[4];
         public LanguageStringCollection TextMl;
         #endregion Fields 
@@ -90,6 +91,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
             if (row != null)
             {
             	DBHelper.ReadField(out _id, row["ID"]);
+            	DBHelper.ReadField(out Type, row["Type"]);
 			    // One text column per language, "Text" plus DbFieldSuffix; languages not in the
 			    // collection are not read.
 			    foreach(LanguageString textMl in TextMl)
@@ -107,7 +109,7 @@ namespace Caldedex.Vap.Runtime.DAL.Objects.Vap
             if (row != null)
             {
 				row["ID"] = DBHelper.WriteField(ID);
-				row["Type"] = DBHelper.WriteField("Type");
+				row["Type"] = DBHelper.WriteField(Type);
 				foreach (BLL.Collections.LanguageString ls in TextMl)
 				{
 					row["Text" + ls.DbFieldSuffix] = DBHelper.WriteField(ls.Text);
